@@ -1,0 +1,42 @@
+using System;
+using Java.Lang;
+
+namespace SolmeMex.Droid.Helpers
+{
+    public class JavaHolder : Java.Lang.Object
+    {
+        public readonly object Instance;
+        public JavaHolder(object instance)
+        {
+            Instance = instance;
+        }
+    }
+
+    public static class ObjectExtensions
+    {
+        public static TObject ToNetObject<TObject>(this Java.Lang.Object value)
+        {
+            if (value == null) return default (TObject);
+
+            if (!(value is JavaHolder))
+                throw new InvalidOperationException("Unable to convert to .NET object. Only Java.Lang.Object created with .ToJavaObject() can be converted.");
+
+            try
+            {
+                return (TObject)((JavaHolder)value).Instance;
+            }
+            finally 
+            {
+                value.Dispose();
+            }
+        }
+
+        public static Java.Lang.Object ToJavaObject<TObject>(this TObject value)
+        {
+            if (Equals(value, default(TObject)) && !typeof(TObject).IsValueType) return null;
+
+            var javaObject = new JavaHolder(value);
+            return javaObject;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace SolmeMex.Droid.Helpers
+{
+    class PlateRecognition
+    {
+        public PlateRecognition()
+        {
+            
+        }
+
+
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using SolmeMex.Droid.Activities;
+using SolmeMex.Droid.Assets;
+using ModelHelper;
+using RestSharp;
+using Plugin.CurrentActivity;
+using Android.Webkit;
+
+namespace SolmeMex.Droid.Helpers
+{
+    internal class StockLookupAdapter : BaseAdapter<Stock>
+    {
+        private List<Stock> mItems;
+        private Context mContext;
+        private UserDataResponse UserData = LocalData.GetUserData();
+
+        public StockLookupAdapter(Context context, List<Stock> items)
+        {
+            mItems = items;
+            mContext = context;
+        }
+
+        public override int Count => mItems.Count;
+
+        public override long GetItemId(int position)
+        {
+            return position;
+        }
+
+        public override Stock this[int position] => mItems[position];
+
+        public override View GetView(int position, View convertView, ViewGroup parent)
+        {
+            var row = convertView;
+            if (row == null)
+            {
+                row = LayoutInflater.From(mContext).Inflate(Resource.Layout.AddAssetItem, null, false);
+            }
+
+            var time = row.FindViewById(Resource.Id.tvAddassetitemDate) as TextView;
+            time.Text = mItems[position].CreatedAt.ToString("dd/MM/yyyy HH:mm");
+
+            var totalImages = row.FindViewById(Resource.Id.tvAddassetitemTotalImages) as TextView;
+            totalImages.Text = mItems[position].Images.Count().ToString();
+
+            var totalSignatures = row.FindViewById(Resource.Id.tvAddassetitemTotalSignature) as TextView;
+            var signatures = 0;
+            if (!string.IsNullOrEmpty(mItems[position].SignatureUser))
+            {
+                signatures++;
+            }
+            if (!string.IsNullOrEmpty(mItems[position].SignatureCustomer))
+            {
+                signatures++;
+            }
+            totalSignatures.Text = signatures.ToString();
+
+            var codeName = row.FindViewById(Resource.Id.tvAddassetitemCode) as TextView;
+            codeName.Text = mItems[position].Code.Name;
+
+
+            LocalOnclickListener customListener2 = new LocalOnclickListener
+            {
+                HandleOnClick = () =>
+                {
+                    Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(mContext);
+
+                    alert.SetTitle(mItems[position].Vehicle.CarReg);
+                    var client = "Client: " + mItems[position].Client.Name;
+                    var code = "Code: " + mItems[position].Code.Name;
+                    var description = "Description: " + mItems[position].Code.Description;
+                    var date = "Created: " + mItems[position].CreatedAt.ToString("dd/MM/yyyy HH:mm");
+                    var location = UserData.Locations.Where(x => x.LocationId == mItems[position].LocationId).FirstOrDefault();
+                    var loca = "Location: " + location.Name;
+                    var selectedCode = mItems[position].Code;
+                    int zoneId = 0;
+                    foreach (var zone in location.Zones)
+                    {
+                        var code1 = zone.Codes.Where(x => x.CodeId == selectedCode.CodeId).FirstOrDefault();
+                        if (code1 != null)
+                        {
+                            zoneId = zone.ZoneId;
+                        }
+                    }
+                    var zone1 = location.Zones.Where(x => x.ZoneId == zoneId).FirstOrDefault();
+                    var zoneText = "Zone: " + zone1.Name;
+                    var notes = "Notes: " + mItems[position].Notes;
+                    var vehicle = "Vehicle: " + mItems[position].Vehicle.Make + " " + mItems[position].Vehicle.Model;
+                    alert.SetMessage(client + "\n" + code + "\n" + description + "\n" + date + "\n" + loca + "\n" + zoneText + "\n" + notes +
+                        "\n" + vehicle);
+
+                    alert.SetCancelable(true);
+                    alert.SetPositiveButton("Close", (senderAlert, args) =>
+                    {
+                        (alert.Create() as Dialog).Hide();
+                    });
+                    alert.Show();
+
+                }
+            };
+            row.SetOnClickListener(customListener2);
+            return row;
+        }
+
+        public class LocalOnclickListener : Java.Lang.Object, View.IOnClickListener
+        {
+            public void OnClick(View v)
+            {
+                HandleOnClick.Invoke();
+            }
+
+            public Action HandleOnClick { get; set; }
+        }
+    }
+}
