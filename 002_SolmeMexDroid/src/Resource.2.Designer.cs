@@ -5,7 +5,6 @@ namespace SolmeMex.Droid
 	/// <summary>
 	///  Contains routes to application resources located within the application project.
 	/// </summary>
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource
 	{
 		public partial class Layout
@@ -95,8 +94,26 @@ namespace SolmeMex.Droid
 			/// <summary>Layout abc_tooltip</summary>
 			public const int abc_tooltip = 2131427355;
 			
+			/// <summary>Layout activity_camera_test</summary>
+			public const int activity_camera_test = 2131427500;
+			
+			/// <summary>Layout activity_jobtracker_signature</summary>
+			public const int activity_jobtracker_signature = 2131427501;
+			
+			/// <summary>Layout add_signature</summary>
+			public const int add_signature = 2131427502;
+			
+			/// <summary>Layout AddAssetItem</summary>
+			public const int AddAssetItem = 2131427503;
+			
 			/// <summary>Layout AddNewFleet</summary>
 			public const int AddNewFleet = 2131427356;
+			
+			/// <summary>Layout AddNote</summary>
+			public const int AddNote = 2131427504;
+			
+			/// <summary>Layout alert_oil_change</summary>
+			public const int alert_oil_change = 2131427505;
 			
 			/// <summary>Layout BarcodeScanOverlay</summary>
 			public const int BarcodeScanOverlay = 2131427357;
@@ -175,6 +192,12 @@ namespace SolmeMex.Droid
 			
 			/// <summary>Layout bottom_menu_worksheet_signpad</summary>
 			public const int bottom_menu_worksheet_signpad = 2131427382;
+			
+			/// <summary>Layout bottomsheet_layout3</summary>
+			public const int bottomsheet_layout3 = 2131427506;
+			
+			/// <summary>Layout BottomViewWorksheetActions</summary>
+			public const int BottomViewWorksheetActions = 2131427507;
 			
 			/// <summary>Layout CameraTest</summary>
 			public const int CameraTest = 2131427383;
@@ -257,6 +280,9 @@ namespace SolmeMex.Droid
 			/// <summary>Layout design_text_input_password_icon</summary>
 			public const int design_text_input_password_icon = 2131427409;
 			
+			/// <summary>Layout edit_reservation_dialog</summary>
+			public const int edit_reservation_dialog = 2131427508;
+			
 			/// <summary>Layout FleetDetails</summary>
 			public const int FleetDetails = 2131427410;
 			
@@ -283,6 +309,15 @@ namespace SolmeMex.Droid
 			
 			/// <summary>Layout fragment_camera2_video</summary>
 			public const int fragment_camera2_video = 2131427418;
+			
+			/// <summary>Layout FragWorksheetDetailsFragment</summary>
+			public const int FragWorksheetDetailsFragment = 2131427509;
+			
+			/// <summary>Layout GeneralListView</summary>
+			public const int GeneralListView = 2131427510;
+			
+			/// <summary>Layout grid_item</summary>
+			public const int grid_item = 2131427511;
 			
 			/// <summary>Layout GridViewDamage</summary>
 			public const int GridViewDamage = 2131427419;
@@ -341,11 +376,38 @@ namespace SolmeMex.Droid
 			/// <summary>Layout JtServices</summary>
 			public const int JtServices = 2131427437;
 			
+			/// <summary>Layout JtServicesLayout</summary>
+			public const int JtServicesLayout = 2131427512;
+			
 			/// <summary>Layout JtServicesList</summary>
 			public const int JtServicesList = 2131427438;
 			
 			/// <summary>Layout JtSignature</summary>
 			public const int JtSignature = 2131427439;
+			
+			/// <summary>Layout list_movements_row</summary>
+			public const int list_movements_row = 2131427513;
+			
+			/// <summary>Layout list_site_row</summary>
+			public const int list_site_row = 2131427514;
+			
+			/// <summary>Layout listview_audit_question</summary>
+			public const int listview_audit_question = 2131427515;
+			
+			/// <summary>Layout listview_carwash</summary>
+			public const int listview_carwash = 2131427516;
+			
+			/// <summary>Layout listview_carwashes_layout</summary>
+			public const int listview_carwashes_layout = 2131427517;
+			
+			/// <summary>Layout listview_handover_layout</summary>
+			public const int listview_handover_layout = 2131427518;
+			
+			/// <summary>Layout listview_jobtracker_pendings_layout</summary>
+			public const int listview_jobtracker_pendings_layout = 2131427519;
+			
+			/// <summary>Layout ListViewService</summary>
+			public const int ListViewService = 2131427520;
 			
 			/// <summary>Layout loading</summary>
 			public const int loading = 2131427440;
@@ -388,6 +450,12 @@ namespace SolmeMex.Droid
 			
 			/// <summary>Layout mtrl_layout_snackbar_include</summary>
 			public const int mtrl_layout_snackbar_include = 2131427453;
+			
+			/// <summary>Layout NoteActivity</summary>
+			public const int NoteActivity = 2131427521;
+			
+			/// <summary>Layout Notes</summary>
+			public const int Notes = 2131427522;
 			
 			/// <summary>Layout notification_action</summary>
 			public const int notification_action = 2131427454;
@@ -437,6 +505,12 @@ namespace SolmeMex.Droid
 			/// <summary>Layout Ocr</summary>
 			public const int Ocr = 2131427469;
 			
+			/// <summary>Layout PendingJobActivity</summary>
+			public const int PendingJobActivity = 2131427523;
+			
+			/// <summary>Layout photo_grid_view_template</summary>
+			public const int photo_grid_view_template = 2131427524;
+			
 			/// <summary>Layout PointsList</summary>
 			public const int PointsList = 2131427470;
 			
@@ -454,6 +528,9 @@ namespace SolmeMex.Droid
 			
 			/// <summary>Layout select_dialog_singlechoice_material</summary>
 			public const int select_dialog_singlechoice_material = 2131427475;
+			
+			/// <summary>Layout service_list_row</summary>
+			public const int service_list_row = 2131427525;
 			
 			/// <summary>Layout signature_pad_layout</summary>
 			public const int signature_pad_layout = 2131427476;
@@ -476,6 +553,9 @@ namespace SolmeMex.Droid
 			/// <summary>Layout TaskChecks</summary>
 			public const int TaskChecks = 2131427482;
 			
+			/// <summary>Layout TaskChecks_fragment</summary>
+			public const int TaskChecks_fragment = 2131427526;
+			
 			/// <summary>Layout TaskDetails</summary>
 			public const int TaskDetails = 2131427483;
 			
@@ -490,6 +570,24 @@ namespace SolmeMex.Droid
 			
 			/// <summary>Layout TasksOverViewList</summary>
 			public const int TasksOverViewList = 2131427487;
+			
+			/// <summary>Layout textbox_note</summary>
+			public const int textbox_note = 2131427527;
+			
+			/// <summary>Layout textbox_remark</summary>
+			public const int textbox_remark = 2131427528;
+			
+			/// <summary>Layout worksheet_labour</summary>
+			public const int worksheet_labour = 2131427529;
+			
+			/// <summary>Layout worksheet_labour_create</summary>
+			public const int worksheet_labour_create = 2131427530;
+			
+			/// <summary>Layout worksheet_parts_add_popup</summary>
+			public const int worksheet_parts_add_popup = 2131427531;
+			
+			/// <summary>Layout worksheet_signature</summary>
+			public const int worksheet_signature = 2131427532;
 			
 			/// <summary>Layout WorksheetCreate</summary>
 			public const int WorksheetCreate = 2131427488;
@@ -830,6 +928,8 @@ namespace SolmeMex.Droid
 			
 			public const int regfound = 2131624069;
 			
+			public const int removethisimage = 2131624098;
+			
 			public const int rescan = 2131624070;
 			
 			public const int Save = 2131623947;
@@ -895,6 +995,8 @@ namespace SolmeMex.Droid
 			public const int wantaddvehicle = 2131624096;
 			
 			public const int welcome = 2131624097;
+			
+			public const int Yes = 2131624099;
 			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

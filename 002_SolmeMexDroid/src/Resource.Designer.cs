@@ -3,6 +3,56 @@
 namespace SolmeMex.Droid {
 	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
+		public partial class Drawable {
+			
+			public const int a = 2131165184;
+			
+			public const int arrowright = 2131165185;
+			
+			public const int b = 2131165186;
+			
+			public const int c = 2131165187;
+			
+			public const int CamAni = 2131165188;
+			
+			public const int check = 2131165189;
+			
+			public const int Checked = 2131165190;
+			
+			public const int commentIcon = 2131165191;
+			
+			public const int FINoImage = 2131165192;
+			
+			public const int ic_camera = 2131165193;
+			
+			public const int ic_fab_camera = 2131165194;
+			
+			public const int Icon = 2131165195;
+			
+			public const int loading_bar = 2131165196;
+			
+			public const int rectangle = 2131165197;
+			
+			public const int red_star = 2131165198;
+			
+			public const int sniploader = 2131165199;
+			
+			public const int square = 2131165200;
+			
+			public const int squareo = 2131165201;
+			
+			public const int uncheck = 2131165202;
+			
+			public const int video = 2131165203;
+			
+			static Drawable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable() {
+			}
+		}
+		
 		public partial class Id {
 			
 			public const int action0 = 2131230759;
@@ -63,6 +113,16 @@ namespace SolmeMex.Droid {
 			
 			public const int adjust_width = 2131230782;
 			
+			public const int afterCountText = 2131231313;
+			
+			public const int alert_clos = 2131231314;
+			
+			public const int alert_outstanding_btnRemove = 2131231315;
+			
+			public const int alert_outstanding_btnStart = 2131231316;
+			
+			public const int alert_outstanding_btnTaskVeh = 2131231317;
+			
 			public const int alertTitle = 2131230783;
 			
 			public const int all = 2131230784;
@@ -73,13 +133,27 @@ namespace SolmeMex.Droid {
 			
 			public const int async = 2131230786;
 			
+			public const int audit_question_btnNote = 2131231318;
+			
+			public const int audit_question_guidance = 2131231319;
+			
+			public const int audit_question_img = 2131231320;
+			
+			public const int audit_question_main = 2131231321;
+			
+			public const int audit_question_question = 2131231322;
+			
 			public const int auto = 2131230787;
 			
 			public const int Back = 2131230726;
 			
+			public const int backButton = 2131231323;
+			
 			public const int background_image = 2131230788;
 			
 			public const int bbb = 2131230789;
+			
+			public const int beforeCountText = 2131231324;
 			
 			public const int beginning = 2131230790;
 			
@@ -91,6 +165,26 @@ namespace SolmeMex.Droid {
 			
 			public const int bottom_navigation_worksheet = 2131230794;
 			
+			public const int btn_add_note = 2131231325;
+			
+			public const int btn_back = 2131231326;
+			
+			public const int btn_cancel = 2131231327;
+			
+			public const int btn_datamovement_cancel = 2131231328;
+			
+			public const int btn_refresh = 2131231329;
+			
+			public const int btn_resevation_add = 2131231330;
+			
+			public const int btn_resevation_ok = 2131231331;
+			
+			public const int btn_save = 2131231332;
+			
+			public const int btnAddCustomer = 2131231333;
+			
+			public const int btnAddEngineer = 2131231334;
+			
 			public const int btnAddImage = 2131230795;
 			
 			public const int btnAddNewCarWash = 2131230796;
@@ -99,19 +193,29 @@ namespace SolmeMex.Droid {
 			
 			public const int btnAddNewHandover = 2131230798;
 			
+			public const int btnAddNewPart = 2131231335;
+			
 			public const int btnAddNote = 2131230799;
 			
 			public const int btnAddParts = 2131230800;
 			
+			public const int btnAddSignature = 2131231336;
+			
 			public const int btnAfter = 2131230801;
 			
+			public const int btnAfterImg = 2131231337;
+			
 			public const int btnBack = 2131230802;
+			
+			public const int btnBackToDashboard = 2131231338;
 			
 			public const int btnBackToMain = 2131230803;
 			
 			public const int btnBarcodeScanner = 2131230804;
 			
 			public const int btnBefore = 2131230805;
+			
+			public const int btnBeforeImg = 2131231339;
 			
 			public const int btnBottomMenuStockCancel = 2131230806;
 			
@@ -139,13 +243,19 @@ namespace SolmeMex.Droid {
 			
 			public const int btnCancelWorksheetLabourCreate = 2131230818;
 			
+			public const int btnCapture = 2131231340;
+			
 			public const int btnCarWashLaunch = 2131230819;
+			
+			public const int btnCloseDb = 2131231341;
 			
 			public const int btnComplete = 2131230820;
 			
 			public const int btnCompleteHandover = 2131230821;
 			
 			public const int btnConfirm = 2131230822;
+			
+			public const int btnConfirmComleteWorksheetBottom = 2131231342;
 			
 			public const int btnConfirmDelete = 2131230823;
 			
@@ -157,7 +267,11 @@ namespace SolmeMex.Droid {
 			
 			public const int btnDatabase = 2131230827;
 			
+			public const int btnDeclineCompleteWorksheetBottom = 2131231343;
+			
 			public const int btnDelete = 2131230829;
+			
+			public const int btnDeleteCarwash = 2131231344;
 			
 			public const int btnDelMedia = 2131230828;
 			
@@ -191,6 +305,8 @@ namespace SolmeMex.Droid {
 			
 			public const int btnFormsCancel = 2131230844;
 			
+			public const int btnGroupTimeCheck = 2131231345;
+			
 			public const int btnHandover = 2131230845;
 			
 			public const int btnImages = 2131230846;
@@ -202,6 +318,8 @@ namespace SolmeMex.Droid {
 			public const int btnJobTrackerLaunch = 2131230849;
 			
 			public const int btnLabourAddImage = 2131230850;
+			
+			public const int btnLabourAddNew = 2131231346;
 			
 			public const int btnLabourAddParts = 2131230851;
 			
@@ -239,7 +357,11 @@ namespace SolmeMex.Droid {
 			
 			public const int btnOk = 2131230868;
 			
+			public const int btnPartsAddNew = 2131231347;
+			
 			public const int btnPartsCancel = 2131230869;
+			
+			public const int btnPartsCancelClick = 2131231348;
 			
 			public const int btnPending = 2131230870;
 			
@@ -248,6 +370,8 @@ namespace SolmeMex.Droid {
 			public const int btnRefresh = 2131230872;
 			
 			public const int btnRefreshTop = 2131230873;
+			
+			public const int btnRequestQuote = 2131231349;
 			
 			public const int btnRescanNumberPlate = 2131230874;
 			
@@ -278,6 +402,12 @@ namespace SolmeMex.Droid {
 			public const int btnStarttimeDate = 2131230887;
 			
 			public const int btnStockLaunch = 2131230888;
+			
+			public const int btnStop = 2131231350;
+			
+			public const int btnSubmitWorksheet = 2131231351;
+			
+			public const int btnTaskCheck_damaekd = 2131231352;
 			
 			public const int btnTaskCheckUpload = 2131230889;
 			
@@ -311,6 +441,8 @@ namespace SolmeMex.Droid {
 			
 			public const int btnWorksheetSignatureCancel = 2131230904;
 			
+			public const int btnWorksheetUploadImg = 2131231353;
+			
 			public const int button2button = 2131230905;
 			
 			public const int buttonPanel = 2131230906;
@@ -318,6 +450,14 @@ namespace SolmeMex.Droid {
 			public const int cancel_action = 2131230907;
 			
 			public const int caption = 2131230908;
+			
+			public const int carwash_btnComplete = 2131231354;
+			
+			public const int carWash_date = 2131231355;
+			
+			public const int carWash_imgCountAfter = 2131231356;
+			
+			public const int carWash_imgCountBefore = 2131231357;
 			
 			public const int center = 2131230909;
 			
@@ -331,15 +471,21 @@ namespace SolmeMex.Droid {
 			
 			public const int clear_label = 2131230914;
 			
+			public const int clientText = 2131231358;
+			
 			public const int clip_horizontal = 2131230915;
 			
 			public const int clip_vertical = 2131230916;
+			
+			public const int codeText = 2131231359;
 			
 			public const int collapseActionView = 2131230917;
 			
 			public const int container = 2131230918;
 			
 			public const int content = 2131230919;
+			
+			public const int content_frame = 2131231360;
 			
 			public const int contentFrame = 2131230920;
 			
@@ -367,6 +513,8 @@ namespace SolmeMex.Droid {
 			
 			public const int date_time_set = 2131230930;
 			
+			public const int dateText = 2131231361;
+			
 			public const int decor_content_parent = 2131230931;
 			
 			public const int default_activity_button = 2131230932;
@@ -380,6 +528,8 @@ namespace SolmeMex.Droid {
 			public const int design_menu_item_text = 2131230936;
 			
 			public const int design_navigation_view = 2131230937;
+			
+			public const int detailText = 2131231362;
 			
 			public const int disableHome = 2131230938;
 			
@@ -415,6 +565,12 @@ namespace SolmeMex.Droid {
 			
 			public const int FormQImagesAdd = 2131230731;
 			
+			public const int fragment_container = 2131231363;
+			
+			public const int frame_layout_image = 2131231364;
+			
+			public const int frameLayoutFragWorksheetDetails = 2131231365;
+			
 			public const int FuelBar = 2131230732;
 			
 			public const int FUNCTION = 2131230729;
@@ -422,6 +578,8 @@ namespace SolmeMex.Droid {
 			public const int ghost_view = 2131230953;
 			
 			public const int gifImageView = 2131230954;
+			
+			public const int GifImageView = 2131231366;
 			
 			public const int gridView1 = 2131230955;
 			
@@ -455,6 +613,26 @@ namespace SolmeMex.Droid {
 			
 			public const int imageView1 = 2131230968;
 			
+			public const int img_service = 2131231367;
+			
+			public const int imgBackWorksheet = 2131231368;
+			
+			public const int imgBtnCloseDetails = 2131231369;
+			
+			public const int imgBtnEditFinishtime = 2131231370;
+			
+			public const int imgBtnEditNextService = 2131231371;
+			
+			public const int imgBtnEditStarttime = 2131231372;
+			
+			public const int imgClicker = 2131231373;
+			
+			public const int imgClickerImage = 2131231374;
+			
+			public const int imgCustomerSignature = 2131231375;
+			
+			public const int imgEngineerSignature = 2131231376;
+			
 			public const int imgIcon = 2131230969;
 			
 			public const int imgLogo = 2131230970;
@@ -471,6 +649,8 @@ namespace SolmeMex.Droid {
 			
 			public const int item_touch_helper_previous_elevation = 2131230975;
 			
+			public const int itemsListview = 2131231377;
+			
 			public const int ivFormQImage = 2131230976;
 			
 			public const int ivFormQNoteImg = 2131230977;
@@ -482,6 +662,34 @@ namespace SolmeMex.Droid {
 			public const int labeled = 2131230980;
 			
 			public const int largeLabel = 2131230981;
+			
+			public const int lay_datamovement_fuellevel = 2131231378;
+			
+			public const int lay_datamovement_mileage = 2131231379;
+			
+			public const int lay_service = 2131231380;
+			
+			public const int lbl_datamovement_date = 2131231381;
+			
+			public const int lbl_datamovement_identyfier = 2131231382;
+			
+			public const int lbl_datamovement_notes = 2131231383;
+			
+			public const int lbl_movementrow_createdat = 2131231384;
+			
+			public const int lbl_movementrow_identyfier = 2131231385;
+			
+			public const int lbl_movementrow_sitefrom = 2131231386;
+			
+			public const int lbl_movementrow_siteto = 2131231387;
+			
+			public const int lbl_service_description = 2131231388;
+			
+			public const int lbl_service_name = 2131231389;
+			
+			public const int lbl_site_row_id = 2131231390;
+			
+			public const int lbl_site_row_name = 2131231391;
 			
 			public const int left = 2131230982;
 			
@@ -496,6 +704,14 @@ namespace SolmeMex.Droid {
 			public const int linearLayout2 = 2131230987;
 			
 			public const int linearLayout_gridtableLayout = 2131230988;
+			
+			public const int linearLayoutBtnEdit = 2131231392;
+			
+			public const int linearLayoutBtnSave = 2131231393;
+			
+			public const int linearLayoutLeft = 2131231394;
+			
+			public const int linearLayoutRight = 2131231395;
 
 			public const int listMode = 2131230989;
 			
@@ -550,6 +766,8 @@ namespace SolmeMex.Droid {
 			public const int loadingProgressWheel = 2131231014;
 			
 			public const int locationContainer = 2131231015;
+			
+			public const int locationText = 2131231396;
 			
 			public const int lvCodesView = 2131231016;
 			
@@ -641,6 +859,8 @@ namespace SolmeMex.Droid {
 			
 			public const int overlay_image = 2131231058;
 			
+			public const int panel = 2131231397;
+			
 			public const int parallax = 2131231059;
 			
 			public const int parentPanel = 2131231060;
@@ -692,6 +912,8 @@ namespace SolmeMex.Droid {
 			public const int save_non_transition_alpha = 2131231079;
 			
 			public const int save_scale_type = 2131231080;
+			
+			public const int saveButton = 2131231398;
 			
 			public const int scan_view = 2131231081;
 			
@@ -767,6 +989,10 @@ namespace SolmeMex.Droid {
 			
 			public const int snapMargins = 2131231116;
 			
+			public const int sp_datamovement_fuellevel = 2131231399;
+			
+			public const int spAccHolder = 2131231400;
+			
 			public const int spacer = 2131231127;
 			
 			public const int spClients = 2131231117;
@@ -784,6 +1010,8 @@ namespace SolmeMex.Droid {
 			public const int split_action_bar = 2131231128;
 			
 			public const int spLocation = 2131231123;
+			
+			public const int spPartsHolder = 2131231401;
 			
 			public const int spUser = 2131231124;
 			
@@ -843,11 +1071,27 @@ namespace SolmeMex.Droid {
 			
 			public const int TaskCheckNotes = 2131230752;
 			
+			public const int TaskChecks_CaptureFromFront = 2131231402;
+			
+			public const int TaskChecks_GetLocationBtn = 2131231403;
+			
+			public const int TaskChecks_image_grid = 2131231404;
+			
+			public const int TaskChecks_Submit = 2131231405;
+			
+			public const int TaskChecks_Title = 2131231406;
+			
+			public const int TaskChecksFuelMeter = 2131231407;
+			
 			public const int TaskCheckSignature = 2131230753;
+			
+			public const int TaskCheckSignatureLayout = 2131231408;
 			
 			public const int TaskCheckSignatureName = 2131230754;
 			
 			public const int TaskCheckTime = 2131230755;
+			
+			public const int TaskChecMileageLayout = 2131231409;
 			
 			public const int TaskMovementContainer1 = 2131230756;
 			
@@ -858,6 +1102,18 @@ namespace SolmeMex.Droid {
 			public const int text = 2131231146;
 			
 			public const int text2 = 2131231147;
+			
+			public const int textboxNote_btnCancel = 2131231410;
+			
+			public const int textboxNote_btnOk = 2131231411;
+			
+			public const int textboxNote_text = 2131231412;
+			
+			public const int textboxRemark_btnCancel = 2131231413;
+			
+			public const int textboxRemark_btnOk = 2131231414;
+			
+			public const int textboxRemark_text = 2131231415;
 			
 			public const int textGrid = 2131231148;
 			
@@ -893,6 +1149,8 @@ namespace SolmeMex.Droid {
 			
 			public const int title_template = 2131231164;
 			
+			public const int titleId = 2131231416;
+			
 			public const int top = 2131231165;
 			
 			public const int topImage = 2131231166;
@@ -915,9 +1173,29 @@ namespace SolmeMex.Droid {
 			
 			public const int trNotes = 2131231170;
 			
+			public const int tvAddassetitemCode = 2131231417;
+			
+			public const int tvAddassetitemDate = 2131231418;
+			
+			public const int tvAddassetitemTotalImages = 2131231419;
+			
+			public const int tvAddassetitemTotalSignature = 2131231420;
+			
+			public const int tvNote = 2131231421;
+			
+			public const int txt_datamovement_mileage = 2131231422;
+			
+			public const int txt_list = 2131231423;
+			
+			public const int txt_listTitle = 2131231424;
+			
+			public const int txt_note = 2131231425;
+			
 			public const int txtAddNewCarReg = 2131231176;
 			
 			public const int txtAddressTo = 2131231177;
+			
+			public const int txtAddressWoksheet = 2131231426;
 			
 			public const int txtAddressWorksheet = 2131231178;
 			
@@ -929,6 +1207,8 @@ namespace SolmeMex.Droid {
 			
 			public const int txtCarWash = 2131231182;
 			
+			public const int txtCarWashRecord = 2131231427;
+			
 			public const int txtCode = 2131231183;
 			
 			public const int txtCodeDesc = 2131231184;
@@ -938,6 +1218,8 @@ namespace SolmeMex.Droid {
 			public const int txtComment = 2131231186;
 			
 			public const int txtComments = 2131231187;
+			
+			public const int txtContactWorksheet = 2131231428;
 			
 			public const int txtCount = 2131231188;
 			
@@ -954,6 +1236,8 @@ namespace SolmeMex.Droid {
 			public const int txtCustomer = 2131231194;
 			
 			public const int txtCustomerContactWorksheet = 2131231195;
+			
+			public const int txtCustomerSignature = 2131231429;
 			
 			public const int txtCustomerWorksheet = 2131231196;
 			
@@ -987,6 +1271,8 @@ namespace SolmeMex.Droid {
 			
 			public const int txtEditTypeWorksheet = 2131231211;
 			
+			public const int txtEngineerName = 2131231430;
+			
 			public const int txtEngineerNote = 2131231212;
 			
 			public const int txtEquipmentWorksheet = 2131231213;
@@ -994,6 +1280,8 @@ namespace SolmeMex.Droid {
 			public const int txtFinishNotes = 2131231214;
 			
 			public const int txtFinishtimeWorksheet = 2131231215;
+			
+			public const int txtFinishTimeWorksheet = 2131231431;
 			
 			public const int txtFormHeader = 2131231216;
 			
@@ -1029,6 +1317,8 @@ namespace SolmeMex.Droid {
 			
 			public const int txtImages = 2131231230;
 			
+			public const int txtJobTypeWorksheet = 2131231432;
+			
 			public const int txtLabel = 2131231231;
 			
 			public const int txtLabourCreated = 2131231232;
@@ -1053,6 +1343,8 @@ namespace SolmeMex.Droid {
 			
 			public const int txtNextserviceWorksheet = 2131231242;
 			
+			public const int txtNextServiceWorksheet = 2131231433;
+			
 			public const int txtNoLabourFound = 2131231243;
 			
 			public const int txtNote = 2131231245;
@@ -1069,7 +1361,11 @@ namespace SolmeMex.Droid {
 			
 			public const int txtPartNumber = 2131231251;
 			
+			public const int txtPartNumberList = 2131231434;
+			
 			public const int txtPartPrice = 2131231252;
+			
+			public const int txtPartPriceList = 2131231435;
 			
 			public const int txtPartQuantity = 2131231253;
 			
@@ -1091,6 +1387,8 @@ namespace SolmeMex.Droid {
 			
 			public const int txtService = 2131231261;
 			
+			public const int txtServiceName = 2131231436;
+			
 			public const int txtServices = 2131231262;
 			
 			public const int txtSignatureCustomerName = 2131231263;
@@ -1105,6 +1403,8 @@ namespace SolmeMex.Droid {
 			
 			public const int txtStarttimeWorksheet = 2131231268;
 			
+			public const int txtStartTimeWorksheet = 2131231437;
+			
 			public const int txtState = 2131231269;
 			
 			public const int txtStatusReference = 2131231270;
@@ -1114,6 +1414,8 @@ namespace SolmeMex.Droid {
 			public const int txtTaskCheckCarReg = 2131231272;
 			
 			public const int txtTaskCheckReq = 2131231273;
+			
+			public const int txtTaskChecks_fuel = 2131231438;
 			
 			public const int txtTaskContactDetails = 2131231274;
 			
@@ -1136,6 +1438,8 @@ namespace SolmeMex.Droid {
 			public const int txtTopLabel = 2131231283;
 			
 			public const int txtTraveltimeWorksheet = 2131231284;
+			
+			public const int txtTravelTimeWorksheet = 2131231439;
 			
 			public const int txtType = 2131231285;
 			
@@ -1175,7 +1479,13 @@ namespace SolmeMex.Droid {
 			
 			public const int VehicleDetails = 2131230758;
 			
+			public const int vehicleText = 2131231440;
+			
+			public const int vehReg = 2131231441;
+			
 			public const int video = 2131231305;
+			
+			public const int videoView1 = 2131231442;
 			
 			public const int view21 = 2131231306;
 			
@@ -1188,6 +1498,8 @@ namespace SolmeMex.Droid {
 			public const int wide = 2131231310;
 			
 			public const int withText = 2131231311;
+			
+			public const int worksheetPopupCancleBtn = 2131231443;
 			
 			public const int wrap_content = 2131231312;
 			

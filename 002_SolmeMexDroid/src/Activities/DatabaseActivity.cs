@@ -6,7 +6,6 @@ using Android.Content.PM;
 using Android.Widget;
 using Android.OS;
 using SolmeMex.Droid.Helpers;
-using SolmeMex.Droid.Models;
 using SolmeMex.Droid.Repositories;
 using Newtonsoft.Json;
 using static SolmeMex.Droid.Repositories.DatabaseService;

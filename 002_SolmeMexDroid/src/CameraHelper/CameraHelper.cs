@@ -7,12 +7,9 @@ using Android.Views;
 using Android.Widget;
 using Android.OS;
 using Android.Content.Res;
-using Java.Util;
-using Java.Net;
 using Java.IO;
 using Java.Lang;
 using Android.Util;
-using Android.Annotation;
 
 namespace SolmeMex.Droid.CameraHelper
 {

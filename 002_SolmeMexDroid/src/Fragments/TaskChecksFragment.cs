@@ -27,8 +27,6 @@ using SolmeMex.Droid.CameraHelper;
 using SolmeMex.Droid.Helpers;
 using Newtonsoft.Json;
 using static SolmeMex.Droid.Helpers.ModelHelper;
-using static Android.Gms.Maps.Model.CameraPosition;
-using static Android.Support.V7.Widget.RecyclerView;
 using static Android.Views.View;
 using AlertDialog = Android.App.AlertDialog;
 using Task = System.Threading.Tasks.Task;

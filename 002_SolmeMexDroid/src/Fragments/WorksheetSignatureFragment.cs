@@ -4,7 +4,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using SolmeMex.Droid.Helpers;
-using SolmeMex.Droid.Helpers.ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using Xamarin.Controls;
 using System.IO;
 using System.Collections.Generic;

@@ -3,7 +3,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 using SolmeMex.Droid.Repositories;
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using Plugin.Connectivity;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,7 @@ using Android.Content;
 using SolmeMex.Droid.Activities;
 using Plugin.Connectivity;
 using Android.Runtime;
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using static SolmeMex.Droid.Repositories.DatabaseService;
 using Acr.UserDialogs;
 using Android.App;

@@ -6,7 +6,7 @@ using Android.Widget;
 using Android.App;
 using Android.Graphics;
 using SolmeMex.Droid;
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using System.Net.Http;
 using System.Net;
 

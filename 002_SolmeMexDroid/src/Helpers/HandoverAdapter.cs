@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using Environment = Android.OS.Environment;
 using Uri = Android.Net.Uri;
 using SolmeMex.Droid.Activities;
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 
 namespace SolmeMex.Droid.Helpers
 {

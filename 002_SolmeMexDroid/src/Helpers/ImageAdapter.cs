@@ -3,13 +3,12 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Support.V4.View;
 using Android.Views;
-using Android.Support.V4.App;
 using Android.Widget;
 using System;
 using System.Collections.Generic;
 using System.Net;
 using Java.Lang;
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 
 namespace SolmeMex.Droid.Helpers
 {

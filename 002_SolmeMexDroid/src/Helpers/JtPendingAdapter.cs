@@ -4,7 +4,7 @@ using Android.Graphics;
 using Android.Views;
 using Android.Widget;
 using SolmeMex.Droid.Activities.JobTracker;
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using System;
 using System.Collections.Generic;
 

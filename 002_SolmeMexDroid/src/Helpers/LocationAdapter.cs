@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using Java.Interop;
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 
 namespace SolmeMex.Droid.Helpers
 {

@@ -9,7 +9,7 @@ using Android.Widget;
 using SolmeMex.Droid.Activities;
 using SolmeMex.Droid.Repositories;
 using Java.Lang;
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

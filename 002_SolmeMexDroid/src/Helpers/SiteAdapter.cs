@@ -1,4 +1,4 @@
-using ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;

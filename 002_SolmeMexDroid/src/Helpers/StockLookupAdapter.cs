@@ -8,10 +8,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using SolmeMex.Droid.Activities;
-using SolmeMex.Droid.Assets;
-using ModelHelper;
-using RestSharp;
-using Plugin.CurrentActivity;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using Android.Webkit;
 
 namespace SolmeMex.Droid.Helpers

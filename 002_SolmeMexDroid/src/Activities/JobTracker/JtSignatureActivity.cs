@@ -10,7 +10,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using SolmeMex.Droid.Helpers;
-using SolmeMex.Droid.Helpers.ModelHelper;
+using static SolmeMex.Droid.Helpers.ModelHelper;
 using Xamarin.Controls;
 
 namespace SolmeMex.Droid.Activities.JobTracker

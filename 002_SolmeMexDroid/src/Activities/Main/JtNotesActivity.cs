@@ -1,9 +1,7 @@
-using Android.Animation;
 using Android.App;
 using Android.OS;
 using Android.Text.Method;
 using Android.Text;
-using Android.Views.Animations;
 using Android.Widget;
 
 using SolmeMex.Droid.Helpers;

@@ -1,0 +1,14 @@
+using Android.App;
+using Android.OS;
+
+namespace SolmeMex.Droid.Activities
+{
+    [Activity(Label = "HandoverActivity", Theme = "@style/Theme.AppTheme", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
+    public class HandoverActivity : CustomActivity
+    {
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+        }
+    }
+}

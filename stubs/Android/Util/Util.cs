@@ -1,0 +1,22 @@
+// Stand-in for Android.Util (Mono.Android): Log, whose lines ("D/tag: message") go to stderr as logcat's would,
+// and the units of TextView.SetTextSize.
+using System;
+
+namespace Android.Util
+{
+    public static class Log
+    {
+        static int Write(char level, string tag, string msg)
+        {
+            var line = level + "/" + tag + ": " + msg;
+            Console.Error.WriteLine(line);
+            return line.Length;
+        }
+        public static int Debug(string tag, string msg) => Write('D', tag, msg);
+        public static int Info(string tag, string msg) => Write('I', tag, msg);
+        public static int Warn(string tag, string msg) => Write('W', tag, msg);
+        public static int Error(string tag, string msg) => Write('E', tag, msg);
+    }
+
+    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+}

@@ -1,0 +1,78 @@
+// Stand-in for Plugin.Permissions: a permission group is granted when the device's CheckSelfPermission grants each of its
+// Android permissions (the device grants what the manifest lists); requesting answers the same without a dialog.
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Android.Headless;
+
+namespace Plugin.Permissions.Abstractions
+{
+    public enum Permission { Unknown, Calendar, Camera, Contacts, Location, Microphone, Phone, Photos, Reminders, Sensors, Sms, Storage, Speech, LocationAlways, LocationWhenInUse, MediaLibrary }
+    public enum PermissionStatus { Denied, Disabled, Granted, Restricted, Unknown }
+
+    public interface IPermissions
+    {
+        Task<bool> ShouldShowRequestPermissionRationaleAsync(Permission permission);
+        Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission);
+        Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions);
+    }
+}
+
+namespace Plugin.Permissions
+{
+    using Plugin.Permissions.Abstractions;
+
+    public static class CrossPermissions
+    {
+        public static IPermissions Current => PermissionsImplementation.Current;
+    }
+
+    public class PermissionsImplementation : IPermissions
+    {
+        public static PermissionsImplementation Current { get; } = new PermissionsImplementation();
+
+        static string[] Names(Permission permission)
+        {
+            switch (permission)
+            {
+                case Permission.Calendar: return new[] { "android.permission.READ_CALENDAR", "android.permission.WRITE_CALENDAR" };
+                case Permission.Camera: return new[] { "android.permission.CAMERA" };
+                case Permission.Contacts: return new[] { "android.permission.READ_CONTACTS", "android.permission.WRITE_CONTACTS" };
+                case Permission.Location:
+                case Permission.LocationAlways:
+                case Permission.LocationWhenInUse: return new[] { "android.permission.ACCESS_COARSE_LOCATION", "android.permission.ACCESS_FINE_LOCATION" };
+                case Permission.Microphone: return new[] { "android.permission.RECORD_AUDIO" };
+                case Permission.Phone: return new[] { "android.permission.READ_PHONE_STATE", "android.permission.CALL_PHONE" };
+                case Permission.Sensors: return new[] { "android.permission.BODY_SENSORS" };
+                case Permission.Sms: return new[] { "android.permission.SEND_SMS", "android.permission.READ_SMS" };
+                case Permission.Storage:
+                case Permission.Photos:
+                case Permission.MediaLibrary: return new[] { "android.permission.READ_EXTERNAL_STORAGE", "android.permission.WRITE_EXTERNAL_STORAGE" };
+                case Permission.Speech: return new[] { "android.permission.RECORD_AUDIO" };
+                default: return new string[0];
+            }
+        }
+
+        static PermissionStatus Status(Permission permission)
+        {
+            var context = Device.AppContext;
+            var names = Names(permission);
+            if (context == null || names.Length == 0) return PermissionStatus.Unknown;
+            foreach (var name in names)
+                if (context.CheckSelfPermission(name) != Android.Content.PM.Permission.Granted) return PermissionStatus.Denied;
+            return PermissionStatus.Granted;
+        }
+
+        public Task<bool> ShouldShowRequestPermissionRationaleAsync(Permission permission) => Task.FromResult(false);
+
+        public Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission) => Task.FromResult(Status(permission));
+
+        public Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions)
+        {
+            var results = new Dictionary<Permission, PermissionStatus>();
+            foreach (var permission in permissions) results[permission] = Status(permission);
+            return Task.FromResult(results);
+        }
+
+        public void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
+    }
+}
