@@ -1509,6 +1509,12 @@ namespace SolmeMex.Droid {
 			
 			private Id() {
 			}
+			
+			public const int txtCompletedAt = 2131232128;
+			
+			public const int txtNameCustomerStart = 2131232129;
+			
+			public const int txtNameCustomerFinish = 2131232130;
 		}
 		
 		public partial class Integer {

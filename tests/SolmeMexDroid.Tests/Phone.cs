@@ -57,6 +57,9 @@ namespace SolmeMexDroid.Tests
 
         public void Dispose() => Stop(_api);
 
+        // Stops the API stand-in (the device then cannot reach it).
+        public void StopApi() => Stop(_api);
+
         // Runs the app on the device with these console commands; answers what the console printed.
         public string Run(params string[] commands)
         {
