@@ -10,7 +10,7 @@ using Android.Views;
 
 namespace Android.App
 {
-    public enum Result { Canceled = 0, FirstUser = 1, Ok = -1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
@@ -71,13 +71,10 @@ namespace Android.App
         public virtual void OnBackPressed() => Finish();
 
         public void SetContentView(int layoutResID) => ContentView = LayoutInflater.Inflate(layoutResID, null);
-        public void SetContentView(View view) => ContentView = view;
         public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
         public void RunOnUiThread(Action action) => Device.RunOnUi(action);
         public void StartActivityForResult(Intent intent, int requestCode) => Device.Launch(intent, requestCode, this);
-        public void RequestPermissions(string[] permissions, int requestCode) => Device.RequestPermissions(this, permissions, requestCode);
-        public void SetResult(Result resultCode) => SetResult(resultCode, null);
-        public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
+        public void SetResult(Result resultCode, Intent data = null) { ResultCode = resultCode; ResultData = data; }
         public void Finish() => Device.Finish(this);
 
         internal void Create() => OnCreate(null);

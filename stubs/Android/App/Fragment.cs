@@ -32,8 +32,7 @@ namespace Android.App
         public bool ShouldShowRequestPermissionRationale(string permission) => Device.Denied.Contains(permission);
 
         // The class name is the full CLR name (Java.Lang.Class.FromType(t).Name).
-        public static Fragment Instantiate(Context context, string fname) => Instantiate(context, fname, null);
-        public static Fragment Instantiate(Context context, string fname, Bundle args)
+        public static Fragment Instantiate(Context context, string fname, Bundle args = null)
         {
             var type = Device.App.GetType(fname) ?? Type.GetType(fname);
             if (type == null || !typeof(Fragment).IsAssignableFrom(type)) throw new ArgumentException("Unable to instantiate fragment " + fname);

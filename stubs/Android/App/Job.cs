@@ -8,23 +8,22 @@ using Android.Headless;
 
 namespace Android.App.Job
 {
-    public enum NetworkType { None = 0, Any = 1 }
+    public enum NetworkType { Any = 1 }
 
     public class JobInfo : Java.Lang.Object
     {
-        JobInfo(int id, ComponentName service, NetworkType network) { Id = id; Service = service; NetworkType = network; }
+        JobInfo(int id, ComponentName service) { Id = id; Service = service; }
         public int Id { get; }
         public ComponentName Service { get; }
-        public NetworkType NetworkType { get; }
 
         public class Builder : Java.Lang.Object
         {
             readonly int id;
             readonly ComponentName service;
-            NetworkType network;
             public Builder(int jobId, ComponentName jobService) { id = jobId; service = jobService; }
-            public Builder SetRequiredNetworkType(NetworkType networkType) { network = networkType; return this; }
-            public JobInfo Build() => new JobInfo(id, service, network);
+            // The job runs at once: the device's network is the machine's.
+            public Builder SetRequiredNetworkType(NetworkType networkType) => this;
+            public JobInfo Build() => new JobInfo(id, service);
         }
     }
 
@@ -32,7 +31,6 @@ namespace Android.App.Job
     {
         internal JobParameters(JobInfo job) { Job = job; }
         internal JobInfo Job { get; }
-        public int JobId => Job.Id;
     }
 
     public abstract class JobService : Service
@@ -44,7 +42,6 @@ namespace Android.App.Job
 
     public class JobScheduler : Java.Lang.Object
     {
-        public const int ResultSuccess = 1;
         readonly List<JobInfo> pending = new List<JobInfo>();
         readonly List<JobParameters> running = new List<JobParameters>();
         internal JobScheduler() { }
@@ -69,7 +66,7 @@ namespace Android.App.Job
                 try { more = service.OnStartJob(p); }
                 finally { if (!more) Finished(p, false); }
             });
-            return ResultSuccess;
+            return 1; // RESULT_SUCCESS
         }
 
         internal void Finished(JobParameters p, bool reschedule)

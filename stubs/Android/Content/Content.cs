@@ -22,7 +22,6 @@ namespace Android.Content
         public const string InputMethodService = "input_method";
         public const string JobSchedulerService = "jobscheduler";
 
-        public Context ApplicationContext => Device.AppContext;
         public string PackageName => Device.Package;
         public PackageManager PackageManager { get; } = new PackageManager();
         public Resources Resources { get; } = new Resources();

@@ -9,7 +9,6 @@ namespace Android.Content.PM
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; internal set; }
         public string VersionName { get; internal set; }
     }
 
@@ -18,7 +17,7 @@ namespace Android.Content.PM
         public PackageInfo GetPackageInfo(string packageName, int flags)
         {
             if (packageName != Device.Package) throw new NameNotFoundException(packageName);
-            return new PackageInfo { PackageName = Device.Package, VersionName = Device.VersionName };
+            return new PackageInfo { VersionName = Device.VersionName };
         }
 
         public class NameNotFoundException : System.Exception

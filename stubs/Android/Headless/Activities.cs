@@ -101,14 +101,13 @@ namespace Android.Headless
         }
 
         // No dialog: the device grants what the manifest's uses-permission lists and denies the rest.
-        internal static void RequestPermissions(Java.Lang.Object target, string[] permissions, int requestCode)
+        internal static void RequestPermissions(Fragment target, string[] permissions, int requestCode)
         {
             Post(() =>
             {
                 var results = permissions.Select(p => Permissions.Contains(p) ? Permission.Granted : Permission.Denied).ToArray();
                 foreach (var p in permissions.Where(p => !Permissions.Contains(p))) Denied.Add(p);
-                if (target is Activity a) a.OnRequestPermissionsResult(requestCode, permissions, results);
-                else ((Fragment)target).OnRequestPermissionsResult(requestCode, permissions, results);
+                target.OnRequestPermissionsResult(requestCode, permissions, results);
             });
         }
 

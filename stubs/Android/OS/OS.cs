@@ -1,4 +1,4 @@
-// Stand-in for Android.OS (Mono.Android): Bundle, the main Looper with its Handler, Environment's public folders, IParcelable, Build.
+// Stand-in for Android.OS (Mono.Android): Bundle, the main Looper with its Handler, Environment's public folders, IParcelable.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,16 +43,6 @@ namespace Android.OS
             var path = Path.Combine(Device.DataDir, "files", type);
             Directory.CreateDirectory(path);
             return new Java.IO.File(path);
-        }
-    }
-
-    public enum BuildVersionCodes { M = 23, N = 24, O = 26, P = 28 }
-
-    public static class Build
-    {
-        public static class VERSION
-        {
-            public static BuildVersionCodes SdkInt => BuildVersionCodes.P;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Android.Support.Design.Widget
 
     public sealed class Snackbar : Java.Lang.Object, IOverlay
     {
-        public const int LengthIndefinite = -2, LengthShort = -1, LengthLong = 0;
+        public const int LengthIndefinite = -2;
         readonly View view;
         readonly string text;
         string action;
