@@ -56,7 +56,7 @@ namespace SolmeMex.Droid.Activities
             btnBack.Click += (a, c) =>
             {
                 Finish();
-                StartActivity(typeof(StockImagesActivity));
+                StartActivity(new Intent(this, typeof(StockImagesActivity)).PutExtras(Intent));
             };
            
 

@@ -85,6 +85,7 @@ namespace Android.Content
         public Intent PutExtra(string name, string value) { Extras.Map[name] = value; return this; }
         public Intent PutExtra(string name, int value) { Extras.Map[name] = value; return this; }
         public Intent PutExtra(string name, IParcelable value) { Extras.Map[name] = value; return this; }
+        public Intent PutExtras(Intent src) { foreach (var e in src.Extras.Map) Extras.Map[e.Key] = e.Value; return this; }
         public string GetStringExtra(string name) => Extras.GetString(name);
         public int GetIntExtra(string name, int defaultValue) => Extras.Map.TryGetValue(name, out var v) && v is int i ? i : defaultValue;
     }
