@@ -329,8 +329,7 @@ namespace SolmeMex.Droid.Fragments
                 foreach (var item in imageItem)
                 {
 
-                    var StorageAccount = new Microsoft.WindowsAzure.Storage.CloudStorageAccount(
-                    new Microsoft.WindowsAzure.Storage.Auth.StorageCredentials("YOUR_STORAGE_ACCOUNT_NAME", "YOUR_STORAGE_ACCOUNT_KEY"), true);
+                    var StorageAccount = Microsoft.WindowsAzure.Storage.CloudStorageAccount.Parse(SolmeMex.Droid.Constants.AppSettings.StorageConnectionString);
                     var blobClient = StorageAccount.CreateCloudBlobClient();
                     var policy = new Microsoft.WindowsAzure.Storage.SharedAccessAccountPolicy
                     {
