@@ -1509,6 +1509,8 @@ namespace SolmeMex.Droid {
 			
 			private Id() {
 			}
+			
+			public const int btnCarWashHistory = 2131231872;
 		}
 		
 		public partial class Integer {

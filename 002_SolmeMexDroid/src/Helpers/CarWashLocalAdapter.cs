@@ -286,7 +286,8 @@ namespace SolmeMex.Droid.Helpers
                                     Toast.MakeText(mContext, "Entry has been removed", ToastLength.Short).Show();
                                 });
 
-                                alertCpl.Dispose();
+                                ((Activity)mContext).StartActivity(typeof(CarWashActivity));
+                                ((Activity)mContext).Finish();
                             }
 
                         }

@@ -15,8 +15,8 @@ namespace Android.Headless
         static readonly List<IOverlay> overlays = new List<IOverlay>();
         static readonly List<string> toasts = new List<string>();
 
-        // Shown overlays, bottom first.
-        public static IReadOnlyList<IOverlay> Overlays { get { lock (overlays) return overlays.ToArray(); } }
+        // Shown overlays, bottom first; a dialog shows only while its activity is the top one (as its window does).
+        public static IReadOnlyList<IOverlay> Overlays { get { var top = Top; lock (overlays) return overlays.Where(o => !(o is Android.App.Dialog d && d.Context is Android.App.Activity a && a != top)).ToArray(); } }
         public static IReadOnlyList<string> Toasts { get { lock (toasts) return toasts.ToArray(); } }
 
         public static void Show(IOverlay overlay)
