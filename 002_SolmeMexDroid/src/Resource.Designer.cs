@@ -1515,6 +1515,7 @@ namespace SolmeMex.Droid {
 			public const int txtNameCustomerStart = 2131232129;
 			
 			public const int txtNameCustomerFinish = 2131232130;
+			public const int btnCarWashHistory = 2131231872;
 		}
 		
 		public partial class Integer {
