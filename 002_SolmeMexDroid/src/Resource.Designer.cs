@@ -1509,6 +1509,10 @@ namespace SolmeMex.Droid {
 			
 			private Id() {
 			}
+			
+			public const int btnAudit = 2131231808;
+			
+			public const int lvAudit = 2131231809;
 		}
 		
 		public partial class Integer {
