@@ -1516,6 +1516,9 @@ namespace SolmeMex.Droid {
 			
 			public const int txtNameCustomerFinish = 2131232130;
 			public const int btnCarWashHistory = 2131231872;
+			public const int btnAudit = 2131231808;
+			
+			public const int lvAudit = 2131231809;
 		}
 		
 		public partial class Integer {
