@@ -13,17 +13,20 @@ namespace SolmeMexDroid.Tests
     {
         private readonly string _home = Directory.CreateTempSubdirectory("solmemex-db").FullName;
         private readonly string _oldHome = Environment.GetEnvironmentVariable("HOME");
+        private readonly string _oldDocuments = Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR");
         private readonly DatabaseService _db;
 
         public DatabaseServiceTests()
         {
             Environment.SetEnvironmentVariable("HOME", _home);
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", _home);
             _db = new DatabaseService();
         }
 
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("HOME", _oldHome);
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", _oldDocuments);
         }
 
         [Fact]

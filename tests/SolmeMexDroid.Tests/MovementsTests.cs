@@ -88,7 +88,7 @@ namespace SolmeMexDroid.Tests
             Assert.Contains("\"MV22 BBB\"", photos);
             Assert.DoesNotContain("alert:", photos);
             Assert.Contains("toast: Please take a photo", After(t, "tap btnUploadMovementsImages", 0));
-            Assert.Contains("1: FrameLayout", Phone.After(t, "tap btnAddImage"));
+            Assert.Contains("1: LinearLayout", Phone.After(t, "tap btnAddImage"));
             var done = Phone.After(t, "tap btnUploadMovementsImages");
             Assert.Contains("[MainMenuActivity]", done);
             Assert.Contains("toast: Images uploaded", done);
