@@ -360,7 +360,7 @@ namespace SolmeMex.Droid.Fragments
                 int inv = 0;
                 foreach (var item in imageItem)
                 {
-                    var account = new CloudStorageAccount(new StorageCredentials("<storage-account>", "<storage-key>"), true);
+                    var account = CloudStorageAccount.Parse(AppSettings.StorageConnectionString);
                     var blobClient = account.CreateCloudBlobClient();
                     var policy = new SharedAccessAccountPolicy()
                     {

@@ -81,6 +81,8 @@ namespace Android.Headless
                 if (activity.Caller != null) Deliver(activity.Caller, activity.RequestCode, activity.ResultCode, activity.ResultData);
                 SyncTop();
                 activity.Destroy();
+                // As Android removes a finished activity's leaked windows: its dialogs go with it.
+                foreach (var o in Overlays) if (o is Dialog d && d.Context == activity) Dismiss(o);
             });
         }
 
