@@ -165,22 +165,6 @@ namespace Acr.UserDialogs
             old?.Dispose();
         }
 
-        public IDisposable Alert(string message, string title = null, string okText = null) =>
-            new DialogOverlay(Line("alert", title, message)).Button(okText ?? "Ok", () => { }).Open();
-
-        public Task AlertAsync(string message, string title = null, string okText = null, CancellationToken? cancelToken = null) =>
-            Await<bool>(done => new DialogOverlay(Line("alert", title, message)).Button(okText ?? "Ok", () => done(true)).Open(), cancelToken);
-
-        public Task<bool> ConfirmAsync(string message, string title = null, string okText = null, string cancelText = null, CancellationToken? cancelToken = null) =>
-            Await<bool>(done => new DialogOverlay(Line("confirm", title, message))
-                .Button(okText ?? "Ok", () => done(true)).Button(cancelText ?? "Cancel", () => done(false)).Open(), cancelToken);
-
-        public IDisposable Toast(string title, TimeSpan? dismissTimer = null)
-        {
-            Device.RunOnUi(() => Android.Widget.Toast.MakeText(Device.Top, title, Android.Widget.ToastLength.Short).Show());
-            return new Shown();
-        }
-
         public IDisposable DatePrompt(DatePromptConfig config)
         {
             var selected = (config.SelectedDate ?? DateTime.Now).Date;

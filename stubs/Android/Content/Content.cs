@@ -38,11 +38,6 @@ namespace Android.Content
             return null;
         }
 
-        public void UnregisterReceiver(BroadcastReceiver receiver)
-        {
-            lock (Device.Receivers) Device.Receivers.RemoveAll(r => r.Key == receiver);
-        }
-
         // Registered receivers with the action, then the manifest's ([BroadcastReceiver] with an [IntentFilter] naming it).
         public void SendBroadcast(Intent intent)
         {
