@@ -5,7 +5,7 @@ using System.Net.NetworkInformation;
 
 namespace Plugin.Connectivity.Abstractions
 {
-    public enum ConnectionType { Cellular, WiFi, Desktop, Wimax, Other, Bluetooth }
+    public enum ConnectionType { Cellular, WiFi, Desktop, Other }
 
     public interface IConnectivity
     {

@@ -11,21 +11,15 @@ namespace Plugin.Geolocator.Abstractions
     {
         public Position() { }
         public Position(double latitude, double longitude) { Latitude = latitude; Longitude = longitude; }
-        public DateTimeOffset Timestamp { get; set; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
-        public double Altitude { get; set; }
-        public double Accuracy { get; set; }
-        public double Speed { get; set; }
-        public double Heading { get; set; }
     }
 
-    public enum GeolocationError { PositionUnavailable, Unauthorized }
+    public enum GeolocationError { PositionUnavailable }
 
     public class GeolocationException : Exception
     {
-        public GeolocationException(GeolocationError error) : base("A geolocation error occured: " + error) { Error = error; }
-        public GeolocationError Error { get; }
+        public GeolocationException(GeolocationError error) : base("A geolocation error occured: " + error) { }
     }
 
     public interface IGeolocator
@@ -57,7 +51,7 @@ namespace Plugin.Geolocator
         {
             var fix = Device.GpsFix;
             if (fix == null) return null;
-            return new Position(fix.Value.Latitude, fix.Value.Longitude) { Timestamp = DateTimeOffset.Now, Accuracy = Math.Min(DesiredAccuracy, 10) };
+            return new Position(fix.Value.Latitude, fix.Value.Longitude);
         }
 
         public Task<Position> GetLastKnownLocationAsync() => Task.FromResult(Fix());

@@ -1,4 +1,4 @@
-// Stand-in for Felipecsl.GifImageViewLibrary: an ImageView that keeps its GIF bytes and shows the first frame while animating.
+// Stand-in for Felipecsl.GifImageViewLibrary: an ImageView that shows the first frame of its GIF bytes.
 using Android.Content;
 using Android.Graphics;
 using Android.Widget;
@@ -9,16 +9,11 @@ namespace Felipecsl.GifImageViewLibrary
     {
         public GifImageView(Context context) : base(context) { }
 
-        public byte[] Bytes { get; private set; }
-        public bool IsAnimating { get; private set; }
-
         public void SetBytes(byte[] bytes)
         {
-            Bytes = bytes;
             SetImageBitmap(bytes == null ? null : BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length));
         }
 
-        public void StartAnimation() => IsAnimating = Bytes != null;
-        public void StopAnimation() => IsAnimating = false;
+        public void StartAnimation() { }
     }
 }

@@ -6,12 +6,11 @@ using Android.Headless;
 
 namespace Plugin.Permissions.Abstractions
 {
-    public enum Permission { Unknown, Calendar, Camera, Contacts, Location, Microphone, Phone, Photos, Reminders, Sensors, Sms, Storage, Speech, LocationAlways, LocationWhenInUse, MediaLibrary }
-    public enum PermissionStatus { Denied, Disabled, Granted, Restricted, Unknown }
+    public enum Permission { Camera, Storage }
+    public enum PermissionStatus { Denied, Granted, Unknown }
 
     public interface IPermissions
     {
-        Task<bool> ShouldShowRequestPermissionRationaleAsync(Permission permission);
         Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission);
         Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions);
     }
@@ -34,20 +33,8 @@ namespace Plugin.Permissions
         {
             switch (permission)
             {
-                case Permission.Calendar: return new[] { "android.permission.READ_CALENDAR", "android.permission.WRITE_CALENDAR" };
                 case Permission.Camera: return new[] { "android.permission.CAMERA" };
-                case Permission.Contacts: return new[] { "android.permission.READ_CONTACTS", "android.permission.WRITE_CONTACTS" };
-                case Permission.Location:
-                case Permission.LocationAlways:
-                case Permission.LocationWhenInUse: return new[] { "android.permission.ACCESS_COARSE_LOCATION", "android.permission.ACCESS_FINE_LOCATION" };
-                case Permission.Microphone: return new[] { "android.permission.RECORD_AUDIO" };
-                case Permission.Phone: return new[] { "android.permission.READ_PHONE_STATE", "android.permission.CALL_PHONE" };
-                case Permission.Sensors: return new[] { "android.permission.BODY_SENSORS" };
-                case Permission.Sms: return new[] { "android.permission.SEND_SMS", "android.permission.READ_SMS" };
-                case Permission.Storage:
-                case Permission.Photos:
-                case Permission.MediaLibrary: return new[] { "android.permission.READ_EXTERNAL_STORAGE", "android.permission.WRITE_EXTERNAL_STORAGE" };
-                case Permission.Speech: return new[] { "android.permission.RECORD_AUDIO" };
+                case Permission.Storage: return new[] { "android.permission.READ_EXTERNAL_STORAGE", "android.permission.WRITE_EXTERNAL_STORAGE" };
                 default: return new string[0];
             }
         }
@@ -61,8 +48,6 @@ namespace Plugin.Permissions
                 if (context.CheckSelfPermission(name) != Android.Content.PM.Permission.Granted) return PermissionStatus.Denied;
             return PermissionStatus.Granted;
         }
-
-        public Task<bool> ShouldShowRequestPermissionRationaleAsync(Permission permission) => Task.FromResult(false);
 
         public Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission) => Task.FromResult(Status(permission));
 

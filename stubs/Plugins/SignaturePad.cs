@@ -22,11 +22,7 @@ namespace Xamarin.Controls
         public SignaturePadView(Context context) : base(context) { }
 
         public bool IsBlank => strokes.Count == 0;
-        public Color StrokeColor { get; set; } = Color.Black;
         public float StrokeWidth { get; set; } = 2f;
-        public Color BackgroundColor { get; set; } = Color.White;
-
-        public void Clear() => strokes.Clear();
 
         public void DrawStroke()
         {

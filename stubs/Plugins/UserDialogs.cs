@@ -9,8 +9,8 @@ using Android.Headless;
 
 namespace Acr.UserDialogs
 {
-    public enum MaskType { Black, Clear, Gradient, None }
-    public enum InputType { Default, EmailAddress, Name, Number, DecimalNumber, Password, NumericPassword, Phone, Url }
+    public enum MaskType { }
+    public enum InputType { Name }
 
     public abstract class AbstractStandardDialogResult<T>
     {
@@ -22,19 +22,16 @@ namespace Acr.UserDialogs
     public class DatePromptResult : AbstractStandardDialogResult<DateTime>
     {
         public DatePromptResult(bool ok, DateTime date) : base(ok, date) { }
-        public DateTime SelectedDate => Value;
     }
 
     public class TimePromptResult : AbstractStandardDialogResult<TimeSpan>
     {
         public TimePromptResult(bool ok, TimeSpan time) : base(ok, time) { }
-        public TimeSpan SelectedTime => Value;
     }
 
     public class PromptResult : AbstractStandardDialogResult<string>
     {
         public PromptResult(bool ok, string text) : base(ok, text) { }
-        public string Text => Value;
     }
 
     public class DatePromptConfig
@@ -45,7 +42,6 @@ namespace Acr.UserDialogs
         public bool IsCancellable { get; set; } = true;
         public DateTime? SelectedDate { get; set; }
         public DateTime? MinimumDate { get; set; }
-        public DateTime? MaximumDate { get; set; }
         public Action<DatePromptResult> OnAction { get; set; }
     }
 
@@ -57,20 +53,15 @@ namespace Acr.UserDialogs
         public bool IsCancellable { get; set; } = true;
         public TimeSpan? SelectedTime { get; set; }
         public bool? Use24HourClock { get; set; }
-        public int MinuteInterval { get; set; } = 1;
         public Action<TimePromptResult> OnAction { get; set; }
     }
 
     public class PromptConfig
     {
         public string Title { get; set; }
-        public string Message { get; set; }
         public string OkText { get; set; } = "Ok";
         public string CancelText { get; set; } = "Cancel";
         public bool IsCancellable { get; set; } = true;
-        public string Text { get; set; }
-        public string Placeholder { get; set; }
-        public int? MaxLength { get; set; }
         public InputType InputType { get; set; }
         public Action<PromptResult> OnAction { get; set; }
     }
@@ -79,7 +70,6 @@ namespace Acr.UserDialogs
     {
         public static UserDialogsImpl Instance { get; } = new UserDialogsImpl();
         public static void Init(Activity activity) { }
-        public static void Init(Func<Activity> topActivityFunc) { }
     }
 
     // One dialog on the device's screen. A tap or an answer dismisses it, then runs its action on the UI thread.
@@ -123,9 +113,6 @@ namespace Acr.UserDialogs
 
         public void Dispose() => Close();
     }
-
-    // A toast goes by itself: disposing it does nothing.
-    internal sealed class Shown : IDisposable { public void Dispose() { } }
 
     public class UserDialogsImpl
     {
@@ -174,7 +161,6 @@ namespace Acr.UserDialogs
                 if (IsCancel(text)) return config.IsCancellable ? () => done(false, selected) : (Action)null;
                 if (!DateTime.TryParseExact(text, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date)) return null;
                 if (config.MinimumDate.HasValue && date < config.MinimumDate.Value.Date) return null;
-                if (config.MaximumDate.HasValue && date > config.MaximumDate.Value.Date) return null;
                 return () => done(true, date);
             });
             dialog.Button(config.OkText, () => done(true, selected));
@@ -207,12 +193,11 @@ namespace Acr.UserDialogs
 
         public IDisposable Prompt(PromptConfig config)
         {
-            var initial = config.Text ?? "";
+            var initial = "";
             Action<bool, string> done = (ok, text) => config.OnAction?.Invoke(new PromptResult(ok, text));
-            var dialog = new DialogOverlay(Line("prompt", config.Title, config.Message, config.Placeholder), text =>
+            var dialog = new DialogOverlay(Line("prompt", config.Title), text =>
             {
                 if (IsCancel(text)) return config.IsCancellable ? () => done(false, initial) : (Action)null;
-                if (config.MaxLength.HasValue && text.Length > config.MaxLength.Value) text = text.Substring(0, config.MaxLength.Value);
                 return () => done(true, text);
             });
             dialog.Button(config.OkText, () => done(true, initial));

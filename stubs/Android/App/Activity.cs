@@ -74,7 +74,6 @@ namespace Android.App
         public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
         public void RunOnUiThread(Action action) => Device.RunOnUi(action);
         public void StartActivityForResult(Intent intent, int requestCode) => Device.Launch(intent, requestCode, this);
-        public void SetResult(Result resultCode, Intent data = null) { ResultCode = resultCode; ResultData = data; }
         public void Finish() => Device.Finish(this);
 
         internal void Create() => OnCreate(null);

@@ -13,8 +13,7 @@ namespace Android.Graphics
         SKBitmap pixels;
         readonly int width, height;
 
-        public enum CompressFormat { Jpeg, Png, Webp }
-        public enum Config { Argb8888, Rgb565, Alpha8 }
+        public enum CompressFormat { Jpeg, Png }
 
         // The stand-in's own: wraps (and owns) SkiaSharp pixels, for the other stand-ins that draw.
         public Bitmap(SKBitmap pixels) { this.pixels = pixels; width = pixels.Width; height = pixels.Height; }
@@ -22,7 +21,6 @@ namespace Android.Graphics
 
         public int Width => width;
         public int Height => height;
-        public bool IsRecycled => pixels == null;
 
         public void Recycle()
         {
@@ -34,7 +32,7 @@ namespace Android.Graphics
         {
             if (pixels == null) throw new InvalidOperationException("Can't compress a recycled bitmap");
             if (quality < 0 || quality > 100) throw new ArgumentException("quality must be 0..100");
-            var f = format == CompressFormat.Png ? SKEncodedImageFormat.Png : format == CompressFormat.Webp ? SKEncodedImageFormat.Webp : SKEncodedImageFormat.Jpeg;
+            var f = format == CompressFormat.Png ? SKEncodedImageFormat.Png : SKEncodedImageFormat.Jpeg;
             using (var image = SKImage.FromBitmap(pixels))
             using (var data = image.Encode(f, quality))
             {
@@ -42,15 +40,6 @@ namespace Android.Graphics
                 data.SaveTo(stream);
                 return true;
             }
-        }
-
-        public Task<bool> CompressAsync(CompressFormat format, int quality, Stream stream) => Task.Run(() => Compress(format, quality, stream));
-
-        public static Bitmap CreateBitmap(int width, int height, Config config)
-        {
-            var b = new SKBitmap(new SKImageInfo(width, height, config == Config.Alpha8 ? SKColorType.Alpha8 : config == Config.Rgb565 ? SKColorType.Rgb565 : SKColorType.Rgba8888, SKAlphaType.Premul));
-            b.Erase(SKColors.Transparent);
-            return new Bitmap(b);
         }
 
         // The (x, y, width, height) part of source, transformed by m; the result is the bounds of the transformed part.
@@ -94,7 +83,6 @@ namespace Android.Graphics
             public bool InPurgeable { get; set; }
             public int OutWidth { get; set; }
             public int OutHeight { get; set; }
-            public string OutMimeType { get; set; }
         }
 
         public static Bitmap DecodeFile(string pathName) => DecodeFile(pathName, null);
@@ -108,7 +96,6 @@ namespace Android.Graphics
             return Decode(data, opts);
         }
 
-        public static Task<Bitmap> DecodeFileAsync(string pathName) => Task.Run(() => DecodeFile(pathName, null));
         public static Task<Bitmap> DecodeFileAsync(string pathName, Options opts) => Task.Run(() => DecodeFile(pathName, opts));
 
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => DecodeByteArray(data, offset, length, null);
@@ -122,31 +109,9 @@ namespace Android.Graphics
             return Decode(part, opts);
         }
 
-        public static Bitmap DecodeStream(Stream stream)
-        {
-            using (var ms = new MemoryStream())
-            {
-                stream.CopyTo(ms);
-                return Decode(ms.ToArray(), null);
-            }
-        }
-
-        // A drawable of the app (Resources/drawable/<name>.png in its assembly); an unknown id throws NotFoundException.
-        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id) => DecodeResource(res, id, null);
-
-        public static Bitmap DecodeResource(Android.Content.Res.Resources res, int id, Options opts)
-        {
-            using (var s = res.OpenRawResource(id))
-            using (var ms = new MemoryStream())
-            {
-                s.CopyTo(ms);
-                return Decode(ms.ToArray(), opts);
-            }
-        }
-
         static Bitmap Decode(byte[] data, Options opts)
         {
-            if (opts != null) { opts.OutWidth = opts.OutHeight = -1; opts.OutMimeType = null; }
+            if (opts != null) { opts.OutWidth = opts.OutHeight = -1; }
             if (data == null || data.Length == 0) return null;
             using (var codec = SKCodec.Create(new SKMemoryStream(data)))
             {
@@ -158,7 +123,6 @@ namespace Android.Graphics
                 {
                     opts.OutWidth = w;
                     opts.OutHeight = h;
-                    opts.OutMimeType = "image/" + codec.EncodedFormat.ToString().ToLowerInvariant();
                     if (opts.InJustDecodeBounds) return null;
                 }
                 var full = SKBitmap.Decode(codec);

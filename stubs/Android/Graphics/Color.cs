@@ -9,21 +9,14 @@ namespace Android.Graphics
     {
         readonly uint argb;
         public Color(int argb) { this.argb = (uint)argb; }
-        public Color(int r, int g, int b) : this(255, r, g, b, true) { }
-        public Color(int r, int g, int b, int a) : this(a, r, g, b, true) { }
-        Color(int a, int r, int g, int b, bool _) { argb = (uint)((a & 255) << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255)); }
 
         public byte A => (byte)(argb >> 24);
         public byte R => (byte)(argb >> 16);
         public byte G => (byte)(argb >> 8);
         public byte B => (byte)argb;
-        public int ToArgb() => (int)argb;
 
-        public static Color Argb(int a, int r, int g, int b) => new Color(r, g, b, a);
-        public static Color Rgb(int r, int g, int b) => new Color(r, g, b);
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Black => new Color(unchecked((int)0xFF000000));
-        public static Color Transparent => new Color(0);
 
         static readonly Dictionary<string, uint> names = new Dictionary<string, uint>(StringComparer.OrdinalIgnoreCase)
         {
@@ -52,5 +45,5 @@ namespace Android.Graphics
     }
 
     [Flags]
-    public enum PaintFlags { None = 0, AntiAlias = 1, UnderlineText = 8, StrikeThruText = 16 }
+    public enum PaintFlags { None = 0, UnderlineText = 8 }
 }

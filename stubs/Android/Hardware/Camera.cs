@@ -1,5 +1,5 @@
 // Stand-in for Android.Hardware.Camera (Mono.Android): the device's one back camera as plain state (parameters,
-// display orientation, locked for this process or unlocked for a MediaRecorder, released). Using it after Release throws.
+// locked for this process or unlocked for a MediaRecorder, released). Using it after Release throws.
 using System;
 using System.Collections.Generic;
 
@@ -10,16 +10,10 @@ namespace Android.Hardware
         Parameters parameters = new Parameters();
         bool released;
         internal bool IsLocked { get; private set; } = true;
-        internal int DisplayOrientation { get; private set; }
 
         Camera() { }
 
         public static Camera Open() => new Camera();
-        public static Camera Open(int cameraId)
-        {
-            if (cameraId != 0) throw new InvalidOperationException("Fail to connect to camera service");
-            return new Camera();
-        }
 
         void Check() { if (released) throw new InvalidOperationException("Camera is being used after Camera.release() was called"); }
 
@@ -30,11 +24,9 @@ namespace Android.Hardware
         {
             Check();
             if (degrees != 0 && degrees != 90 && degrees != 180 && degrees != 270) throw new ArgumentException("Invalid display orientation " + degrees);
-            DisplayOrientation = degrees;
         }
 
         public void Unlock() { Check(); IsLocked = false; }
-        public void Lock() { Check(); IsLocked = true; }
         public void Release() { released = true; }
         protected override void Dispose(bool disposing) => Release();
 
@@ -42,7 +34,6 @@ namespace Android.Hardware
         {
             public const string FocusModeAuto = "auto";
             public const string FocusModeContinuousPicture = "continuous-picture";
-            public const string FocusModeContinuousVideo = "continuous-video";
 
             public string FocusMode { get; set; } = FocusModeAuto;
             public int MaxNumFocusAreas => 1;

@@ -18,7 +18,6 @@ namespace Android.Headless
     {
         static readonly object gate = new object();
         static readonly Queue<Action> queue = new Queue<Action>();
-        static readonly List<Exception> errors = new List<Exception>();
         static readonly Dictionary<string, Java.Lang.Object> services = new Dictionary<string, Java.Lang.Object>();
         static readonly Dictionary<string, Dictionary<int, string>> names = new Dictionary<string, Dictionary<int, string>>();
         static Thread ui;
@@ -34,8 +33,6 @@ namespace Android.Headless
         internal static readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> Receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
         internal static JobScheduler Jobs = new JobScheduler();
 
-        // Exceptions thrown on the UI thread, oldest first (each is also printed to stderr).
-        public static IReadOnlyList<Exception> Errors { get { lock (errors) return errors.ToArray(); } }
         public static bool IsUiThread => Thread.CurrentThread == ui;
 
         // Installs the app: reads its manifest, makes its data folder (HOME is its files folder), starts the UI thread.
@@ -59,7 +56,6 @@ namespace Android.Headless
             }
             lock (stack) stack.Clear();
             lock (overlays) overlays.Clear();
-            lock (errors) errors.Clear();
             lock (Receivers) Receivers.Clear();
             lock (services) services.Clear();
             lock (names) names.Clear();
@@ -98,7 +94,6 @@ namespace Android.Headless
         static void Report(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            lock (errors) errors.Add(e);
             Console.Error.WriteLine("UI thread: " + e);
         }
 

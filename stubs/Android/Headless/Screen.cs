@@ -20,7 +20,6 @@ namespace Android.Headless
         {
             get { var top = Top; lock (overlays) return overlays.Where(o => !(o is Android.App.Dialog d && d.Context is Android.App.Activity a && a != top)).ToArray(); }
         }
-        public static IReadOnlyList<string> Toasts { get { lock (toasts) return toasts.ToArray(); } }
 
         public static void Show(IOverlay overlay)
         {

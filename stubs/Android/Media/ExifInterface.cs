@@ -10,31 +10,18 @@ namespace Android.Media
     public class ExifInterface : Java.Lang.Object
     {
         public const string TagOrientation = "Orientation";
-        public const string TagImageWidth = "ImageWidth";
-        public const string TagImageLength = "ImageLength";
-        public const string TagMake = "Make";
-        public const string TagModel = "Model";
-        public const string TagDatetime = "DateTime";
 
         static readonly Dictionary<int, string> names = new Dictionary<int, string>
         {
-            { 0x0100, TagImageWidth }, { 0x0101, TagImageLength }, { 0x010F, TagMake }, { 0x0110, TagModel },
-            { 0x0112, TagOrientation }, { 0x0132, TagDatetime },
+            { 0x0112, TagOrientation },
         };
         readonly Dictionary<string, string> tags = new Dictionary<string, string>();
 
         public ExifInterface(string filename) : this(File.ReadAllBytes(filename ?? throw new ArgumentNullException(nameof(filename)))) { }
 
-        public ExifInterface(Stream inputStream)
-        {
-            using (var ms = new MemoryStream()) { inputStream.CopyTo(ms); Read(ms.ToArray()); }
-        }
-
         ExifInterface(byte[] d) { Read(d); }
 
         public string GetAttribute(string tag) => tag != null && tags.TryGetValue(tag, out var v) ? v : null;
-
-        public int GetAttributeInt(string tag, int defaultValue) => int.TryParse(GetAttribute(tag), out var v) ? v : defaultValue;
 
         // JPEG markers up to the scan; the APP1 segment that starts "Exif\0\0" holds a TIFF header and IFD0.
         void Read(byte[] d)

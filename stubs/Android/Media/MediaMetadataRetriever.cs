@@ -1,4 +1,4 @@
-// Stand-in for Android.Media.MediaMetadataRetriever (Mono.Android): reads an MP4's boxes (mvhd: duration; the first
+// Stand-in for Android.Media.MediaMetadataRetriever (Mono.Android): reads an MP4's boxes (the first
 // tkhd with a size: width, height, rotation). There is no video decoder, so a frame is a plain dark picture of the
 // video's size, turned by its rotation as Android returns it.
 using System;
@@ -9,11 +9,8 @@ using Android.Graphics;
 
 namespace Android.Media
 {
-    public enum MetadataKey { Duration = 9, Mimetype = 12, HasVideo = 17, VideoWidth = 18, VideoHeight = 19, VideoRotation = 24 }
-
     public class MediaMetadataRetriever : Java.Lang.Object
     {
-        long durationMs = -1;
         int width, height, rotation;
         bool set;
 
@@ -38,11 +35,6 @@ namespace Android.Media
                 if (size < header || p + size > end) return;
                 int v1 = d[p + header] == 1 ? 1 : 0;
                 if (type == "moov" || type == "trak") Walk(d, p + header, (int)(p + size));
-                else if (type == "mvhd")
-                {
-                    long scale = U32(d, p + header + 12 + 8 * v1), dur = v1 == 1 ? U32(d, p + header + 24) << 32 | U32(d, p + header + 28) : U32(d, p + header + 16);
-                    if (scale > 0) durationMs = dur * 1000 / scale;
-                }
                 else if (type == "tkhd" && width == 0)
                 {
                     int m = p + header + 40 + 12 * v1;
@@ -56,21 +48,6 @@ namespace Android.Media
         }
 
         static long U32(byte[] d, int o) => (uint)(d[o] << 24 | d[o + 1] << 16 | d[o + 2] << 8 | d[o + 3]);
-
-        public string ExtractMetadata(MetadataKey keyCode)
-        {
-            if (!set) throw new InvalidOperationException("call setDataSource first");
-            switch (keyCode)
-            {
-                case MetadataKey.Duration: return durationMs < 0 ? null : durationMs.ToString();
-                case MetadataKey.Mimetype: return "video/mp4";
-                case MetadataKey.HasVideo: return width > 0 ? "yes" : null;
-                case MetadataKey.VideoWidth: return width > 0 ? width.ToString() : null;
-                case MetadataKey.VideoHeight: return width > 0 ? height.ToString() : null;
-                case MetadataKey.VideoRotation: return width > 0 ? rotation.ToString() : null;
-                default: return null;
-            }
-        }
 
         public Bitmap GetFrameAtTime(long timeUs)
         {

@@ -9,11 +9,11 @@ using System.Text;
 
 namespace Android.Media
 {
-    public enum VideoSource { Default = 0, Camera = 1, Surface = 2 }
-    public enum AudioSource { Default = 0, Mic = 1, Camcorder = 5 }
-    public enum OutputFormat { Default = 0, ThreeGpp = 1, Mpeg4 = 2 }
-    public enum VideoEncoder { Default = 0, H263 = 1, H264 = 2, Mpeg4Sp = 3 }
-    public enum AudioEncoder { Default = 0, AmrNb = 1, AmrWb = 2, Aac = 3 }
+    public enum VideoSource { Camera = 1 }
+    public enum AudioSource { Default = 0 }
+    public enum OutputFormat { Mpeg4 = 2 }
+    public enum VideoEncoder { H264 = 2 }
+    public enum AudioEncoder { Default = 0 }
 
     public class MediaRecorder : Java.Lang.Object
     {
@@ -66,7 +66,6 @@ namespace Android.Media
             state = State.Initial;
         }
 
-        public void Reset() { if (state != State.Released) state = State.Initial; }
         public void Release() { state = State.Released; camera = null; }
         protected override void Dispose(bool disposing) => Release();
 

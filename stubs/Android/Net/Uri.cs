@@ -1,5 +1,5 @@
-// Stand-in for Android.Net.Uri (Mono.Android): an immutable URI string, parsed leniently as Uri.parse does (it never
-// throws); file URIs from FromFile, and the decoded Path that the camera app writes to.
+// Stand-in for Android.Net.Uri (Mono.Android): an immutable URI string; file URIs from FromFile, and the decoded Path
+// that the camera app writes to (parsed leniently, as Android does: it never throws).
 using System;
 using System.Linq;
 
@@ -9,8 +9,6 @@ namespace Android.Net
     {
         readonly string text;
         Uri(string text) { this.text = text; }
-
-        public static Uri Parse(string uriString) => new Uri(uriString ?? throw new ArgumentNullException(nameof(uriString)));
 
         public static Uri FromFile(Java.IO.File file) =>
             new Uri("file://" + string.Join("/", file.AbsolutePath.Split('/').Select(System.Uri.EscapeDataString)));
@@ -46,8 +44,6 @@ namespace Android.Net
                 return System.Uri.UnescapeDataString(s);
             }
         }
-
-        public string LastPathSegment => Path?.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).LastOrDefault();
 
         public override string ToString() => text;
         public override bool Equals(object obj) => obj is Uri u && u.text == text;

@@ -4,7 +4,6 @@ namespace Android.Provider
     public sealed class MediaStore : Java.Lang.Object
     {
         public const string ActionImageCapture = "android.media.action.IMAGE_CAPTURE";
-        public const string ActionVideoCapture = "android.media.action.VIDEO_CAPTURE";
         public const string ExtraOutput = "output";
     }
 }

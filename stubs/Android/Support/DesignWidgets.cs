@@ -1,6 +1,5 @@
 // Stand-in for Android.Support.Design.Widget's views (Xamarin.Android.Support.Design): BottomNavigationView with its
-// menu, TextInputLayout and its edit text, and the coordinator/app bar layouts. (The app's FloatingActionButton is
-// Refractored.Fab's, in stubs/Plugins.)
+// menu, and TextInputLayout. (The app's FloatingActionButton is Refractored.Fab's, in stubs/Plugins.)
 using System;
 using Android.Content;
 using Android.Views;
@@ -29,12 +28,6 @@ namespace Android.Support.Design.Widget
 
         // An item a person tapped (ViewTree.Find remembers it; the tap selects it).
         internal IMenuItem Tapped { get; set; }
-
-        public void InflateMenu(int resId)
-        {
-            var name = Android.Headless.Device.ResourceName("Menu", resId) ?? throw new InvalidOperationException("No menu resource with id 0x" + resId.ToString("x"));
-            LayoutInflater.LoadMenu(name, menu);
-        }
 
         // The listener runs; when it handles the selection the item becomes the checked one.
         internal void Select(IMenuItem item)
@@ -66,21 +59,5 @@ namespace Android.Support.Design.Widget
         public TextInputLayout(Context context) : base(context) { Orientation = Orientation.Vertical; }
         public string Hint { get; set; }
         public string Error { get; set; }
-        public bool ErrorEnabled { get; set; }
-    }
-
-    public class TextInputEditText : EditText
-    {
-        public TextInputEditText(Context context) : base(context) { }
-    }
-
-    public class CoordinatorLayout : FrameLayout
-    {
-        public CoordinatorLayout(Context context) : base(context) { }
-    }
-
-    public class AppBarLayout : LinearLayout
-    {
-        public AppBarLayout(Context context) : base(context) { Orientation = Orientation.Vertical; }
     }
 }

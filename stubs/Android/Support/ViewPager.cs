@@ -1,5 +1,5 @@
 // Stand-in for Android.Support.V4.View (Xamarin.Android.Support.Core.UI): ViewPager and PagerAdapter. The pager
-// instantiates every page from its adapter when the adapter is set or tells it its data changed.
+// instantiates every page from its adapter when the adapter is set.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +10,6 @@ namespace Android.Support.V4.View
 {
     public abstract class PagerAdapter : Java.Lang.Object
     {
-        internal event Action Changed;
-
         public abstract int Count { get; }
         public abstract bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object);
 
@@ -19,9 +17,6 @@ namespace Android.Support.V4.View
         public virtual Java.Lang.Object InstantiateItem(Android.Views.View container, int position) => throw new InvalidOperationException("Required method InstantiateItem was not overridden");
         public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => DestroyItem((Android.Views.View)container, position, @object);
         public virtual void DestroyItem(Android.Views.View container, int position, Java.Lang.Object @object) => throw new InvalidOperationException("Required method DestroyItem was not overridden");
-        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
-
-        public virtual void NotifyDataSetChanged() => Changed?.Invoke();
     }
 
     public class ViewPager : ViewGroup
@@ -32,19 +27,15 @@ namespace Android.Support.V4.View
 
         public ViewPager(Context context) : base(context) { }
 
-        public event EventHandler<PageSelectedEventArgs> PageSelected;
-
-        public int OffscreenPageLimit { get; set; } = 1;
-
         public PagerAdapter Adapter
         {
             get => adapter;
             set
             {
-                if (adapter != null) { adapter.Changed -= Populate; Clear(); }
+                if (adapter != null) { Clear(); }
                 adapter = value;
                 current = 0;
-                if (adapter != null) { adapter.Changed += Populate; Populate(); }
+                if (adapter != null) { Populate(); }
             }
         }
 
@@ -54,14 +45,12 @@ namespace Android.Support.V4.View
             set => SetCurrentItem(value, true);
         }
 
-        // Selecting another page raises PageSelected.
         public void SetCurrentItem(int item, bool smoothScroll)
         {
             if (adapter == null || adapter.Count == 0) return;
             item = Math.Max(0, Math.Min(adapter.Count - 1, item));
             if (item == current) return;
             current = item;
-            PageSelected?.Invoke(this, new PageSelectedEventArgs(item));
         }
 
         // The view of each page, in page order (the adapter may add them at any index).
@@ -79,12 +68,6 @@ namespace Android.Support.V4.View
             Clear();
             for (var i = 0; i < adapter.Count; i++) pages.Add(adapter.InstantiateItem(this, i));
             current = Math.Max(0, Math.Min(current, adapter.Count - 1));
-        }
-
-        public class PageSelectedEventArgs : EventArgs
-        {
-            public PageSelectedEventArgs(int position) { Position = position; }
-            public int Position { get; }
         }
     }
 }

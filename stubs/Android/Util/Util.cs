@@ -13,10 +13,7 @@ namespace Android.Util
             return line.Length;
         }
         public static int Debug(string tag, string msg) => Write('D', tag, msg);
-        public static int Info(string tag, string msg) => Write('I', tag, msg);
-        public static int Warn(string tag, string msg) => Write('W', tag, msg);
-        public static int Error(string tag, string msg) => Write('E', tag, msg);
     }
 
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+    public enum ComplexUnitType { Dip = 1, Sp = 2 }
 }

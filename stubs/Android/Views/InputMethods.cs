@@ -4,13 +4,13 @@ using Android.Views;
 
 namespace Android.Views.InputMethods
 {
-    public enum ImeAction { ImeNull = 0, Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6, Previous = 7 }
+    public enum ImeAction { Send = 4, Done = 6 }
 
     [System.Flags]
-    public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+    public enum HideSoftInputFlags { None = 0, NotAlways = 2 }
 
     [System.Flags]
-    public enum ShowFlags { Implicit = 1, Forced = 2 }
+    public enum ShowFlags { Forced = 2 }
 
     public class InputMethodManager : Java.Lang.Object
     {
@@ -25,7 +25,6 @@ namespace Android.Views.InputMethods
             return was;
         }
 
-        public bool ShowSoftInput(View view, ShowFlags flags) => IsKeyboardShown = true;
         public void ToggleSoftInput(ShowFlags showFlags, HideSoftInputFlags hideFlags) => IsKeyboardShown = !IsKeyboardShown;
     }
 }

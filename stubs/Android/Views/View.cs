@@ -1,5 +1,5 @@
 // Stand-in for Android.Views (Mono.Android): View and ViewGroup keeping their state in memory, raising their events,
-// the layout params, menus (IMenu as BottomNavigationView shows one), KeyEvent and the surface a VideoView draws on.
+// the layout params, menus (IMenu as BottomNavigationView shows one) and the surface a VideoView draws on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,8 +14,7 @@ namespace Android.Views
     [Flags]
     public enum GravityFlags
     {
-        NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, FillHorizontal = 7, CenterVertical = 16, Center = 17,
-        Top = 48, Bottom = 80, FillVertical = 112, Fill = 119, Start = 8388611, End = 8388613
+        CenterHorizontal = 1, Center = 17
     }
 
     public interface IViewParent { }
@@ -26,8 +25,6 @@ namespace Android.Views
         static int nextId;
         static readonly Java.Lang.Object windowToken = new Java.Lang.Object();
         IOnClickListener clickListener;
-        object background;
-        int[] padding = new int[4];
 
         public View(Context context) { Context = context; }
 
@@ -36,14 +33,12 @@ namespace Android.Views
         public ViewStates Visibility { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
-        public bool IsFocused { get; private set; }
         public Java.Lang.Object Tag { get; set; }
         public IViewParent Parent { get; internal set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
         public Java.Lang.Object WindowToken => windowToken;
 
         public event EventHandler Click;
-        public event EventHandler<LongClickEventArgs> LongClick;
 
         public static int GenerateViewId() => System.Threading.Interlocked.Increment(ref nextId);
 
@@ -75,14 +70,6 @@ namespace Android.Views
             return false;
         }
 
-        public bool PerformLongClick()
-        {
-            if (LongClick == null) return false;
-            var e = new LongClickEventArgs(true);
-            LongClick(this, e);
-            return e.Handled;
-        }
-
         public View FindViewById(int id) => id == NoId ? null : Find(id);
         internal virtual View Find(int id) => Id == id ? this : null;
 
@@ -93,21 +80,14 @@ namespace Android.Views
             throw new InvalidCastException("view #" + (Device.ResourceName("Id", id) ?? id.ToString()) + " is a " + v.GetType().Name + ", not a " + typeof(T).Name);
         }
 
-        public bool RequestFocus() { IsFocused = true; return true; }
-        public void ClearFocus() => IsFocused = false;
+        public bool RequestFocus() { return true; }
         public bool Post(Action action) { Device.Post(action); return true; }
 
-        public void SetBackgroundColor(Color color) => background = color;
-        public void SetBackgroundResource(int resid) => background = resid;
-        public void SetPadding(int left, int top, int right, int bottom) => padding = new[] { left, top, right, bottom };
+        public void SetBackgroundColor(Color color) { }
+        public void SetBackgroundResource(int resid) { }
+        public void SetPadding(int left, int top, int right, int bottom) { }
 
         public interface IOnClickListener { void OnClick(View v); }
-
-        public class LongClickEventArgs : EventArgs
-        {
-            public LongClickEventArgs(bool handled) { Handled = handled; }
-            public bool Handled { get; set; }
-        }
     }
 
     public class ViewGroup : View, IViewParent
@@ -115,10 +95,6 @@ namespace Android.Views
         readonly List<View> children = new List<View>();
 
         public ViewGroup(Context context) : base(context) { }
-
-        public int ChildCount => children.Count;
-        public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
-        public int IndexOfChild(View child) => children.IndexOf(child);
 
         public void AddView(View child) => AddView(child, -1);
         public void AddView(View child, LayoutParams @params) { child.LayoutParameters = @params; AddView(child, -1); }
@@ -138,8 +114,6 @@ namespace Android.Views
             if (children.Remove(view)) view.Parent = null;
         }
 
-        public void RemoveViewAt(int index) => RemoveView(GetChildAt(index));
-
         public void RemoveAllViews()
         {
             foreach (var c in children) c.Parent = null;
@@ -152,24 +126,16 @@ namespace Android.Views
 
         public class LayoutParams : Java.Lang.Object
         {
-            public const int MatchParent = -1, FillParent = -1, WrapContent = -2;
-            public LayoutParams(int width, int height) { Width = width; Height = height; }
-            public int Width { get; set; }
-            public int Height { get; set; }
+            public const int MatchParent = -1, WrapContent = -2;
+            public LayoutParams(int width, int height) { }
         }
 
         public class MarginLayoutParams : LayoutParams
         {
             public MarginLayoutParams(int width, int height) : base(width, height) { }
-            public int LeftMargin { get; set; }
-            public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
-            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
+            public void SetMargins(int left, int top, int right, int bottom) { }
         }
     }
-
-    public class KeyEvent : Java.Lang.Object { }
 
     public class Surface : Java.Lang.Object { }
 
@@ -186,14 +152,10 @@ namespace Android.Views
     public interface IMenuItem
     {
         int ItemId { get; }
-        Java.Lang.ICharSequence TitleFormatted { get; }
         bool IsChecked { get; }
         bool IsVisible { get; }
         bool IsEnabled { get; }
-        IMenuItem SetTitle(string title);
         IMenuItem SetChecked(bool @checked);
-        IMenuItem SetVisible(bool visible);
-        IMenuItem SetEnabled(bool enabled);
     }
 
     public interface IMenu
@@ -201,7 +163,6 @@ namespace Android.Views
         int Size();
         IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
-        IMenuItem Add(string title);
         IMenuItem Add(int groupId, int itemId, int order, string title);
     }
 
@@ -213,7 +174,6 @@ namespace Android.Views
         public int Size() => Items.Count;
         public IMenuItem GetItem(int index) => Items[index];
         public IMenuItem FindItem(int id) => Items.FirstOrDefault(i => i.ItemId == id);
-        public IMenuItem Add(string title) => Add(0, 0, Items.Count, title);
 
         public IMenuItem Add(int groupId, int itemId, int order, string title)
         {
@@ -230,13 +190,9 @@ namespace Android.Views
 
             public int ItemId { get; }
             public string Title => title;
-            public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(title);
             public bool IsChecked { get; private set; }
             public bool IsVisible { get; private set; } = true;
             public bool IsEnabled { get; private set; } = true;
-            public IMenuItem SetTitle(string value) { title = value ?? ""; return this; }
-            public IMenuItem SetVisible(bool visible) { IsVisible = visible; return this; }
-            public IMenuItem SetEnabled(bool enabled) { IsEnabled = enabled; return this; }
 
             public IMenuItem SetChecked(bool @checked)
             {

@@ -1,6 +1,6 @@
 // Stand-in for Android.Widget's adapters and adapter views (Mono.Android): BaseAdapter, ArrayAdapter, Filter, and
 // ListView, GridView and Spinner, which build one row per item (GetView(position, null, this)) when their adapter is
-// set or tells them its data changed; a Spinner reports its selection after the current message, as on layout.
+// set or tells them its data changed.
 using System;
 using System.Collections.Generic;
 using Android.Content;
@@ -40,11 +40,9 @@ namespace Android.Widget
         public abstract Java.Lang.Object GetItem(int position);
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-        public virtual bool IsEmpty => Count == 0;
 
         // The views showing this adapter rebuild their rows.
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
-        public virtual void NotifyDataSetInvalidated() => Changed?.Invoke();
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -58,15 +56,13 @@ namespace Android.Widget
     {
         readonly IList<T> items;
         readonly int resource;
-        int dropDownResource;
 
-        public ArrayAdapter(Context context, int resource) : this(context, resource, new List<T>()) { }
         public ArrayAdapter(Context context, int resource, T[] objects) : this(context, resource, new List<T>(objects)) { }
 
         public ArrayAdapter(Context context, int resource, IList<T> objects)
         {
             Context = context;
-            this.resource = dropDownResource = resource;
+            this.resource = resource;
             items = objects;
         }
 
@@ -74,21 +70,10 @@ namespace Android.Widget
         public override int Count => items.Count;
         public override T this[int position] => items[position];
         public override long GetItemId(int position) => position;
-        public int GetPosition(T item) => items.IndexOf(item);
 
-        public void SetDropDownViewResource(int resource) => dropDownResource = resource;
-        public void Add(T item) { items.Add(item); NotifyDataSetChanged(); }
-        public void Insert(T item, int index) { items.Insert(index, item); NotifyDataSetChanged(); }
-        public void Remove(T item) { items.Remove(item); NotifyDataSetChanged(); }
-        public void Clear() { items.Clear(); NotifyDataSetChanged(); }
+        public void SetDropDownViewResource(int resource) { }
 
-        public void AddAll(ICollection<T> collection)
-        {
-            foreach (var item in collection) items.Add(item);
-            NotifyDataSetChanged();
-        }
-
-        // The drop-down resource is kept: the headless spinner shows its rows as GetView makes them.
+        // The drop-down resource is not kept: the headless spinner shows its rows as GetView makes them.
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
             var view = convertView ?? LayoutInflater.From(Context).InflateRow(resource);
@@ -145,8 +130,6 @@ namespace Android.Widget
         public int Count => RawAdapter?.Count ?? 0;
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
-        public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
         public Java.Lang.Object GetItemAtPosition(int position) => position >= 0 && position < Count ? RawAdapter.GetItem(position) : null;
         public long GetItemIdAtPosition(int position) => position >= 0 && position < Count ? RawAdapter.GetItemId(position) : InvalidRowId;
@@ -156,7 +139,7 @@ namespace Android.Widget
         public bool PerformItemClick(View view, int position, long id)
         {
             if (ItemClick == null) return false;
-            ItemClick(this, new ItemClickEventArgs(this, view, position, id));
+            ItemClick(this, new ItemClickEventArgs(position));
             return true;
         }
 
@@ -192,30 +175,10 @@ namespace Android.Widget
 
         internal virtual void OnRebuilt() { }
 
-        internal void RaiseSelected(int position)
-        {
-            if (position == InvalidPosition) NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
-            else ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, position < rows.Count ? rows[position] : null, position, GetItemIdAtPosition(position)));
-        }
-
         public class ItemClickEventArgs : EventArgs
         {
-            public ItemClickEventArgs(AdapterView parent, View view, int position, long id) { Parent = parent; View = view; Position = position; Id = id; }
-            public AdapterView Parent { get; }
-            public View View { get; }
+            public ItemClickEventArgs(int position) { Position = position; }
             public int Position { get; }
-            public long Id { get; }
-        }
-
-        public class ItemSelectedEventArgs : ItemClickEventArgs
-        {
-            public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id) { }
-        }
-
-        public class NothingSelectedEventArgs : EventArgs
-        {
-            public NothingSelectedEventArgs(AdapterView parent) { Parent = parent; }
-            public AdapterView Parent { get; }
         }
     }
 
@@ -260,46 +223,26 @@ namespace Android.Widget
         protected AbsSpinner(Context context) : base(context) { }
     }
 
-    // Shows its selected row; a new adapter selects the first item. ItemSelected follows each change of selection.
+    // Shows its selected row; a new adapter selects the first item.
     public class Spinner : AbsSpinner
     {
-        int selected = InvalidPosition, reported = InvalidPosition;
-        bool posted;
+        int selected = InvalidPosition;
 
         public Spinner(Context context) : base(context) { }
 
         public int SelectedItemPosition => selected;
         public Java.Lang.Object SelectedItem => GetItemAtPosition(selected);
-        public long SelectedItemId => GetItemIdAtPosition(selected);
-        public View SelectedView => selected >= 0 && selected < Rows.Count ? Rows[selected] : null;
-
-        public void SetSelection(int position, bool animate) => SetSelection(position);
 
         public void SetSelection(int position)
         {
             if (position < 0 || position >= Count) return;
             selected = position;
-            Report();
         }
 
         internal override void OnRebuilt()
         {
             if (Count == 0) selected = InvalidPosition;
             else if (selected < 0 || selected >= Count) selected = 0;
-            Report();
-        }
-
-        void Report()
-        {
-            if (posted) return;
-            posted = true;
-            Device.Post(() =>
-            {
-                posted = false;
-                if (selected == reported) return;
-                reported = selected;
-                RaiseSelected(selected);
-            });
         }
     }
 }

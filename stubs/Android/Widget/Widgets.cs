@@ -25,15 +25,10 @@ namespace Android.Widget
         public string Error { get; set; }
         public ImeAction ImeOptions { get; set; }
         public InputTypes InputType { get; set; } = InputTypes.ClassText;
-        public ITransformationMethod TransformationMethod { get; set; }
         public GravityFlags Gravity { get; set; }
         public PaintFlags PaintFlags { get; set; }
-        public float TextSize { get; private set; } = 14;
-        public Color CurrentTextColor { get; private set; } = Color.Black;
 
-        public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
         public event EventHandler<TextChangedEventArgs> TextChanged;
-        public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
 
         // Setting the text tells the watchers, as Android's setText does.
@@ -42,32 +37,28 @@ namespace Android.Widget
             get => text;
             set
             {
-                var old = text;
                 var now = value ?? "";
-                BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(old, 0, old.Length, now.Length));
                 text = now;
-                TextChanged?.Invoke(this, new TextChangedEventArgs(now, 0, old.Length, now.Length));
-                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new Editable(now)));
+                TextChanged?.Invoke(this, new TextChangedEventArgs());
             }
         }
 
         public void Append(string more) => Text = text + more;
-        public void SetTextColor(Color color) => CurrentTextColor = color;
-        public void SetTextSize(ComplexUnitType unit, float size) => TextSize = size;
+        public void SetTextColor(Color color) { }
+        public void SetTextSize(ComplexUnitType unit, float size) { }
 
         // The IME's action key (Done, Send, ...): the EditorAction handlers.
         public void OnEditorAction(ImeAction actionCode)
         {
-            var e = new EditorActionEventArgs(false, actionCode, null);
+            var e = new EditorActionEventArgs(false, actionCode);
             EditorAction?.Invoke(this, e);
         }
 
         public class EditorActionEventArgs : EventArgs
         {
-            public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e) { Handled = handled; ActionId = actionId; Event = e; }
+            public EditorActionEventArgs(bool handled, ImeAction actionId) { Handled = handled; ActionId = actionId; }
             public bool Handled { get; set; }
             public ImeAction ActionId { get; }
-            public KeyEvent Event { get; }
         }
     }
 
@@ -87,8 +78,6 @@ namespace Android.Widget
 
         public CompoundButton(Context context) : base(context) { }
 
-        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
-
         public virtual bool Checked
         {
             get => isChecked;
@@ -96,7 +85,6 @@ namespace Android.Widget
             {
                 if (isChecked == value) return;
                 isChecked = value;
-                CheckedChange?.Invoke(this, new CheckedChangeEventArgs(value));
                 OnCheckedChanged();
             }
         }
@@ -112,22 +100,6 @@ namespace Android.Widget
             base.OnClick();
             return true;
         }
-
-        public class CheckedChangeEventArgs : EventArgs
-        {
-            public CheckedChangeEventArgs(bool isChecked) { IsChecked = isChecked; }
-            public bool IsChecked { get; }
-        }
-    }
-
-    public class CheckBox : CompoundButton
-    {
-        public CheckBox(Context context) : base(context) { }
-    }
-
-    public class Switch : CompoundButton
-    {
-        public Switch(Context context) : base(context) { }
     }
 
     public class ToggleButton : CompoundButton
@@ -166,19 +138,6 @@ namespace Android.Widget
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
-        public void Check(int id)
-        {
-            if (id == NoId) ClearCheck();
-            else if (FindViewById(id) is RadioButton b) b.Checked = true;
-        }
-
-        public void ClearCheck()
-        {
-            if (CheckedRadioButtonId == NoId) return;
-            if (FindViewById(CheckedRadioButtonId) is RadioButton b) b.Checked = false;
-            SetChecked(NoId);
-        }
-
         // The newly checked button unchecks the previous one (without the group seeing that as a change).
         internal void ChildChecked(RadioButton button)
         {
@@ -201,7 +160,7 @@ namespace Android.Widget
         {
             if (CheckedRadioButtonId == id) return;
             CheckedRadioButtonId = id;
-            CheckedChange?.Invoke(this, new CheckedChangeEventArgs(this, id));
+            CheckedChange?.Invoke(this, new CheckedChangeEventArgs());
         }
 
         // Radio buttons get an id when added (as Android gives them); one checked in the layout becomes the group's.
@@ -214,9 +173,6 @@ namespace Android.Widget
 
         public class CheckedChangeEventArgs : EventArgs
         {
-            public CheckedChangeEventArgs(RadioGroup group, int checkedId) { Group = group; CheckedId = checkedId; }
-            public RadioGroup Group { get; }
-            public int CheckedId { get; }
         }
     }
 
@@ -224,22 +180,16 @@ namespace Android.Widget
     {
         public ImageView(Context context) : base(context) { }
 
-        public enum ScaleType { Center, CenterCrop, CenterInside, FitCenter, FitEnd, FitStart, FitXy, Matrix }
+        public enum ScaleType { CenterInside, FitXy }
 
         // What the view shows: a Bitmap, a Drawable or a resource id; null when none.
         internal object Image { get; private set; }
-        public Bitmap Bitmap => Image as Bitmap;
-        public Drawable Drawable => Image as Drawable;
-        public int ImageResource => Image is int id ? id : 0;
-        public ScaleType Scale { get; private set; } = ScaleType.FitCenter;
-        public bool AdjustViewBounds { get; private set; }
 
         internal void SetImage(object image) => Image = image;
         public void SetImageBitmap(Bitmap bm) => Image = bm;
-        public void SetImageDrawable(Drawable drawable) => Image = drawable;
         public void SetImageResource(int resId) => Image = resId == 0 ? null : (object)resId;
-        public void SetScaleType(ScaleType scaleType) => Scale = scaleType;
-        public void SetAdjustViewBounds(bool adjustViewBounds) => AdjustViewBounds = adjustViewBounds;
+        public void SetScaleType(ScaleType scaleType) { }
+        public void SetAdjustViewBounds(bool adjustViewBounds) { }
     }
 
     public class ImageButton : ImageView
@@ -278,51 +228,28 @@ namespace Android.Widget
         public SeekBar(Context context) : base(context) { }
 
         public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
-        public event EventHandler<StartTrackingTouchEventArgs> StartTrackingTouch;
-        public event EventHandler<StopTrackingTouchEventArgs> StopTrackingTouch;
 
-        internal override void OnProgressChanged(bool fromUser) => ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, Progress, fromUser));
+        internal override void OnProgressChanged(bool fromUser) => ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(Progress));
 
         // A person's drag of the thumb to that value.
         internal void Drag(int value)
         {
-            StartTrackingTouch?.Invoke(this, new StartTrackingTouchEventArgs(this));
             SetProgress(value, true);
-            StopTrackingTouch?.Invoke(this, new StopTrackingTouchEventArgs(this));
         }
 
         public class ProgressChangedEventArgs : EventArgs
         {
-            public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser) { SeekBar = seekBar; Progress = progress; FromUser = fromUser; }
-            public SeekBar SeekBar { get; }
+            public ProgressChangedEventArgs(int progress) { Progress = progress; }
             public int Progress { get; }
-            public bool FromUser { get; }
-        }
-
-        public class StartTrackingTouchEventArgs : EventArgs
-        {
-            public StartTrackingTouchEventArgs(SeekBar seekBar) { SeekBar = seekBar; }
-            public SeekBar SeekBar { get; }
-        }
-
-        public class StopTrackingTouchEventArgs : EventArgs
-        {
-            public StopTrackingTouchEventArgs(SeekBar seekBar) { SeekBar = seekBar; }
-            public SeekBar SeekBar { get; }
         }
     }
 
-    // Plays nothing on the headless device: it keeps its path and whether it plays.
+    // Plays nothing on the headless device.
     public class VideoView : SurfaceView
     {
         public VideoView(Context context) : base(context) { }
 
-        public string VideoPath { get; private set; }
-        public bool IsPlaying { get; private set; }
-        public void SetVideoPath(string path) => VideoPath = path;
-        public void Start() => IsPlaying = VideoPath != null;
-        public void Pause() => IsPlaying = false;
-        public void StopPlayback() => IsPlaying = false;
+        public void StopPlayback() { }
     }
 
     public class LinearLayout : ViewGroup
@@ -334,40 +261,13 @@ namespace Android.Widget
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
             public GravityFlags Gravity { get; set; }
-            public float Weight { get; set; }
         }
-    }
-
-    public class Space : View
-    {
-        public Space(Context context) : base(context) { }
     }
 
     public class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context) { }
-    }
-
-    public class RelativeLayout : ViewGroup
-    {
-        public RelativeLayout(Context context) : base(context) { }
-    }
-
-    public class TableLayout : LinearLayout
-    {
-        public TableLayout(Context context) : base(context) { Orientation = Orientation.Vertical; }
-    }
-
-    public class TableRow : LinearLayout
-    {
-        public TableRow(Context context) : base(context) { }
-    }
-
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context context) : base(context) { }
     }
 
     public class HorizontalScrollView : FrameLayout
