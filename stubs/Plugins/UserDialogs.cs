@@ -1,4 +1,4 @@
-// Stand-in for Acr.UserDialogs: the loading, alert, confirm, date, time and text prompts, shown on the headless device as overlays.
+// Stand-in for Acr.UserDialogs: the loading, date, time and text prompts, shown on the headless device as overlays.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -19,7 +19,6 @@ using Android.Support.V7.App;
 using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
-using Android.Webkit;
 using Android.Widget;
 using Felipecsl.GifImageViewLibrary;
 using SolmeMex.Droid.Activities;

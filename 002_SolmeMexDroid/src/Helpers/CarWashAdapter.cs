@@ -2,7 +2,6 @@ using Acr.UserDialogs;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
-using Android.Graphics.Drawables;
 using Android.Media;
 using Android.Net;
 using Android.OS;

@@ -8,7 +8,6 @@ using Android.Media;
 using Android.OS;
 using Android.Util;
 using Android.Views;
-using Android.Webkit;
 using Android.Widget;
 using SolmeMex.Droid.Activities;
 using Newtonsoft.Json;

@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using SolmeMex.Droid.Activities;
 using static SolmeMex.Droid.Helpers.ModelHelper;
-using Android.Webkit;
 
 namespace SolmeMex.Droid.Helpers
 {

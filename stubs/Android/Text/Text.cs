@@ -17,8 +17,3 @@ namespace Android.Text
     {
     }
 }
-
-namespace Android.Text.Method
-{
-    public interface ITransformationMethod { }
-}

@@ -4,9 +4,7 @@ using System;
 using System.Linq;
 using Android.Content;
 using Android.Graphics;
-using Android.Graphics.Drawables;
 using Android.Text;
-using Android.Text.Method;
 using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
@@ -182,7 +180,7 @@ namespace Android.Widget
 
         public enum ScaleType { CenterInside, FitXy }
 
-        // What the view shows: a Bitmap, a Drawable or a resource id; null when none.
+        // What the view shows: a Bitmap or a resource id; null when none.
         internal object Image { get; private set; }
 
         internal void SetImage(object image) => Image = image;

@@ -1,6 +1,5 @@
 using Android.App;
 using Android.OS;
-using Android.Text.Method;
 using Android.Text;
 using Android.Widget;
 
