@@ -14,7 +14,7 @@ namespace Android.Headless
 {
     public static class ViewTree
     {
-        // Visible views, indented two spaces a depth: type, #id, text or hint, [x]/[ ], progress, (image); list rows
+        // Visible views, indented two spaces a depth: type, #id, text or hint, [x]/[ ], progress, (image, with its drawable's name); list rows
         // and pager pages with their index, a bottom navigation's items.
         public static void Render(View root, StringBuilder sb, int indent) => Render(root, sb, indent, null);
 
@@ -54,7 +54,7 @@ namespace Android.Headless
                 if (!string.IsNullOrEmpty(t.Error)) sb.Append(" error:\"").Append(Line(t.Error)).Append('"');
             }
             if (v is ProgressBar p) sb.Append(p.Indeterminate ? " (busy)" : " " + p.Progress + "/" + p.Max);
-            if (v is ImageView image && image.Image != null) sb.Append(" (image)");
+            if (v is ImageView image && image.Image != null) sb.Append(image.Image is int res ? " (image " + Device.ResourceName("Drawable", res) + ")" : " (image)");
             if (v is TextInputLayout til && !string.IsNullOrEmpty(til.Error)) sb.Append(" error:\"").Append(Line(til.Error)).Append('"');
             if (v is Spinner spinner) sb.Append(" selected:").Append(spinner.SelectedItemPosition);
             if (v is ViewPager pager) sb.Append(" current:").Append(pager.CurrentItem);
