@@ -130,5 +130,28 @@ namespace SolmeMexDroid.Tests
             Assert.NotEqual(JTokenType.Null, Wash(phone, "WA11 SHX")["CompletedAt"].Type);
             Assert.Equal(JTokenType.Null, Wash(phone, "WA33 DRT")["CompletedAt"].Type);
         }
+
+        [Fact]
+        public void HistoryPhotosGoToTheServersEntryEvenWhenALocalEntryHasItsId()
+        {
+            using var phone = new Phone();
+            var t = phone.Run(Open("washer", "pass2").Concat(NewEntry("AB12 CDE")).Concat(new[]
+            {
+                "tap btnCarWashHistory", "tap WA11 SHX", "tap Before images", "tap btnAddImage", "tap btn_back",
+                "tap btnCarWashHistory", "tap WA33 DRT", "tap Before images", "tap btnAddImage", "tap btn_back",
+                "tap btnCarWashHistory", "tap WA33 DRT", "tap After images", "tap btnAddImage", "tap btn_back",
+                "tap btnCarWashHistory", "tap WA33 DRT", "tap btnComplete", "tap Yes, complete",
+            }).ToArray());
+
+            // WA11 SHX has server id 1, AB12 CDE local id 1: the seed's Before photo and the new one show.
+            Assert.Contains("1: ImageView (image)", After(t, "tap btnAddImage", 0));
+            Assert.Contains("carWash_imgCountBefore \"0\"", After(t, "tap btn_back", 0));
+            Assert.Equal(2, Wash(phone, "WA11 SHX")["Images"].Count(i => (int)i["ImgState"] == 0));
+            Assert.Contains("toast: Job completed successfully", Phone.After(t, "tap Yes, complete"));
+            var wash = Wash(phone, "WA33 DRT");
+            Assert.NotEqual(JTokenType.Null, wash["CompletedAt"].Type);
+            Assert.Equal(new[] { 0, 1 }, wash["Images"].Select(i => (int)i["ImgState"]));
+            Assert.All(wash["Images"], i => Assert.Equal(0xFF, Phone.Download((string)i["EndPoint"])[0]));
+        }
     }
 }

@@ -9,6 +9,7 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 
+using Acr.UserDialogs;
 using Newtonsoft.Json;
 
 using SolmeMex.Droid.CameraHelper;
@@ -24,13 +25,16 @@ namespace SolmeMex.Droid.Activities
         private CustomCameraManager _manager;
         private int _carWashId;
         private string _state;
+        private bool _onServer;
         private GridView gvImages;
 
-        protected override void OnCreate(Bundle savedInstanceState)
+        protected override async void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
 
             SetContentView(Resource.Layout.CarWashImages);
+
+            UserDialogs.Init(this);
 
             _manager = new CustomCameraManager(this);
             _state = Intent.GetStringExtra("ImgState");
@@ -38,12 +42,9 @@ namespace SolmeMex.Droid.Activities
 
             FindViewById<ImageButton>(Resource.Id.btn_back).Click += (a, c) => OnBackPressed();
 
-            if (new DatabaseService().GetCarWash(_carWashId) == null)
-            {
-                Toast.MakeText(this, "Entry not found on this device", ToastLength.Short).Show();
-                OnBackPressed();
-                return;
-            }
+            // History passes the server's id: the entry on this phone is used only when it has that id and this car.
+            var local = new DatabaseService().GetCarWash(_carWashId);
+            _onServer = local?.VehicleReg.ToUpper() != Intent.GetStringExtra("CarReg");
 
             FindViewById<TextView>(Resource.Id.txtCarReg).Text = Intent.GetStringExtra("CarReg");
             FindViewById<TextView>(Resource.Id.txtImageState).Text = _state + " images";
@@ -51,7 +52,14 @@ namespace SolmeMex.Droid.Activities
 
             FindViewById<Button>(Resource.Id.btnAddImage).Click += async (a, c) => await Capture();
 
-            ShowImages(new DatabaseService().GetCarWash(_carWashId));
+            if (_onServer)
+            {
+                await ShowServerImages();
+            }
+            else
+            {
+                ShowImages(local);
+            }
         }
 
         public override void OnBackPressed()
@@ -67,7 +75,28 @@ namespace SolmeMex.Droid.Activities
 
         private void ShowImages(CarWashHelper carWash)
         {
-            gvImages.Adapter = new ThumbAdapter(this, Images(carWash).Where(x => x.ImageType == _state).Select(x => x.ImageUrl).ToList());
+            gvImages.Adapter = new ThumbAdapter(this, Images(carWash).Where(x => x.ImageType == _state)
+                .Select(x => BitmapFactory.DecodeFile(x.ImageUrl, new BitmapFactory.Options { InSampleSize = 4 })).ToList());
+        }
+
+        // The server entry's photos.
+        private async Task ShowServerImages()
+        {
+            RunOnUiThread(() => UserDialogs.Instance.ShowLoading("Please wait..."));
+
+            var result = await new WebApiHelper().Post("api/carwash", null, WebApiHelper.HttpMethod.Get);
+            var carWash = result.isOK ? JsonConvert.DeserializeObject<List<ModelHelper.CarWash>>(result.Content).FirstOrDefault(x => x.CarWashId == _carWashId) : null;
+            var images = carWash == null ? null : await Task.Run(() => carWash.Images.Where(x => x.ImgState.ToString() == _state)
+                .Select(x => ImageHelper.GetImageBitmapFromUrl(x.EndPoint, 200, 200, 80)).ToList());
+
+            RunOnUiThread(() => UserDialogs.Instance.HideLoading());
+
+            if (images == null)
+            {
+                ShowError("Error", "Something went wrong. Please try again");
+                return;
+            }
+            gvImages.Adapter = new ThumbAdapter(this, images);
         }
 
         private async Task Capture()
@@ -83,6 +112,24 @@ namespace SolmeMex.Droid.Activities
                     PicturesDirectory = "CarWash",
                     ImageNamePrefix = Intent.GetStringExtra("CarReg").Replace(" ", "") + "_" + _state + "_"
                 });
+
+                if (_onServer)
+                {
+                    RunOnUiThread(() => UserDialogs.Instance.ShowLoading("Uploading..."));
+
+                    var url = await FileUpload.UploadToBlob(result.FilePath);
+                    var response = url == null ? null : await new WebApiHelper().Post("api/carwash/images?id=" + _carWashId + "&url=" + url + "&state=" + _state, null, WebApiHelper.HttpMethod.Post);
+
+                    RunOnUiThread(() => UserDialogs.Instance.HideLoading());
+
+                    if (response?.isOK != true)
+                    {
+                        Toast.MakeText(this, "Upload failed. Please try again", ToastLength.Long).Show();
+                        return;
+                    }
+                    await ShowServerImages();
+                    return;
+                }
 
                 var db = new DatabaseService();
                 var carWash = db.GetCarWash(_carWashId);
@@ -120,25 +167,25 @@ namespace SolmeMex.Droid.Activities
         }
 
         // The photos as thumbnails.
-        private class ThumbAdapter : BaseAdapter<string>
+        private class ThumbAdapter : BaseAdapter<Bitmap>
         {
             private readonly Activity context;
-            private readonly List<string> files;
+            private readonly List<Bitmap> images;
 
-            public ThumbAdapter(Activity context, List<string> files)
+            public ThumbAdapter(Activity context, List<Bitmap> images)
             {
                 this.context = context;
-                this.files = files;
+                this.images = images;
             }
 
-            public override int Count => files.Count;
-            public override string this[int position] => files[position];
+            public override int Count => images.Count;
+            public override Bitmap this[int position] => images[position];
             public override long GetItemId(int position) => position;
 
             public override View GetView(int position, View convertView, ViewGroup parent)
             {
                 var image = convertView as ImageView ?? new ImageView(context);
-                image.SetImageBitmap(BitmapFactory.DecodeFile(files[position], new BitmapFactory.Options { InSampleSize = 4 }));
+                image.SetImageBitmap(images[position]);
                 return image;
             }
         }
