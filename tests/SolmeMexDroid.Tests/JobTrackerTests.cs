@@ -112,11 +112,7 @@ namespace SolmeMexDroid.Tests
         {
             using var phone = new Phone();
             var files = Directory.CreateDirectory(Path.Combine(phone.Data, "files")).FullName;
-            string Picture(string seed, string name)
-            {
-                File.Copy(Path.Combine(Phone.Root, "stubs/Api/seed-images", seed), Path.Combine(files, name));
-                return Path.Combine(files, name);
-            }
+            string Picture(string seed, string name) => Copy(files, seed, name);
             var db = Database(files);
             var damage = new[] { new ImageItem { ImageOriginal = Picture("jt-job-1.jpg", "d1.jpg"), Note = "Scratch" }, new ImageItem { ImageOriginal = Picture("jt-job-2.jpg", "d2.jpg"), Note = "Dent" } };
             db.AddDamageJob(new DamageTable { JobId = 1, Images = JsonConvert.SerializeObject(damage) });
@@ -133,6 +129,28 @@ namespace SolmeMexDroid.Tests
             Assert.StartsWith("http", (string)sent["Points"][0]["Images"][0]["EndPoint"]);
             Assert.Empty(db.GetDamages());
             Assert.Empty(db.GetDiagramJobs());
+        }
+
+        [Fact]
+        public void ADiagramWhosePointPhotoFailsToUploadStaysOnThePhone()
+        {
+            using var phone = new Phone();
+            var files = Directory.CreateDirectory(Path.Combine(phone.Data, "files")).FullName;
+            var db = Database(files);
+            var point = new JtPoint { x = 10, y = 20, Images = new List<JtAsset> { new JtAsset { EndPoint = Path.Combine(files, "gone.jpg") } } };
+            var diagram = new JtDiagram { MainImage = Copy(files, "jt-diagram.png", "main.png"), Points = new List<JtPoint> { point } };
+            db.AddDiagramJob(new DiagramTable { EntryId = 3, Diagram = JsonConvert.SerializeObject(new DiagramHelper { Diagram = diagram }) });
+
+            phone.Run(Menu());
+            Assert.Equal(JTokenType.Null, Job(phone, 3)["Diagram"].Type);
+            Assert.Single(db.GetDiagramJobs());
+        }
+
+        // A seed image copied into the device's files folder.
+        static string Copy(string files, string seed, string name)
+        {
+            File.Copy(Path.Combine(Phone.Root, "stubs/Api/seed-images", seed), Path.Combine(files, name));
+            return Path.Combine(files, name);
         }
 
         // The app's database in the device's files folder (HOME and the documents folder, as the device sets them).

@@ -30,7 +30,7 @@ namespace SolmeMexDroid.Tests
         private Storage()
         {
             var bin = Path.Combine(Phone.Root, "stubs/azurite/node_modules/.bin/azurite-blob");
-            _azurite = Phone.Start(bin, $"--blobHost 127.0.0.1 --blobPort {Port} --location {Phone.TempDir("azurite")} --skipApiVersionCheck --silent", null, null);
+            _azurite = Phone.Start(bin, $"--blobHost 127.0.0.1 --blobPort {Port} --location {Phone.TempDir("azurite")} --skipApiVersionCheck --silent --disableTelemetry", null, null);
             AppDomain.CurrentDomain.ProcessExit += (a, b) => Phone.Stop(_azurite);
             Phone.WaitForPort(Port);
         }

@@ -162,7 +162,7 @@ namespace SolmeMex.Droid.Helpers
                                                     asset.EndPoint = await FileUpload.UploadToBlob(ix);
                                                 }
 
-                                                if (!String.IsNullOrEmpty(urlMain))
+                                                if (!String.IsNullOrEmpty(asset.EndPoint))
                                                 {
                                                     totalUploadedImages = totalUploadedImages + 1;
                                                     count = count + 1;

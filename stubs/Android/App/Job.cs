@@ -37,7 +37,12 @@ namespace Android.App.Job
     {
         public abstract bool OnStartJob(JobParameters @params);
         public abstract bool OnStopJob(JobParameters @params);
-        public void JobFinished(JobParameters @params, bool wantsReschedule) => Device.Jobs.Finished(@params, wantsReschedule);
+        // The finished service's receivers go with it.
+        public void JobFinished(JobParameters @params, bool wantsReschedule)
+        {
+            lock (Device.Receivers) Device.Receivers.RemoveAll(r => r.Owner == this);
+            Device.Jobs.Finished(@params, wantsReschedule);
+        }
     }
 
     public class JobScheduler : Java.Lang.Object

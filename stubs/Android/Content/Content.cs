@@ -34,7 +34,7 @@ namespace Android.Content
 
         public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
         {
-            lock (Device.Receivers) Device.Receivers.Add(new KeyValuePair<BroadcastReceiver, IntentFilter>(receiver, filter));
+            lock (Device.Receivers) Device.Receivers.Add((this, receiver, filter));
             return null;
         }
 
@@ -42,7 +42,7 @@ namespace Android.Content
         public void SendBroadcast(Intent intent)
         {
             var receivers = new List<BroadcastReceiver>();
-            lock (Device.Receivers) receivers.AddRange(Device.Receivers.Where(r => r.Value.Actions.Contains(intent.Action)).Select(r => r.Key));
+            lock (Device.Receivers) receivers.AddRange(Device.Receivers.Where(r => r.Filter.Actions.Contains(intent.Action)).Select(r => r.Receiver));
             foreach (var t in Device.App.GetTypes())
                 if (typeof(BroadcastReceiver).IsAssignableFrom(t) && !t.IsAbstract && t.GetCustomAttributes(typeof(Android.App.BroadcastReceiverAttribute), false).Length > 0
                     && t.GetCustomAttributes(typeof(Android.App.IntentFilterAttribute), false).Cast<Android.App.IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action)))

@@ -30,7 +30,7 @@ namespace Android.Headless
         internal static string Package, VersionName;
         internal static HashSet<string> Permissions = new HashSet<string>();
         internal static readonly HashSet<string> Denied = new HashSet<string>();
-        internal static readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> Receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
+        internal static readonly List<(Context Owner, BroadcastReceiver Receiver, IntentFilter Filter)> Receivers = new List<(Context, BroadcastReceiver, IntentFilter)>();
         internal static JobScheduler Jobs = new JobScheduler();
 
         public static bool IsUiThread => Thread.CurrentThread == ui;
