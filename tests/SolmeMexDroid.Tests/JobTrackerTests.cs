@@ -112,12 +112,11 @@ namespace SolmeMexDroid.Tests
         {
             using var phone = new Phone();
             var files = Directory.CreateDirectory(Path.Combine(phone.Data, "files")).FullName;
-            string Picture(string seed, string name) => Copy(files, seed, name);
             var db = Database(files);
-            var damage = new[] { new ImageItem { ImageOriginal = Picture("jt-job-1.jpg", "d1.jpg"), Note = "Scratch" }, new ImageItem { ImageOriginal = Picture("jt-job-2.jpg", "d2.jpg"), Note = "Dent" } };
+            var damage = new[] { new ImageItem { ImageOriginal = Copy(files, "jt-job-1.jpg", "d1.jpg"), Note = "Scratch" }, new ImageItem { ImageOriginal = Copy(files, "jt-job-2.jpg", "d2.jpg"), Note = "Dent" } };
             db.AddDamageJob(new DamageTable { JobId = 1, Images = JsonConvert.SerializeObject(damage) });
-            var point = new JtPoint { x = 10, y = 20, Images = new List<JtAsset> { new JtAsset { EndPoint = Picture("jt-job-2.jpg", "p1.jpg") } } };
-            var diagram = new JtDiagram { MainImage = Picture("jt-diagram.png", "main.png"), Points = new List<JtPoint> { point } };
+            var point = new JtPoint { x = 10, y = 20, Images = new List<JtAsset> { new JtAsset { EndPoint = Copy(files, "jt-job-2.jpg", "p1.jpg") } } };
+            var diagram = new JtDiagram { MainImage = Copy(files, "jt-diagram.png", "main.png"), Points = new List<JtPoint> { point } };
             db.AddDiagramJob(new DiagramTable { EntryId = 3, Diagram = JsonConvert.SerializeObject(new DiagramHelper { Diagram = diagram }) });
 
             Assert.Contains("toast: 4 images has been uploaded", Phone.After(phone.Run(Menu()), "tap btnJobTrackerLaunch"));

@@ -29,20 +29,16 @@ namespace Android.App.Job
 
     public class JobParameters : Java.Lang.Object
     {
-        internal JobParameters(JobInfo job) { Job = job; }
+        internal JobParameters(JobInfo job, JobService service) { Job = job; Service = service; }
         internal JobInfo Job { get; }
+        internal JobService Service { get; }
     }
 
     public abstract class JobService : Service
     {
         public abstract bool OnStartJob(JobParameters @params);
         public abstract bool OnStopJob(JobParameters @params);
-        // The finished service's receivers go with it.
-        public void JobFinished(JobParameters @params, bool wantsReschedule)
-        {
-            lock (Device.Receivers) Device.Receivers.RemoveAll(r => r.Owner == this);
-            Device.Jobs.Finished(@params, wantsReschedule);
-        }
+        public void JobFinished(JobParameters @params, bool wantsReschedule) => Device.Jobs.Finished(@params, wantsReschedule);
     }
 
     public class JobScheduler : Java.Lang.Object
@@ -58,7 +54,7 @@ namespace Android.App.Job
         public int Schedule(JobInfo job)
         {
             var service = (JobService)Activator.CreateInstance(job.Service.Type);
-            var p = new JobParameters(job);
+            var p = new JobParameters(job, service);
             lock (pending)
             {
                 pending.RemoveAll(j => j.Id == job.Id);
@@ -74,8 +70,10 @@ namespace Android.App.Job
             return 1; // RESULT_SUCCESS
         }
 
+        // The finished service's receivers go with it.
         internal void Finished(JobParameters p, bool reschedule)
         {
+            lock (Device.Receivers) Device.Receivers.RemoveAll(r => r.Owner == p.Service);
             lock (pending)
             {
                 running.Remove(p);
