@@ -27,6 +27,9 @@ namespace SolmeMexDroid.Tests
             "AccountKey=Eby8vdM02xNOcqFlqUwJPLlmEtlCDXJ1OUzFT50uSRZ6IFsuFq2UVErCz4I6tq/K1SZFPTOtr/KBHBeksoGMGw==;" +
             $"BlobEndpoint=http://127.0.0.1:{Port}/devstoreaccount1;";
 
+        // The same storage with another account key: every upload is refused.
+        public string DeniedConnectionString => ConnectionString.Replace("AccountKey=Eby8", "AccountKey=AAAA");
+
         private Storage()
         {
             var bin = Path.Combine(Phone.Root, "stubs/azurite/node_modules/.bin/azurite-blob");
@@ -44,6 +47,8 @@ namespace SolmeMexDroid.Tests
         public readonly string Api;
         private readonly Storage _storage;
         private readonly Process _api;
+        // The device's environment beyond the API and storage settings, or in their place (a culture, a refused storage).
+        public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
 
         public Phone()
         {
@@ -63,8 +68,12 @@ namespace SolmeMexDroid.Tests
         // Runs the app on the device with these console commands; answers what the console printed.
         public string Run(params string[] commands)
         {
-            var device = Start("dotnet", $"{Path.Combine(Root, "stubs/Device/bin/Debug/net10.0/Device.dll")} --data {Data}", Root,
-                new Dictionary<string, string> { ["SOLMEMEX_API"] = Api, ["SOLMEMEX_STORAGE"] = _storage.ConnectionString }, true);
+            var env = new Dictionary<string, string> { ["SOLMEMEX_API"] = Api, ["SOLMEMEX_STORAGE"] = _storage.ConnectionString };
+            foreach (var pair in Env)
+            {
+                env[pair.Key] = pair.Value;
+            }
+            var device = Start("dotnet", $"{Path.Combine(Root, "stubs/Device/bin/Debug/net10.0/Device.dll")} --data {Data}", Root, env, true);
             var output = device.StandardOutput.ReadToEndAsync();
             foreach (var command in commands)
             {

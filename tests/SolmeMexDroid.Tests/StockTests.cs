@@ -16,7 +16,8 @@ namespace SolmeMexDroid.Tests
         {
             using var phone = new Phone();
             var t = phone.Run(With("item lvLookupView 1", "item lvLookupView 0", "tap Close",
-                "tap btnNew", "tap btnSave", "tap Cancel", "back", "screen", "back"));
+                "tap btnNew", "tap btnSave", "tap Cancel", "back", "screen", "back",
+                "tap btnStockLaunch", "tap Main Depot", "tap WASH-EXP", "tap Close", "start CameraTestActivity", "tap btnCapture"));
 
             var locations = Phone.After(t, "tap btnStockLaunch");
             Assert.Contains("\"Main Depot\"", locations);
@@ -40,6 +41,14 @@ namespace SolmeMexDroid.Tests
             // back: the locations, then the main menu
             Assert.Contains("TextView#txtLocation \"Locations\"", Phone.After(t, "screen"));
             Assert.Contains("[MainMenuActivity]", Phone.After(t, "back"));
+
+            // A stock whose code is in no zone of its location shows an empty zone.
+            var moved = Phone.After(t, "tap WASH-EXP");
+            Assert.Contains("alert: GH78 IJK", moved);
+            Assert.Contains("Zone: \n", moved);
+
+            // Started without an image list, the camera screen works on an empty one.
+            Assert.Contains("GifImageView#GifImageView (image)", Phone.After(t, "tap btnCapture"));
         }
 
         [Fact]

@@ -46,6 +46,20 @@ namespace SolmeMexDroid.Tests
         }
 
         [Fact]
+        public void ACheckWhosePhotoCannotBeUploadedIsNotSent()
+        {
+            using var phone = new Phone();
+            phone.Env["SOLMEMEX_STORAGE"] = Storage.Instance.DeniedConnectionString;
+            var t = phone.Run(With("item lvTaskView 1", "tap Photo", "tap TaskChecks_GetLocationBtn"));
+
+            var failed = Phone.After(t, "tap TaskChecks_GetLocationBtn");
+            Assert.Contains("toast: Upload failed. Please try again", failed);
+            Assert.DoesNotContain("alert: File upload", failed);
+            Assert.DoesNotContain("toast: Check added", failed);
+            Assert.Null(phone.Get("api/task").First(x => (string)x["Identyfier"] == "TSK-3002")["Movement"]?["Checks"]?.LastOrDefault());
+        }
+
+        [Fact]
         public void SignCheckHidesTheMileageAndSendsTheNamedSignature()
         {
             using var phone = new Phone();

@@ -56,6 +56,36 @@ namespace SolmeMexDroid.Tests
         }
 
         [Fact]
+        public void DetailsSaveUnderADotDateCultureAndACancelledDateChangesNothing()
+        {
+            using var phone = new Phone();
+            phone.Env["LANG"] = "de_DE.UTF-8";
+            var t = phone.Run(Open(0, "tap btnWorksheetComplete", "tap Edit worksheet", "tap imgBtnEditNextService", "answer cancel", "tap Save"));
+
+            var saved = Phone.After(t, "tap Save");
+            Assert.DoesNotContain("Something went wrong", saved);
+            Assert.Contains("#txtStartTimeWorksheet \"10/12/2026 09:00\"", saved);
+            var w = Sheet(phone, "WS-2001");
+            Assert.Equal(new DateTime(2026, 12, 10, 9, 0, 0), (DateTime)w["StartTime"]);
+            Assert.Equal(JTokenType.Null, w["NextService"].Type);
+        }
+
+        [Fact]
+        public void ALabourWhosePhotoCannotBeUploadedIsNotSentAndKeepsThePhoto()
+        {
+            using var phone = new Phone();
+            phone.Env["SOLMEMEX_STORAGE"] = Storage.Instance.DeniedConnectionString;
+            var t = phone.Run(Open(1, "tap Labour", "tap btnLabourAddNew", "type txtLabourDescription Fitted new pump",
+                "tap btnWorksheetUploadImg", "tap btnSubmitWorksheet"));
+
+            var failed = Phone.After(t, "tap btnSubmitWorksheet");
+            Assert.Contains("toast: Something went wrong. Please try again", failed);
+            Assert.DoesNotContain("alert: File upload", failed);
+            Assert.Empty(Sheet(phone, "WS-2002")["Labours"]);
+            Assert.Single(System.IO.Directory.GetFiles(phone.Data, "*.jpg", System.IO.SearchOption.AllDirectories));
+        }
+
+        [Fact]
         public void ACompletedWorksheetShowsCompletedInTheList()
         {
             using var phone = new Phone();
@@ -106,6 +136,8 @@ namespace SolmeMexDroid.Tests
             Assert.Equal(new[] { ("Pump", "P-1", 1, 12.50m), ("Clip", "C-2", 4, 0m) }, parts);
             var photo = Phone.Download((string)labour["Images"].Single()["EndPoint"]);
             Assert.True(photo.Length > 100 && photo[0] == 0xFF && photo[1] == 0xD8);
+            // The camera's 640x480 photo has no EXIF orientation: it is not turned.
+            Assert.Equal(640, SkiaSharp.SKBitmap.DecodeBounds(photo).Width);
         }
 
         [Fact]

@@ -42,10 +42,10 @@ namespace SolmeMex.Droid.Activities
             var llPrevideo = FindViewById<LinearLayout>(Resource.Id.llPrevideo);
             btnStop.Visibility = ViewStates.Gone;
             var videoView = FindViewById<VideoView>(Resource.Id.videoView1);
-            System.Timers.Timer timer = new System.Timers.Timer();
+            System.Timers.Timer timer = StartTimer = new System.Timers.Timer();
             var StockId = Intent.GetStringExtra("StockId") ?? "na";
             var CarReg = Intent.GetStringExtra("CarReg") ?? "na"; 
-            var stringList = Intent.GetStringExtra("ImgList") ?? "na";
+            var stringList = Intent.GetStringExtra("ImgList") ?? "[]";
             var Status = Intent.GetStringExtra("State") ?? "na";
             List<ImageItem> imageItem = new List<ImageItem>();
 
@@ -177,6 +177,8 @@ namespace SolmeMex.Droid.Activities
         protected override void OnDestroy()
         {
             base.OnDestroy();
+            StartTimer.Stop();
+            PhoneCamera?.Release();
 
             if (recorder != null)
             {

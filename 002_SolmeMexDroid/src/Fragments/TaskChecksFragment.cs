@@ -191,6 +191,10 @@ namespace SolmeMex.Droid.Fragments
                                 .Show();
 
                     }
+                    else
+                    {
+                        RequestPermissions(PermissionsLocation, 0);
+                    }
 
                     return;
                 }
@@ -219,8 +223,9 @@ namespace SolmeMex.Droid.Fragments
                     gifImageView.SetScaleType(ImageView.ScaleType.FitXy);
 
                     using (var stream = new MemoryStream())
+                    using (var raw = this.Resources.OpenRawResource(Resource.Drawable.loading_bar))
                     {
-                        this.Resources.OpenRawResource(Resource.Drawable.loading_bar).CopyTo(stream);
+                        raw.CopyTo(stream);
                         gifImageView.SetBytes(stream.ToArray());
                     }
                     gifImageView.StartAnimation();
@@ -248,7 +253,16 @@ namespace SolmeMex.Droid.Fragments
                         _dialog = alert.Show();
                     });
 
-                   imagesTempList = await UploadFiles();
+                    try
+                    {
+                        imagesTempList = await UploadFiles();
+                    }
+                    catch (Exception)
+                    {
+                        Activity.RunOnUiThread(() => _dialog.Dismiss());
+                        ShowMessage("Upload failed. Please try again");
+                        return;
+                    }
                 }
                 Activity.RunOnUiThread(() =>
                 {
@@ -291,11 +305,16 @@ namespace SolmeMex.Droid.Fragments
                 string notes = TaskCheckNotes.Text;
                 List<ModelHelper.Asset> images = imagesTempList;
                 string signatureName = TaskCheckSignatureName.Text;
-                await SubmitCheck(mileage, fuelLevel, checkTime, isDamage, notes, images,isSignature,signatureUrl,signatureName);
+                var isAdded = await SubmitCheck(mileage, fuelLevel, checkTime, isDamage, notes, images,isSignature,signatureUrl,signatureName);
 
                 Activity.RunOnUiThread(() => {
                     UserDialogs.Instance.HideLoading();
                 });
+                if (!isAdded)
+                {
+                    ShowMessage("Something went wrong. Please try again");
+                    return;
+                }
 
                 Activity.RunOnUiThread(() =>
                 {
@@ -327,6 +346,15 @@ namespace SolmeMex.Droid.Fragments
 
                 foreach (var item in imageItem)
                 {
+                    if (item.Uploaded)
+                    {
+                        images.Add(new Asset { EndPoint = item.ImageUploaded });
+                        if (++inv == total)
+                        {
+                            _dialog.Dismiss();
+                        }
+                        continue;
+                    }
 
                     var StorageAccount = Microsoft.WindowsAzure.Storage.CloudStorageAccount.Parse(SolmeMex.Droid.Constants.AppSettings.StorageConnectionString);
                     var blobClient = StorageAccount.CreateCloudBlobClient();
@@ -370,7 +398,7 @@ namespace SolmeMex.Droid.Fragments
                             fs.Read(bytes, 0, (int)bytesToRead);
                         }
 
-                        ManualResetEvent mre = new ManualResetEvent(false);
+                        using ManualResetEvent mre = new ManualResetEvent(false);
 
                         string blockId = Convert.ToBase64String(Encoding.UTF8.GetBytes(index.ToString("d6")));
                         blockIds.Add(blockId);
@@ -378,6 +406,7 @@ namespace SolmeMex.Droid.Fragments
                         Task blocktask = blob.PutBlockAsync(blockId, new MemoryStream(bytes), null);
                         await blocktask.ContinueWith((t) =>
                         {
+                            t.GetAwaiter().GetResult();
                             bytesUploaded += bytesToRead;
                             bytesToUpload -= bytesToRead;
                             startPosition += bytesToRead;
@@ -393,11 +422,14 @@ namespace SolmeMex.Droid.Fragments
                     Task task = blob.PutBlockListAsync(blockIds);
                     await task.ContinueWith(t =>
                     {
+                        t.GetAwaiter().GetResult();
                     });
                     images.Add(new Asset
                     {
                         EndPoint = blob.Uri.ToString()
                     });
+                    item.ImageUploaded = blob.Uri.ToString();
+                    item.Uploaded = true;
 
 
                     inv++;

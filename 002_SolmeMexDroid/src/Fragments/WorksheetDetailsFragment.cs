@@ -75,13 +75,13 @@ namespace SolmeMex.Droid.Fragments
             txtType.Text = _worksheet.JobType;
             if(_worksheet.StartTime.HasValue)
             {
-                txtStartTime.Text = _worksheet.StartTime.Value.ToString("dd/MM/yyyy HH:mm");
+                txtStartTime.Text = _worksheet.StartTime.Value.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture);
                 txtEditStarttime.Text = txtStartTime.Text;
             }
 
             if(_worksheet.FinishTime.HasValue)
             {
-                txtEndTime.Text = _worksheet.FinishTime.Value.ToString("dd/MM/yyyy HH:mm");
+                txtEndTime.Text = _worksheet.FinishTime.Value.ToString("dd/MM/yyyy HH:mm", CultureInfo.InvariantCulture);
                 txtEditFinishtime.Text = txtEndTime.Text;
             }
 
@@ -90,7 +90,7 @@ namespace SolmeMex.Droid.Fragments
             txtPO.Text = _worksheet.PO;
             if (_worksheet.NextService.HasValue)
             {
-                txtNextService.Text = _worksheet.NextService.Value.ToString("dd/MM/yyyy");
+                txtNextService.Text = _worksheet.NextService.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 txtEditNextService.Text = txtNextService.Text;
             }
 
@@ -106,7 +106,8 @@ namespace SolmeMex.Droid.Fragments
                     MinimumDate = DateTime.Now,
                     OnAction = (result) =>
                     {
-                        txtEditNextService.Text = result.Value.ToString("dd/MM/yyyy");
+                        if (result.Ok)
+                            txtEditNextService.Text = result.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                     },
                     IsCancellable = true
                 });
@@ -133,9 +134,9 @@ namespace SolmeMex.Droid.Fragments
                 });
 
                 if (finTime.Value.Hours < 10)
-                    txtEditStarttime.Text = finishDate.Value.ToString("dd/MM/yyyy") + " 0" + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
+                    txtEditStarttime.Text = finishDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " 0" + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
                 else
-                    txtEditStarttime.Text = finishDate.Value.ToString("dd/MM/yyyy") + " " + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
+                    txtEditStarttime.Text = finishDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " " + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
 
             };
             imgBtnEditFinishtime.Click += async (a, c) =>
@@ -160,9 +161,9 @@ namespace SolmeMex.Droid.Fragments
                 });
 
                 if (finTime.Value.Hours < 10)
-                    txtEditFinishtime.Text = finishDate.Value.ToString("dd/MM/yyyy") + " 0" + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
+                    txtEditFinishtime.Text = finishDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " 0" + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
                 else
-                    txtEditFinishtime.Text = finishDate.Value.ToString("dd/MM/yyyy") + " " + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
+                    txtEditFinishtime.Text = finishDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " " + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
 
             };
             txtEditDescription.Text = txtDescription.Text;

@@ -245,8 +245,9 @@ namespace SolmeMex.Droid.Fragments
                         imageView.SetScaleType(ImageView.ScaleType.FitXy);
                         byte[] bytes = null;
                         using (var memoryStream = new MemoryStream())
+                        using (var raw = Resources.OpenRawResource(Resource.Drawable.sniploader))
                         {
-                            Resources.OpenRawResource(Resource.Drawable.sniploader).CopyTo(memoryStream);
+                            raw.CopyTo(memoryStream);
                             bytes = memoryStream.ToArray();
                         }
                         imageView.SetBytes(bytes);
@@ -303,6 +304,13 @@ namespace SolmeMex.Droid.Fragments
                             UserDialogs.Instance.HideLoading();
                         });
                     }
+                    else
+                    {
+                        Activity.RunOnUiThread(() =>
+                        {
+                            Toast.MakeText(Activity, "Something went wrong. Please try again", ToastLength.Long).Show();
+                        });
+                    }
                     Activity.RunOnUiThread(() =>
                     {
                         UserDialogs.Instance.HideLoading();
@@ -310,7 +318,12 @@ namespace SolmeMex.Droid.Fragments
                 }
                 catch (Exception)
                 {
-                    throw;
+                    Activity.RunOnUiThread(() =>
+                    {
+                        _dialog?.Dismiss();
+                        UserDialogs.Instance.HideLoading();
+                        Toast.MakeText(Activity, "Something went wrong. Please try again", ToastLength.Long).Show();
+                    });
                 }
             };
 
@@ -360,6 +373,11 @@ namespace SolmeMex.Droid.Fragments
                 int inv = 0;
                 foreach (var item in imageItem)
                 {
+                    if (item.Uploaded)
+                    {
+                        images.Add(new Asset() { EndPoint = item.ImageUploaded });
+                        continue;
+                    }
                     var account = CloudStorageAccount.Parse(AppSettings.StorageConnectionString);
                     var blobClient = account.CreateCloudBlobClient();
                     var policy = new SharedAccessAccountPolicy()
@@ -405,13 +423,14 @@ namespace SolmeMex.Droid.Fragments
                             fs.Read(blobContents, 0, (int)bytesToRead);
                         }
 
-                        ManualResetEvent mre = new ManualResetEvent(false);
+                        using ManualResetEvent mre = new ManualResetEvent(false);
                         string blockId = Convert.ToBase64String(Encoding.UTF8.GetBytes(index.ToString("d6")));
                         blockIds.Add(blockId);
 
                         var t = blob.PutBlockAsync(blockId, new MemoryStream(blobContents), null);
                         await t.ContinueWith(t2 =>
                         {
+                            t2.GetAwaiter().GetResult();
                             bytesUploaded += bytesToRead;
                             bytesToUpload -= bytesToRead;
                             startPosition += bytesToRead;
@@ -431,13 +450,15 @@ namespace SolmeMex.Droid.Fragments
                     var t1 = blob.PutBlockListAsync(blockIds);
                     await t1.ContinueWith(t2 =>
                     {
-
+                        t2.GetAwaiter().GetResult();
                     });
 
                     images.Add(new Asset()
                     {
                         EndPoint = blob.Uri.ToString()
                     });
+                    item.ImageUploaded = blob.Uri.ToString();
+                    item.Uploaded = true;
 
                     inv = inv + 1;
 

@@ -71,10 +71,10 @@ namespace SolmeMex.Droid.Fragments
                 {
                     UserDialogs.Instance.ShowLoading("Loading signature...");
                 });
-                var decodedImage = GetImageBitmapFromUrl(customerSignature.Endpoint);
-                imgEngineer.SetImageBitmap(decodedImage);
-                Activity.RunOnUiThread(() =>
+                Activity.RunOnUiThread(async () =>
                 {
+                    var decodedImage = await Task.Run(() => GetImageBitmapFromUrl(customerSignature.Endpoint));
+                    imgEngineer.SetImageBitmap(decodedImage);
                     UserDialogs.Instance.HideLoading();
                 });
             }
@@ -93,10 +93,10 @@ namespace SolmeMex.Droid.Fragments
                 {
                     UserDialogs.Instance.ShowLoading("Loading signature...");
                 });
-                var decodedImage = GetImageBitmapFromUrl(engineerSignature.Endpoint);
-                imgCustomer.SetImageBitmap(decodedImage);
-                Activity.RunOnUiThread(() =>
+                Activity.RunOnUiThread(async () =>
                 {
+                    var decodedImage = await Task.Run(() => GetImageBitmapFromUrl(engineerSignature.Endpoint));
+                    imgCustomer.SetImageBitmap(decodedImage);
                     UserDialogs.Instance.HideLoading();
                 });
             }

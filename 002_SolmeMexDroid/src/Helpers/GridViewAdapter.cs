@@ -42,6 +42,7 @@ namespace SolmeMex.Droid.Helpers
             var tvNote = view.FindViewById<TextView>(Resource.Id.tvNote);
             var btnNote = view.FindViewById<ImageView>(Resource.Id.btnNote);
             var btnDelete = view.FindViewById<ImageButton>(Resource.Id.btnDelete);
+            btnNote.Tag = btnDelete.Tag = position;
             tvNote.Text = item.ImgState;
 
             Bitmap bitmap = BitmapFactory.DecodeFile(item.ImageOriginal);
@@ -52,6 +53,7 @@ namespace SolmeMex.Droid.Helpers
                 media.SetDataSource(item.ImageOriginal);
 
                 Bitmap thumb = media.GetFrameAtTime(1);
+                media.Release();
                 if (thumb != null)
                 {
                     MemoryStream stream = new MemoryStream();
@@ -97,9 +99,9 @@ namespace SolmeMex.Droid.Helpers
                     layout.LayoutParameters = lp;
 
 
-                    if (!string.IsNullOrEmpty(item.Note))
+                    if (!string.IsNullOrEmpty(items[(int)btnNote.Tag].Note))
                     {
-                        txtNote.Text = item.Note;
+                        txtNote.Text = items[(int)btnNote.Tag].Note;
                     }
 
 
@@ -110,7 +112,7 @@ namespace SolmeMex.Droid.Helpers
                     {
                         if (txtNote.Text.Length > 0)
                         {
-                            item.Note = txtNote.Text;
+                            items[(int)btnNote.Tag].Note = txtNote.Text;
                         }
                         else
                         {
@@ -142,9 +144,9 @@ namespace SolmeMex.Droid.Helpers
                             alert.Create().Hide();
 
                         });
-                        ImageItem docItem = items[(int)position];
+                        ImageItem docItem = items[(int)btnDelete.Tag];
                         File.Delete(docItem.ImageOriginal);
-                        items.RemoveAt(position);
+                        items.RemoveAt((int)btnDelete.Tag);
                         context.RunOnUiThread(() => { NotifyDataSetChanged(); });
                     });
                     alert.SetNeutralButton("Cancel", (senderAlert, argss) =>

@@ -9,6 +9,7 @@ using SolmeMex.Droid;
 using static SolmeMex.Droid.Helpers.ModelHelper;
 using System.Net.Http;
 using System.Net;
+using System.Threading.Tasks;
 
 namespace SolmeMex.Droid.Helpers
 {
@@ -48,7 +49,7 @@ namespace SolmeMex.Droid.Helpers
                 grew = context.LayoutInflater.Inflate(Droid.Resource.Layout.photo_grid_view_template, null);
             }
             ImageView imageItem = grew.FindViewById<ImageView>(Droid.Resource.Id.imageView);
-            imageItem.SetImageBitmap(ImageHelper.GetImageBitmapFromUrl(images.EndPoint, 400, 200, 50));
+            context.RunOnUiThread(async () => imageItem.SetImageBitmap(await Task.Run(() => ImageHelper.GetImageBitmapFromUrl(images.EndPoint, 400, 200, 50))));
 
             return grew;
         }

@@ -1,11 +1,13 @@
 using Android.Content;
 using Android.Graphics;
+using Android.OS;
 using Android.Support.V4.View;
 using Android.Views;
 using Android.Widget;
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Threading.Tasks;
 using Java.Lang;
 using static SolmeMex.Droid.Helpers.ModelHelper;
 
@@ -44,7 +46,7 @@ namespace SolmeMex.Droid.Helpers
             ImageView imageView = new ImageView(context);
             imageView.SetScaleType(ImageView.ScaleType.CenterInside);
             imageView.SetAdjustViewBounds(true);
-            imageView.SetImageBitmap(ImageHelper.GetImageBitmapFromUrl(images.EndPoint, 800, 600, 80));
+            new Handler(Looper.MainLooper).Post(async () => imageView.SetImageBitmap(await Task.Run(() => ImageHelper.GetImageBitmapFromUrl(images.EndPoint, 800, 600, 80))));
 
             ((ViewPager)container).AddView(imageView, 0);
             return imageView;

@@ -38,9 +38,9 @@ namespace SolmeMex.Droid.Helpers
 
                     break;
 
-                default:
-                    
-                    matrix.PreRotate(90);
+                case "3":
+                case "8":
+                    matrix.PreRotate(orientation == "3" ? 180 : 270);
                     retBmp = Bitmap.CreateBitmap(retBmp, 0, 0, retBmp.Width, retBmp.Height, matrix, false);
                     matrix.Dispose();
                     matrix = null;

@@ -14,6 +14,7 @@ using Plugin.Connectivity;
 using System;
 using System.Collections.Generic;
 using System.Net;
+using System.Threading.Tasks;
 
 namespace SolmeMex.Droid.Helpers
 {
@@ -52,7 +53,7 @@ namespace SolmeMex.Droid.Helpers
             ImageView imageView = new ImageView(context);
             imageView.SetScaleType(ImageView.ScaleType.CenterInside);
             imageView.SetAdjustViewBounds(true);
-            imageView.SetImageBitmap(ImageHelper.GetImageBitmapFromUrl(images.EndPoint, 800, 600, 80));
+            new Handler(Looper.MainLooper).Post(async () => imageView.SetImageBitmap(await Task.Run(() => ImageHelper.GetImageBitmapFromUrl(images.EndPoint, 800, 600, 80))));
 
             imageView.Click += delegate {
 

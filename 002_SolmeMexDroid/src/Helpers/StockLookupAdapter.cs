@@ -75,10 +75,10 @@ namespace SolmeMex.Droid.Helpers
                     var description = "Description: " + mItems[position].Code.Description;
                     var date = "Created: " + mItems[position].CreatedAt.ToString("dd/MM/yyyy HH:mm");
                     var location = UserData.Locations.Where(x => x.LocationId == mItems[position].LocationId).FirstOrDefault();
-                    var loca = "Location: " + location.Name;
+                    var loca = "Location: " + location?.Name;
                     var selectedCode = mItems[position].Code;
                     int zoneId = 0;
-                    foreach (var zone in location.Zones)
+                    foreach (var zone in location?.Zones ?? new List<Zone>())
                     {
                         var code1 = zone.Codes.Where(x => x.CodeId == selectedCode.CodeId).FirstOrDefault();
                         if (code1 != null)
@@ -86,8 +86,8 @@ namespace SolmeMex.Droid.Helpers
                             zoneId = zone.ZoneId;
                         }
                     }
-                    var zone1 = location.Zones.Where(x => x.ZoneId == zoneId).FirstOrDefault();
-                    var zoneText = "Zone: " + zone1.Name;
+                    var zone1 = location?.Zones?.Where(x => x.ZoneId == zoneId).FirstOrDefault();
+                    var zoneText = "Zone: " + zone1?.Name;
                     var notes = "Notes: " + mItems[position].Notes;
                     var vehicle = "Vehicle: " + mItems[position].Vehicle.Make + " " + mItems[position].Vehicle.Model;
                     alert.SetMessage(client + "\n" + code + "\n" + description + "\n" + date + "\n" + loca + "\n" + zoneText + "\n" + notes +

@@ -14,6 +14,11 @@ namespace Java.Lang
         public T[] ToArray<T>() => ((JavaArray)this).Items.Cast<T>().ToArray();
 
         sealed class JavaArray : Object { public object[] Items; }
+
+        // A boxed int, as a view's Tag holds a position.
+        public static implicit operator Object(int value) => new Integer { Value = value };
+        public static explicit operator int(Object value) => ((Integer)value).Value;
+        sealed class Integer : Object { public int Value; }
     }
 
     public sealed class Class : Object
