@@ -145,6 +145,47 @@ namespace SolmeMexDroid.Tests
             Assert.Single(db.GetDiagramJobs());
         }
 
+        [Fact]
+        public void ASignatureThatCannotBeStoredIsNotSent()
+        {
+            using var phone = new Phone();
+            var files = Directory.CreateDirectory(Path.Combine(phone.Data, "files")).FullName;
+            File.WriteAllText(Path.Combine(files, "Pictures"), "");
+            var t = phone.Run(Pending("item lvPendingView 1", "tap btnSignature", "type txtName Sam Signer", "sign signatureView", "tap btnSave"));
+            var screen = Phone.After(t, "tap btnSave");
+            Assert.Contains("[JtSignatureActivity]", screen);
+            Assert.Contains("alert: Error - Can not save the signature", screen);
+            Assert.Equal(JTokenType.Null, Job(phone, 3)["Signature"].Type);
+        }
+
+        [Fact]
+        public void AnAuditNoteOpensBeforeItsRowIsTapped()
+        {
+            using var phone = new Phone();
+            phone.Run(Pending("item lvPendingView 0", "tap btnAudit", "tap audit_question_btnNote", "type textboxNote_text Bay swept", "tap OK", "tap Save"));
+            var answers = Job(phone, 2)["Audit"]["Answers"];
+            Assert.Equal(new[] { "No", "No", "No" }, answers.Select(a => (string)a["Answer"]));
+            Assert.Equal(new[] { "Bay swept", null, null }, answers.Select(a => (string)a["Comment"]));
+        }
+
+        [Fact]
+        public void AJobWhoseLocationAndModuleHaveNoCustomerOpens()
+        {
+            using var phone = new Phone();
+            phone.Run(Pending());
+            var file = Path.Combine(phone.Data, "shared_prefs", "Variables.xml");
+            var prefs = System.Xml.Linq.XDocument.Load(file);
+            var cached = prefs.Root.Elements("string").Single(e => (string)e.Attribute("name") == "JtCachedData");
+            var data = JObject.Parse(cached.Value);
+            data["Locations"].Single(l => (int)l["Id"] == 1)["Customer"] = null;
+            data["Modules"][0]["JtCustomer"] = null;
+            cached.Value = data.ToString();
+            prefs.Save(file);
+            var details = Phone.After(phone.Run("start JtPendingDetailsActivity JobId=1"), "start");
+            Assert.Contains("ListView#lvList\n      0: LinearLayout\n        TextView#txtServiceName \"Notes\"", details);
+            Assert.DoesNotContain("1: LinearLayout", details);
+        }
+
         // A seed image copied into the device's files folder.
         static string Copy(string files, string seed, string name)
         {

@@ -85,10 +85,11 @@ namespace SolmeMex.Droid.Helpers
                     imgView.SetImageResource(Resource.Drawable.square);
                     mItems[position].IsSelected = true;
                 }
+            };
 
-                if (!btnNote.HasOnClickListeners)
-                {
-                    btnNote.Click += (a, c) =>
+            btnNote.SetOnClickListener(new LocalOnclickListener
+            {
+                HandleOnClick = () =>
                     {
                         AlertDialog.Builder alert = new AlertDialog.Builder(mContext);
                         LayoutInflater inflater = LayoutInflater.From(mContext);
@@ -148,9 +149,8 @@ namespace SolmeMex.Droid.Helpers
 
                         alert.SetView(view);
                         _dialog = alert.Show();
-                    };
-                }
-            };
+                    }
+            });
 
             row.SetOnClickListener(listener);
 

@@ -128,6 +128,7 @@ namespace SolmeMex.Droid.Helpers
 
                         if (result2.isOK)
                         {
+                            _dialog.Dismiss();
                             Intent intent = new Intent();
                             intent = new Intent(mContext, typeof(MainMenuActivity));
                             intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
@@ -217,6 +218,7 @@ namespace SolmeMex.Droid.Helpers
 
                     if (result.isOK)
                     {
+                        _dialog.Dismiss();
                         if (item.SiteFrom.Checks.isSignature)
                         {
                             Intent intent = new Intent(mContext, typeof(MovementSignatureActivity));

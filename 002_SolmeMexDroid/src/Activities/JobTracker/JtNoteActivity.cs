@@ -62,6 +62,7 @@ namespace SolmeMex.Droid.Activities.JobTracker
                             return;
                         }
 
+                        e.Handled = true;
                         _dialog.Dismiss();
 
                         UserDialogs.Instance.ShowLoading("Saving...");
@@ -93,8 +94,6 @@ namespace SolmeMex.Droid.Activities.JobTracker
 
                         InputMethodManager imm = (InputMethodManager)GetSystemService(Context.InputMethodService);
                         imm.HideSoftInputFromWindow(txtNote.WindowToken, HideSoftInputFlags.NotAlways);
-
-                        e.Handled = true;
                     }
                 };
                 btnCancel.Click += (s, t) => { _dialog.Dismiss(); };

@@ -42,7 +42,7 @@ namespace SolmeMex.Droid.Activities.JobTracker
                 .Select(x => new JtPendingAdapter.ServiceListHelper
                 {
                     Id = job.Id,
-                    JtCustomerId = x.JtCustomer.Id,
+                    JtCustomerId = x.JtCustomer?.Id ?? 0,
                     ServiceName = x.Name,
                     Identyfier = job.Identyfier,
                     IsRequired = x.IsRequired,

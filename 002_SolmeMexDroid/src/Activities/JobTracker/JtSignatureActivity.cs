@@ -81,6 +81,15 @@ namespace SolmeMex.Droid.Activities.JobTracker
                     {
                         ReportError(ex);
                     }
+                    if (string.IsNullOrEmpty(model.Signature?.Endpoint))
+                    {
+                        RunOnUiThread(() =>
+                        {
+                            Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                            _dialog = ShowError("Error", "Can not save the signature. Please try again.");
+                        });
+                        return;
+                    }
 
                     response = await api.Post("api/jt/addsignature", model, WebApiHelper.HttpMethod.Post);
                     RunOnUiThread(() =>
@@ -103,12 +112,18 @@ namespace SolmeMex.Droid.Activities.JobTracker
                     {
                         RunOnUiThread(() =>
                         {
-                            _dialog = ShowError("Error", "Can not retrieve data. Check your internet connection.");
+                            AlertDialog.Builder alert = new AlertDialog.Builder(this);
+                            alert.SetTitle("Error");
+                            alert.SetMessage("Can not retrieve data. Check your internet connection.");
+                            alert.SetPositiveButton("OK", (s, e) =>
+                            {
+                                var i = new Intent(this, typeof(JtPendingDetailsActivity));
+                                i.PutExtra("JobId", job.Id.ToString());
+                                StartActivity(i);
+                                Finish();
+                            });
+                            _dialog = alert.Show();
                         });
-                        var i = new Intent(this, typeof(JtPendingDetailsActivity));
-                        i.PutExtra("JobId", job.Id.ToString());
-                        StartActivity(i);
-                        Finish();
                         return;
                     }
                 }
