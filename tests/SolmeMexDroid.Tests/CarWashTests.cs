@@ -153,5 +153,19 @@ namespace SolmeMexDroid.Tests
             Assert.Equal(new[] { 0, 1 }, wash["Images"].Select(i => (int)i["ImgState"]));
             Assert.All(wash["Images"], i => Assert.Equal(0xFF, Phone.Download((string)i["EndPoint"])[0]));
         }
+
+        [Fact]
+        public void KeepsASyncedEntryWhenTheServerCannotRemoveIt()
+        {
+            using var phone = new Phone();
+            phone.Run(Open("washer", "pass2").Concat(NewEntry("AA11 AAA")).Concat(NewEntry("BB22 BBB"))
+                .Concat(new[] { "tap BB22 BBB", "tap carwash_btnComplete", "tap Yes, complete" }).ToArray());
+            phone.StopApi();
+
+            var t = phone.Run("start CarWashActivity", "tap AA11 AAA", "tap alert_outstanding_btnRemove", "type textboxRemark_text Booked twice",
+                "tap textboxRemark_btnOk", "start CarWashActivity");
+            Assert.Contains("toast: Entry could not be removed", Phone.After(t, "tap textboxRemark_btnOk"));
+            Assert.Contains("\"AA11 AAA\"", Phone.After(t, "start CarWashActivity"));
+        }
     }
 }

@@ -65,6 +65,10 @@ namespace SolmeMex.Droid.Helpers
             {
                 txtVehReg.SetTextColor(Android.Graphics.Color.ParseColor("#5FBA7D"));
             }
+            else
+            {
+                txtVehReg.SetTextColor(Android.Graphics.Color.Black);
+            }
 
             var imgBefore = row.FindViewById<TextView>(Resource.Id.carWash_imgCountBefore);
             var imgAfter = row.FindViewById<TextView>(Resource.Id.carWash_imgCountAfter);
@@ -239,14 +243,14 @@ namespace SolmeMex.Droid.Helpers
                             CarWashHelper carWash = database.GetCarWash(carWashid);
                             int syncedcarwashid = carWash.SyncedCarWashId;
 
-                            var data = database.RemoveCarWash(carWashid);
+                            var data = syncedcarwashid > 0 || database.RemoveCarWash(carWashid);
 
                             if (data && syncedcarwashid > 0)
                             {
                                 //call api.
                                 WebApiHelper http = new WebApiHelper();
 
-                                var response = await http.Post($"api/carwash/remove?id={syncedcarwashid}&note=" + txtNote.Text, null, WebApiHelper.HttpMethod.Post);
+                                var response = await http.Post($"api/carwash/remove?id={syncedcarwashid}&note=" + Uri.EscapeDataString(txtNote.Text), null, WebApiHelper.HttpMethod.Post);
 
                                 ((Activity)mContext).RunOnUiThread(() =>
                                 {
@@ -255,6 +259,7 @@ namespace SolmeMex.Droid.Helpers
 
                                 if (response.isOK)
                                 {
+                                    database.RemoveCarWash(carWashid);
                                     Intent intent = new Intent(mContext, typeof(CarWashActivity));
                                     intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
                                     ((Activity)mContext).StartActivityForResult(intent, 0);
@@ -270,6 +275,13 @@ namespace SolmeMex.Droid.Helpers
                                     ((Activity)mContext).RunOnUiThread(() =>
                                     {
                                         Toast.MakeText(mContext, "Request timeout. Check your internet connection", ToastLength.Short).Show();
+                                    });
+                                }
+                                else
+                                {
+                                    ((Activity)mContext).RunOnUiThread(() =>
+                                    {
+                                        Toast.MakeText(mContext, "Entry could not be removed. Please try again", ToastLength.Short).Show();
                                     });
                                 }
 

@@ -45,7 +45,7 @@ namespace SolmeMex.Droid.Helpers
 
         public static DateTime GetGMTDateTime()
         {
-            TimeZoneInfo tzi = TimeZoneInfo.FindSystemTimeZoneById("GMT Standard Time"); //Set TZ
+            TimeZoneInfo tzi = TimeZoneInfo.FindSystemTimeZoneById("Europe/London"); //Set TZ
             DateTime gmt_date_time = TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, tzi);// And Convert
 
             return gmt_date_time;

@@ -42,6 +42,7 @@ namespace SolmeMex.Droid.Helpers
                         Toast.MakeText(this, "Check your internet connection and start again.", ToastLength.Long).Show();
                     });
                     JobFinished(jobParams, false);
+                    return;
                 }
                 else
                 {
@@ -97,6 +98,7 @@ namespace SolmeMex.Droid.Helpers
                                         if (!NetworkCheck.isConnected())
                                         {
                                             JobFinished(jobParams, false);
+                                            return;
                                         }
 
                                         string returnValue = await FileUpload.UploadToBlob(imageItem.ImageUrl);
@@ -128,6 +130,7 @@ namespace SolmeMex.Droid.Helpers
                                     if (lstImages.Where(x => x.Synced == false).Count() == 0)
                                     {
                                         item.ImagesSynced = true;
+                                        db.UpdateCarWash(item);
                                         currentCount++;
                                     }
                                 }
@@ -139,11 +142,11 @@ namespace SolmeMex.Droid.Helpers
                     List<DatabaseService.CarWashHelper> lstCarWash3 = db.GetCarWashes();
                     int jobsCount = 0;
                     ModelHelper.UserDataResponse UserData = LocalData.GetUserData();
-                    foreach (DatabaseService.CarWashHelper item in lstCarWash3.Where(x=>x.Completed == true))
+                    foreach (DatabaseService.CarWashHelper item in lstCarWash3.Where(x=>x.Completed == true && x.SyncedCarWashId > 0))
                     {
                         if (UserData.UserSettings.isImageRequired)
                         {
-                            List<DatabaseService.CarWashImages> imageList = JsonConvert.DeserializeObject<List<DatabaseService.CarWashImages>>(item.Images);
+                            List<DatabaseService.CarWashImages> imageList = string.IsNullOrEmpty(item.Images) ? new List<DatabaseService.CarWashImages>() : JsonConvert.DeserializeObject<List<DatabaseService.CarWashImages>>(item.Images);
 
                             if (imageList.Where(x => x.Synced == false).Count() == 0)
                             {

@@ -95,7 +95,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -129,7 +129,7 @@ namespace SolmeMex.Droid.Repositories
 
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -156,7 +156,7 @@ namespace SolmeMex.Droid.Repositories
 
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -183,7 +183,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -217,7 +217,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -235,8 +235,9 @@ namespace SolmeMex.Droid.Repositories
                     return response;
                 }
             }
-            catch (Exception)
+            catch (Exception exp)
             {
+                response.Message = exp.ToString();
                 return response;
             }
         }
@@ -246,7 +247,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -278,7 +279,7 @@ namespace SolmeMex.Droid.Repositories
         {
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -305,7 +306,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -333,7 +334,7 @@ namespace SolmeMex.Droid.Repositories
         {
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -359,7 +360,7 @@ namespace SolmeMex.Droid.Repositories
         {
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -391,7 +392,7 @@ namespace SolmeMex.Droid.Repositories
         {
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -417,7 +418,7 @@ namespace SolmeMex.Droid.Repositories
         {
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -444,7 +445,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -459,6 +460,7 @@ namespace SolmeMex.Droid.Repositories
                     result.Images = model.Images;
                     result.SyncedCarWashId = model.SyncedCarWashId;
                     result.Completed = model.Completed;
+                    result.ImagesSynced = model.ImagesSynced;
 
                     connection.Update(result);
                     connection.Close();
@@ -479,7 +481,7 @@ namespace SolmeMex.Droid.Repositories
         {
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -506,7 +508,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -524,8 +526,9 @@ namespace SolmeMex.Droid.Repositories
                     return response;
                 }
             }
-            catch (Exception)
+            catch (Exception exp)
             {
+                response.Message = exp.ToString();
                 return response;
             }
         }
@@ -535,7 +538,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -564,7 +567,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -598,7 +601,7 @@ namespace SolmeMex.Droid.Repositories
 
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -625,7 +628,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -643,8 +646,9 @@ namespace SolmeMex.Droid.Repositories
                     return response;
                 }
             }
-            catch (Exception)
+            catch (Exception exp)
             {
+                response.Message = exp.ToString();
                 return response;
             }
         }
@@ -654,7 +658,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -685,7 +689,7 @@ namespace SolmeMex.Droid.Repositories
             var response = new DbResponse { Status = false };
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
@@ -717,7 +721,7 @@ namespace SolmeMex.Droid.Repositories
         {
             try
             {
-                var connection = new SQLiteConnection(path);
+                using var connection = new SQLiteConnection(path);
 
                 lock (databaseLock)
                 {
