@@ -14,17 +14,18 @@ namespace SolmeMex.Droid.Activities
 {
     public class CustomActivity : Activity
     {
-        public AlertDialog ShowError(string title, string message)
+        // onOk, when given, runs when the user taps OK.
+        public AlertDialog ShowError(string title, string message, Action onOk = null)
         {
-            return ShowOk(title, message);
+            return ShowOk(title, message, onOk);
         }
 
-        public AlertDialog ShowOk(string title, string message)
+        public AlertDialog ShowOk(string title, string message, Action onOk = null)
         {
             AlertDialog.Builder alert = new AlertDialog.Builder(this);
             alert.SetTitle(title);
             alert.SetMessage(message);
-            alert.SetPositiveButton("OK", (senderAlert, args) => { });
+            alert.SetPositiveButton("OK", (senderAlert, args) => onOk?.Invoke());
             var dialog = alert.Create();
             dialog.Show();
             return dialog;

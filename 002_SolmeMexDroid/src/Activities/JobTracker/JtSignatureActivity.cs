@@ -112,17 +112,13 @@ namespace SolmeMex.Droid.Activities.JobTracker
                     {
                         RunOnUiThread(() =>
                         {
-                            AlertDialog.Builder alert = new AlertDialog.Builder(this);
-                            alert.SetTitle("Error");
-                            alert.SetMessage("Can not retrieve data. Check your internet connection.");
-                            alert.SetPositiveButton("OK", (s, e) =>
+                            _dialog = ShowError("Error", "Can not retrieve data. Check your internet connection.", () =>
                             {
                                 var i = new Intent(this, typeof(JtPendingDetailsActivity));
                                 i.PutExtra("JobId", job.Id.ToString());
                                 StartActivity(i);
                                 Finish();
                             });
-                            _dialog = alert.Show();
                         });
                         return;
                     }
