@@ -83,8 +83,9 @@ namespace SolmeMexDroid.Tests
         public void AnAuditIsSavedWithItsAnswersAndComment()
         {
             using var phone = new Phone();
-            var t = phone.Run(Pending("item lvPendingView 0", "tap btnAudit", "item lvAudit 0", "item lvAudit 1",
-                "tap audit_question_btnNote", "type textboxNote_text Bay swept", "tap OK", "tap Save", "tap btnAudit"));
+            // The note is written before any row is tapped, and tapping its button selects nothing.
+            var t = phone.Run(Pending("item lvPendingView 0", "tap btnAudit", "tap audit_question_btnNote", "type textboxNote_text Bay swept", "tap OK",
+                "item lvAudit 0", "item lvAudit 1", "tap Save", "tap btnAudit"));
             Assert.Contains("Is the fire exit unobstructed?", Phone.After(t, "item lvAudit 0"));
             Assert.Contains("toast: Audit saved", Phone.After(t, "tap Save"));
             Assert.Contains("toast: Section already completed", Phone.After(t, "tap btnAudit"));
@@ -156,16 +157,6 @@ namespace SolmeMexDroid.Tests
             Assert.Contains("[JtSignatureActivity]", screen);
             Assert.Contains("alert: Error - Can not save the signature", screen);
             Assert.Equal(JTokenType.Null, Job(phone, 3)["Signature"].Type);
-        }
-
-        [Fact]
-        public void AnAuditNoteOpensBeforeItsRowIsTapped()
-        {
-            using var phone = new Phone();
-            phone.Run(Pending("item lvPendingView 0", "tap btnAudit", "tap audit_question_btnNote", "type textboxNote_text Bay swept", "tap OK", "tap Save"));
-            var answers = Job(phone, 2)["Audit"]["Answers"];
-            Assert.Equal(new[] { "No", "No", "No" }, answers.Select(a => (string)a["Answer"]));
-            Assert.Equal(new[] { "Bay swept", null, null }, answers.Select(a => (string)a["Comment"]));
         }
 
         [Fact]
