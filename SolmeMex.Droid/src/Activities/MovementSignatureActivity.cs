@@ -48,8 +48,8 @@ namespace SolmeMex.Droid.Activities
 
                 UserDialogs.Instance.ShowLoading("Please wait...");
 
-                string dp = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).AbsolutePath;
-                string file = System.IO.Path.Combine(dp, Guid.NewGuid().ToString() + ".png");
+                string docPath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).AbsolutePath;
+                string file = System.IO.Path.Combine(docPath, Guid.NewGuid().ToString() + ".png");
                 using (var bitmap = await signatureView.GetImageStreamAsync(SignatureImageFormat.Png, Color.Black, Color.White))
                 using (var dest = File.OpenWrite(file))
                 {

@@ -41,8 +41,8 @@ namespace SolmeMex.Droid.Fragments
 
             var txtCustomerSignature = view.FindViewById<TextView>(Resource.Id.txtCustomerSignature);
             var txtEngineerSignature = view.FindViewById<TextView>(Resource.Id.txtEngineerName);
-            var imgCustomer = view.FindViewById<ImageView>(Resource.Id.imgEngineerSignature);
-            var imgEngineer = view.FindViewById<ImageView>(Resource.Id.imgCustomerSignature);
+            var imgEngineer = view.FindViewById<ImageView>(Resource.Id.imgEngineerSignature);
+            var imgCustomer = view.FindViewById<ImageView>(Resource.Id.imgCustomerSignature);
 
             Signature customerSignature = _worksheet.Signatures.Where(x => x.Type == SignatureType.Customer).FirstOrDefault();
             Signature engineerSignature = _worksheet.Signatures.Where(x => x.Type == SignatureType.Engineer).FirstOrDefault();
@@ -59,12 +59,12 @@ namespace SolmeMex.Droid.Fragments
             if (customerSignature == null)
             {
                 txtCustomerSignature.Text = "Signature not added yet";
-                imgEngineer.Visibility = ViewStates.Gone;
+                imgCustomer.Visibility = ViewStates.Gone;
                 btnAddCustomer.Visibility = ViewStates.Visible;
             }
             else
             {
-                imgEngineer.Visibility = ViewStates.Visible;
+                imgCustomer.Visibility = ViewStates.Visible;
                 btnAddCustomer.Visibility = ViewStates.Gone;
                 txtCustomerSignature.Text = customerSignature.Name;
                 Activity.RunOnUiThread(() =>
@@ -74,19 +74,19 @@ namespace SolmeMex.Droid.Fragments
                 Activity.RunOnUiThread(async () =>
                 {
                     var decodedImage = await Task.Run(() => GetImageBitmapFromUrl(customerSignature.Endpoint));
-                    imgEngineer.SetImageBitmap(decodedImage);
+                    imgCustomer.SetImageBitmap(decodedImage);
                     UserDialogs.Instance.HideLoading();
                 });
             }
             if (engineerSignature == null)
             {
                 txtEngineerSignature.Text = "Signature not added yet";
-                imgCustomer.Visibility = ViewStates.Gone;
+                imgEngineer.Visibility = ViewStates.Gone;
                 btnAddEngineer.Visibility = ViewStates.Visible;
             }
             else
             {
-                imgCustomer.Visibility = ViewStates.Visible;
+                imgEngineer.Visibility = ViewStates.Visible;
                 btnAddEngineer.Visibility = ViewStates.Gone;
                 txtEngineerSignature.Text = engineerSignature.Name;
                 Activity.RunOnUiThread(() =>
@@ -96,7 +96,7 @@ namespace SolmeMex.Droid.Fragments
                 Activity.RunOnUiThread(async () =>
                 {
                     var decodedImage = await Task.Run(() => GetImageBitmapFromUrl(engineerSignature.Endpoint));
-                    imgCustomer.SetImageBitmap(decodedImage);
+                    imgEngineer.SetImageBitmap(decodedImage);
                     UserDialogs.Instance.HideLoading();
                 });
             }
@@ -129,8 +129,8 @@ namespace SolmeMex.Droid.Fragments
                     {
                         UserDialogs.Instance.ShowLoading("Please wait...");
                     });
-                    string dp = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).AbsolutePath;
-                    string file = System.IO.Path.Combine(dp, System.Guid.NewGuid().ToString() + ".png");
+                    string docPath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).AbsolutePath;
+                    string file = System.IO.Path.Combine(docPath, System.Guid.NewGuid().ToString() + ".png");
                     using (var bitmap = await signatureView.GetImageStreamAsync(SignatureImageFormat.Png, Android.Graphics.Color.Black, Android.Graphics.Color.White))
                     using (var dest = File.OpenWrite(file))
                     {
@@ -165,9 +165,9 @@ namespace SolmeMex.Droid.Fragments
                             bundle.PutString("Worksheet", result.Content);
                             fragment = Fragment.Instantiate(Activity, Java.Lang.Class.FromType(typeof(WorksheetSignatureFragment)).Name);
                             fragment.Arguments = bundle;
-                            var fragmentTransaction4 = FragmentManager.BeginTransaction();
-                            fragmentTransaction4.Replace(Resource.Id.content_frame, fragment);
-                            fragmentTransaction4.Commit();
+                            var fragmentTransaction = FragmentManager.BeginTransaction();
+                            fragmentTransaction.Replace(Resource.Id.content_frame, fragment);
+                            fragmentTransaction.Commit();
                             return;
                         }
                     }
@@ -205,8 +205,8 @@ namespace SolmeMex.Droid.Fragments
                     {
                         UserDialogs.Instance.ShowLoading("Please wait...");
                     });
-                    string dp = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).AbsolutePath;
-                    string file = System.IO.Path.Combine(dp, System.Guid.NewGuid().ToString() + ".png");
+                    string docPath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryPictures).AbsolutePath;
+                    string file = System.IO.Path.Combine(docPath, System.Guid.NewGuid().ToString() + ".png");
                     using (var bitmap = await signatureView.GetImageStreamAsync(SignatureImageFormat.Png, Android.Graphics.Color.Black, Android.Graphics.Color.White))
                     using (var dest = File.OpenWrite(file))
                     {
@@ -241,9 +241,9 @@ namespace SolmeMex.Droid.Fragments
                             bundle.PutString("Worksheet", result.Content);
                             fragment = Fragment.Instantiate(Activity, Java.Lang.Class.FromType(typeof(WorksheetSignatureFragment)).Name);
                             fragment.Arguments = bundle;
-                            var fragmentTransaction4 = FragmentManager.BeginTransaction();
-                            fragmentTransaction4.Replace(Resource.Id.content_frame, fragment);
-                            fragmentTransaction4.Commit();
+                            var fragmentTransaction = FragmentManager.BeginTransaction();
+                            fragmentTransaction.Replace(Resource.Id.content_frame, fragment);
+                            fragmentTransaction.Commit();
                             return;
                         }
                     }

@@ -113,8 +113,7 @@ namespace SolmeMex.Droid.Helpers
 
                             if (result.isOK == true)
                             {
-                                Intent intent = new Intent();
-                                intent = new Intent(mContext, typeof(MainMenuActivity));
+                                Intent intent = new Intent(mContext, typeof(MainMenuActivity));
                                 intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
                                 ((Activity)mContext).StartActivityForResult(intent, 0);
 
@@ -210,7 +209,7 @@ namespace SolmeMex.Droid.Helpers
                     // Compare constraint to all names lower 
                     resultsData.AddRange(
                         _adapter._originalData.Where(
-                            chemical => chemical.Vehicle.CarReg.ToLower().Contains(constraint.ToString().ToLower())));
+                            carWash => carWash.Vehicle.CarReg.ToLower().Contains(constraint.ToString().ToLower())));
                 }
 
                 // Set the Java Object values

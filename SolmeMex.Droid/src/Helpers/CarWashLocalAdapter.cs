@@ -96,15 +96,15 @@ namespace SolmeMex.Droid.Helpers
 
                 var txtVehRegNo = view.FindViewById<TextView>(Resource.Id.vehReg);              
 
-                var btnCompleteNo = view.FindViewById<Button>(Resource.Id.carwash_btnComplete);
+                var btnComplete = view.FindViewById<Button>(Resource.Id.carwash_btnComplete);
                 var btnClose = view.FindViewById<ImageButton>(Resource.Id.alert_clos);
-                var btnBeforeImg = view.FindViewById<Button>(Resource.Id.alert_outstanding_btnTaskVeh);
-                var btnAfterImg = view.FindViewById<Button>(Resource.Id.alert_outstanding_btnStart);
+                var btnAfterImg = view.FindViewById<Button>(Resource.Id.alert_outstanding_btnTaskVeh);
+                var btnBeforeImg = view.FindViewById<Button>(Resource.Id.alert_outstanding_btnStart);
                 var btnRemove = view.FindViewById<Button>(Resource.Id.alert_outstanding_btnRemove);
 
                 txtVehRegNo.Text = mItems[position].VehicleReg;
 
-                btnCompleteNo.Click += (a, c) =>
+                btnComplete.Click += (a, c) =>
                 {
                     if(mItems[position].Completed)
                     {
@@ -115,9 +115,9 @@ namespace SolmeMex.Droid.Helpers
                     }
                     else
                     {
-                        var loginDetailHelp = LocalData.GetUserData();
+                        var userData = LocalData.GetUserData();
 
-                        if (loginDetailHelp.UserSettings.isImageRequired)
+                        if (userData.UserSettings.isImageRequired)
                         {
                             if (images.Where(x => x.ImageType == "Before").Count() == 0)
                             {
@@ -160,7 +160,7 @@ namespace SolmeMex.Droid.Helpers
                                 UserDialogs.Instance.HideLoading();
                             });
 
-                            JobScheduler jobScheduler = (JobScheduler)((Activity)mContext).GetSystemService("jobscheduler");
+                            JobScheduler jobScheduler = (JobScheduler)((Activity)mContext).GetSystemService(Context.JobSchedulerService);
 
                             if (jobScheduler.AllPendingJobs.Count == 0)
                             {
@@ -192,7 +192,7 @@ namespace SolmeMex.Droid.Helpers
 
 
 
-                btnBeforeImg.Click += (a, c) =>
+                btnAfterImg.Click += (a, c) =>
                 {
 
                     Intent intent = new Intent(mContext, typeof(CarWashImagesActivity));
@@ -202,7 +202,7 @@ namespace SolmeMex.Droid.Helpers
                     mContext.StartActivity(intent);
                 };
 
-                btnAfterImg.Click += (a, c) =>
+                btnBeforeImg.Click += (a, c) =>
                 {
                     Intent intent = new Intent(mContext, typeof(CarWashImagesActivity));
                     intent.PutExtra("CarWashId", mItems[position].Id.ToString());
@@ -214,7 +214,6 @@ namespace SolmeMex.Droid.Helpers
                 btnRemove.Click += async (a, c) =>
                 {
                     AlertDialog.Builder alertCpl = new AlertDialog.Builder(mContext);
-                    LayoutInflater addremarkinfl = LayoutInflater.From(mContext);
                     View alertremarkView = inflater.Inflate(Resource.Layout.textbox_remark, null);
 
                     var txtNote = alertremarkView.FindViewById<TextView>(Resource.Id.textboxRemark_text);
@@ -311,8 +310,8 @@ namespace SolmeMex.Droid.Helpers
                             });
 
                             txtNote.RequestFocus();
-                            Android.Views.InputMethods.InputMethodManager ipm21 = (Android.Views.InputMethods.InputMethodManager)mContext.GetSystemService(Context.InputMethodService);
-                            ipm21.ToggleSoftInput(Android.Views.InputMethods.ShowFlags.Forced, Android.Views.InputMethods.HideSoftInputFlags.None);
+                            Android.Views.InputMethods.InputMethodManager ipm = (Android.Views.InputMethods.InputMethodManager)mContext.GetSystemService(Context.InputMethodService);
+                            ipm.ToggleSoftInput(Android.Views.InputMethods.ShowFlags.Forced, Android.Views.InputMethods.HideSoftInputFlags.None);
                         }
 
 
@@ -396,7 +395,7 @@ namespace SolmeMex.Droid.Helpers
                 if (_adapter._originalData != null && _adapter._originalData.Any())
                 {
                     // perform the filter operation on the list and add the results to the filteredResults list
-                    filteredResults.AddRange(_adapter._originalData.Where(chemical => chemical.VehicleReg.ToLower().Contains(constraint.ToString().ToLower())));
+                    filteredResults.AddRange(_adapter._originalData.Where(carWash => carWash.VehicleReg.ToLower().Contains(constraint.ToString().ToLower())));
                 }
                 // set the filtered values
                 returnObj.Values = FromArray(filteredResults.Select(r => r.ToJavaObject()).ToArray());

@@ -66,17 +66,17 @@ namespace SolmeMex.Droid.Helpers
 
                 AlertDialog.Builder builder = new AlertDialog.Builder(mContext);
                 LayoutInflater inflater = LayoutInflater.From(mContext);
-                View views = inflater.Inflate(Resource.Layout.edit_reservation_dialog, null);
+                View view = inflater.Inflate(Resource.Layout.edit_reservation_dialog, null);
 
-                TextView txtIdentyifier = views.FindViewById<TextView>(Resource.Id.lbl_datamovement_identyfier);
-                TextView txtMovementDate = views.FindViewById<TextView>(Resource.Id.lbl_datamovement_date);
-                TextView txtNotes = views.FindViewById<TextView>(Resource.Id.lbl_datamovement_notes);
-                TextView txtMovementSiteFrom = views.FindViewById<TextView>(Resource.Id.lbl_movementrow_sitefrom);
-                TextView txtMovementSiteTo = views.FindViewById<TextView>(Resource.Id.lbl_movementrow_siteto);
+                TextView txtIdentyifier = view.FindViewById<TextView>(Resource.Id.lbl_datamovement_identyfier);
+                TextView txtMovementDate = view.FindViewById<TextView>(Resource.Id.lbl_datamovement_date);
+                TextView txtNotes = view.FindViewById<TextView>(Resource.Id.lbl_datamovement_notes);
+                TextView txtMovementSiteFrom = view.FindViewById<TextView>(Resource.Id.lbl_movementrow_sitefrom);
+                TextView txtMovementSiteTo = view.FindViewById<TextView>(Resource.Id.lbl_movementrow_siteto);
 
-                Button btnCancelMovement = views.FindViewById<Button>(Resource.Id.btn_resevation_add);
-                Button btnOk = views.FindViewById<Button>(Resource.Id.btn_resevation_ok);
-                Button btnEdit = views.FindViewById<Button>(Resource.Id.btn_datamovement_cancel);
+                Button btnCancelMovement = view.FindViewById<Button>(Resource.Id.btn_resevation_add);
+                Button btnOk = view.FindViewById<Button>(Resource.Id.btn_resevation_ok);
+                Button btnClose = view.FindViewById<Button>(Resource.Id.btn_datamovement_cancel);
 
                 txtIdentyifier.Text = mItems[position].Identyfier;
                 txtMovementDate.Text = mItems[position].CreatedAt.ToString("dd/MM/yyyy HH:mm");
@@ -84,11 +84,11 @@ namespace SolmeMex.Droid.Helpers
                 txtMovementSiteFrom.Text = mItems[position].SiteFromStr;
                 txtMovementSiteTo.Text = mItems[position].SiteToStr;     
                 
-                LinearLayout mileageLayout = views.FindViewById<LinearLayout>(Resource.Id.lay_datamovement_mileage);
-                LinearLayout fuelLevelLayout = views.FindViewById<LinearLayout>(Resource.Id.lay_datamovement_fuellevel);
+                LinearLayout mileageLayout = view.FindViewById<LinearLayout>(Resource.Id.lay_datamovement_mileage);
+                LinearLayout fuelLevelLayout = view.FindViewById<LinearLayout>(Resource.Id.lay_datamovement_fuellevel);
 
-                EditText txtMileage = views.FindViewById<EditText>(Resource.Id.txt_datamovement_mileage);
-                Spinner spFuelLevel = views.FindViewById<Spinner>(Resource.Id.sp_datamovement_fuellevel);
+                EditText txtMileage = view.FindViewById<EditText>(Resource.Id.txt_datamovement_mileage);
+                Spinner spFuelLevel = view.FindViewById<Spinner>(Resource.Id.sp_datamovement_fuellevel);
 
                 mileageLayout.Visibility = ViewStates.Gone;
                 fuelLevelLayout.Visibility = ViewStates.Gone;
@@ -118,7 +118,7 @@ namespace SolmeMex.Droid.Helpers
                         newItem.Movement.MovementsId = item.MovementsId;
                         newItem.UserId = LocalData.GetUserData().UserId;
 
-                        WebApiHelper.HttpClientResponse result2 =
+                        WebApiHelper.HttpClientResponse response =
                         await apiClient.Post("api/movements/cancel", newItem, WebApiHelper.HttpMethod.Post);
 
                         ((Activity)mContext).RunOnUiThread(() =>
@@ -126,11 +126,10 @@ namespace SolmeMex.Droid.Helpers
                             UserDialogs.Instance.HideLoading();
                         });
 
-                        if (result2.isOK)
+                        if (response.isOK)
                         {
                             _dialog.Dismiss();
-                            Intent intent = new Intent();
-                            intent = new Intent(mContext, typeof(MainMenuActivity));
+                            Intent intent = new Intent(mContext, typeof(MainMenuActivity));
                             intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
                             ((Activity)mContext).StartActivityForResult(intent, 0);
                             ((Activity)mContext).Finish();
@@ -235,20 +234,19 @@ namespace SolmeMex.Droid.Helpers
                         }
                         else
                         {
-                            AlertDialog.Builder builder2 = new AlertDialog.Builder(mContext);
-                            builder2.SetTitle("Success");
-                            builder2.SetIcon(Resource.Drawable.Icon);
-                            builder2.SetMessage("Movement completed");
-                            builder2.SetPositiveButton("Close", (x, ev) =>
+                            AlertDialog.Builder alert = new AlertDialog.Builder(mContext);
+                            alert.SetTitle("Success");
+                            alert.SetIcon(Resource.Drawable.Icon);
+                            alert.SetMessage("Movement completed");
+                            alert.SetPositiveButton("Close", (x, ev) =>
                             {
                                 _dialog.Dismiss();
-                                Intent intent = new Intent();
-                                intent = new Intent(mContext, typeof(MainMenuActivity));
+                                Intent intent = new Intent(mContext, typeof(MainMenuActivity));
                                 intent.AddFlags(ActivityFlags.NewTask | ActivityFlags.ClearTask);
                                 ((Activity)mContext).StartActivityForResult(intent, 0);
                                 ((Activity)mContext).Finish();
                             });
-                            _dialog = builder2.Show();
+                            _dialog = alert.Show();
                         }
                     }
                     else
@@ -257,11 +255,11 @@ namespace SolmeMex.Droid.Helpers
                     }
                 };
 
-                builder.SetView(views);
+                builder.SetView(view);
                 builder.SetCancelable(false);
                 _dialog = builder.Show();
 
-                btnEdit.Click += (sender, e) =>
+                btnClose.Click += (sender, e) =>
                 {
                     _dialog.Dismiss();
                 };
