@@ -18,10 +18,10 @@ namespace SolmeMex.Droid.Helpers
         private Activity context;
         private List<ImageItem> items;
 
-        public GridViewAdapter(Activity context, List<ImageItem> gridViewtems)
+        public GridViewAdapter(Activity context, List<ImageItem> gridViewItems)
         {
             this.context = context;
-            this.items = gridViewtems;
+            this.items = gridViewItems;
         }
 
         public override int Count => items.Count;

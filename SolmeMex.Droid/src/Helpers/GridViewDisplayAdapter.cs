@@ -18,10 +18,10 @@ namespace SolmeMex.Droid.Helpers
         private Activity context;
         private List<Asset> items;
 
-        public GridViewDisplayAdapter(Activity context, List<Asset> gridViewtems)
+        public GridViewDisplayAdapter(Activity context, List<Asset> gridViewItems)
         {
             this.context = context;
-            this.items = gridViewtems;
+            this.items = gridViewItems;
         }
 
         public override int Count
@@ -41,17 +41,17 @@ namespace SolmeMex.Droid.Helpers
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            View grew = convertView;
-            Asset images = items[position];
+            View row = convertView;
+            Asset image = items[position];
 
-            if (grew == null)
+            if (row == null)
             {
-                grew = context.LayoutInflater.Inflate(Droid.Resource.Layout.photo_grid_view_template, null);
+                row = context.LayoutInflater.Inflate(Droid.Resource.Layout.photo_grid_view_template, null);
             }
-            ImageView imageItem = grew.FindViewById<ImageView>(Droid.Resource.Id.imageView);
-            context.RunOnUiThread(async () => imageItem.SetImageBitmap(await Task.Run(() => ImageHelper.GetImageBitmapFromUrl(images.EndPoint, 400, 200, 50))));
+            ImageView imageItem = row.FindViewById<ImageView>(Droid.Resource.Id.imageView);
+            context.RunOnUiThread(async () => imageItem.SetImageBitmap(await Task.Run(() => ImageHelper.GetImageBitmapFromUrl(image.EndPoint, 400, 200, 50))));
 
-            return grew;
+            return row;
         }
 
 

@@ -57,10 +57,10 @@ namespace SolmeMex.Droid.Helpers
             var listener = new LocalOnclickListener();
             listener.HandleOnClick = (() =>
             {
-                string YourListJson = JsonConvert.SerializeObject(mItems[position]);
+                string handoverJson = JsonConvert.SerializeObject(mItems[position]);
                 var intent = new Intent(mContext, typeof(HandoverDetailsActivity));
 
-                intent.PutExtra("id", YourListJson);
+                intent.PutExtra("id", handoverJson);
                 mContext.StartActivity(intent);
             });
 

@@ -41,12 +41,12 @@ namespace SolmeMex.Droid.Helpers
 
         public override Java.Lang.Object InstantiateItem(View container, int position)
         {
-            var images = items[position];
+            var image = items[position];
 
             ImageView imageView = new ImageView(context);
             imageView.SetScaleType(ImageView.ScaleType.CenterInside);
             imageView.SetAdjustViewBounds(true);
-            new Handler(Looper.MainLooper).Post(async () => imageView.SetImageBitmap(await Task.Run(() => ImageHelper.GetImageBitmapFromUrl(images.EndPoint, 800, 600, 80))));
+            new Handler(Looper.MainLooper).Post(async () => imageView.SetImageBitmap(await Task.Run(() => ImageHelper.GetImageBitmapFromUrl(image.EndPoint, 800, 600, 80))));
 
             ((ViewPager)container).AddView(imageView, 0);
             return imageView;

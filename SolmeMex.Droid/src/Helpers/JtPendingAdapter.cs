@@ -57,14 +57,14 @@ namespace SolmeMex.Droid.Helpers
             if (!string.IsNullOrEmpty(mItems[position].Location.Town))
                 loc = loc + ", " + mItems[position].Location.Town;
             locText.Text = loc;
-            LinearLayout l_layout = row.FindViewById<LinearLayout>(Resource.Id.panel);
+            LinearLayout panel = row.FindViewById<LinearLayout>(Resource.Id.panel);
             if (mItems[position].JtStatus == JtStatus.Pending)
             {
-                l_layout.SetBackgroundColor(Color.ParseColor("#99ffcc00"));
+                panel.SetBackgroundColor(Color.ParseColor("#99ffcc00"));
             }
             if (mItems[position].JtStatus == JtStatus.Accepted)
             {
-                l_layout.SetBackgroundColor(Color.ParseColor("#990173bc"));
+                panel.SetBackgroundColor(Color.ParseColor("#990173bc"));
             }
 
             var listener = new LocalOnclickListener();

@@ -49,8 +49,6 @@ namespace SolmeMex.Droid.Helpers
                 row = LayoutInflater.From(mContext).Inflate(Resource.Layout.ListViewService, null, false);
             }
 
-            var LayoutClicker = row.FindViewById<LinearLayout>(Resource.Id.imgClicker);
-
             var serviceImage = row.FindViewById<ImageView>(Resource.Id.imgClickerImage);
 
             var serviceName = row.FindViewById<TextView>(Resource.Id.txtServiceName);
@@ -99,25 +97,23 @@ namespace SolmeMex.Droid.Helpers
                             }
                         case "Services":
                             {
-                                var d = LocalData.GetData("JtPendingData");
+                                var pendingData = LocalData.GetData("JtPendingData");
 
-                                var jobsList = JsonConvert.DeserializeObject<List<ModelHelper.JtJobs>>(d);
+                                var jobsList = JsonConvert.DeserializeObject<List<ModelHelper.JtJobs>>(pendingData);
 
                                 var job = jobsList.Where(x => x.Id == mItems[position].Id).FirstOrDefault();
                                 if (mItems[position].IsCompleted && job.IsServiceBased)
                                 {
-                                    Android.App.AlertDialog.Builder alerti = new Android.App.AlertDialog.Builder(mContext);
-                                    alerti.SetTitle("Information");
-                                    alerti.SetIcon(Resource.Drawable.FINoImage);
-                                    string storageAvailable = "";
-
-                                    storageAvailable = "Selected services: \n\n" + string.Join(", \n", job.Services.Select(x => x.Name + " - " + x.Description));
-                                    alerti.SetMessage(storageAvailable);
-                                    alerti.SetPositiveButton("Close", (c, ev) =>
+                                    Android.App.AlertDialog.Builder alert = new Android.App.AlertDialog.Builder(mContext);
+                                    alert.SetTitle("Information");
+                                    alert.SetIcon(Resource.Drawable.FINoImage);
+                                    string message = "Selected services: \n\n" + string.Join(", \n", job.Services.Select(x => x.Name + " - " + x.Description));
+                                    alert.SetMessage(message);
+                                    alert.SetPositiveButton("Close", (c, ev) =>
                                     {
                                         _dialog.Dismiss();
                                     });
-                                    _dialog = alerti.Show();
+                                    _dialog = alert.Show();
                                     break;
                                 }
 

@@ -63,12 +63,12 @@ namespace SolmeMex.Droid.Helpers
                         newItem.Notes = item.Notes;
                         newItem.LocationId = item.LocationId;
 
-                        WebApiHelper.HttpClientResponse result2 =
+                        WebApiHelper.HttpClientResponse result =
                         await api.Post("api/carwash", newItem, WebApiHelper.HttpMethod.Put);
 
-                        if(result2.isOK)
+                        if(result.isOK)
                         {
-                            item.SyncedCarWashId = Convert.ToInt32(result2.Content);
+                            item.SyncedCarWashId = Convert.ToInt32(result.Content);
                             db.UpdateCarWash(item);
                             currentCreatedCount++;
                         }
@@ -80,12 +80,12 @@ namespace SolmeMex.Droid.Helpers
                     }
 
                     //UPLOAD IMAGES
-                    List<DatabaseService.CarWashHelper> lstCarWash2 = db.GetCarWashes();
+                    lstCarWash = db.GetCarWashes();
                     int currentCount = 0;
                     int totalImageCount = 0;
-                    if (lstCarWash2.Count > 0)
+                    if (lstCarWash.Count > 0)
                     {
-                        foreach (DatabaseService.CarWashHelper item in lstCarWash2.Where(x => x.SyncedCarWashId > 0))
+                        foreach (DatabaseService.CarWashHelper item in lstCarWash.Where(x => x.SyncedCarWashId > 0))
                         {
                             if (!string.IsNullOrEmpty(item.Images))
                             {
@@ -105,10 +105,10 @@ namespace SolmeMex.Droid.Helpers
 
                                         if (!string.IsNullOrEmpty(returnValue))
                                         {
-                                            WebApiHelper.HttpClientResponse result3 =
+                                            WebApiHelper.HttpClientResponse result =
                                             await api.Post("api/carwash/images?id=" + item.SyncedCarWashId + "&url=" + returnValue + "&state=" + imageItem.ImageType, null, WebApiHelper.HttpMethod.Post);
 
-                                            if (result3.isOK)
+                                            if (result.isOK)
                                             {
                                                 imageItem.Synced = true;
                                                 totalImageCount++;
@@ -118,7 +118,7 @@ namespace SolmeMex.Droid.Helpers
                                             }
                                             else
                                             {
-                                                db.AddError(result3.Content);
+                                                db.AddError(result.Content);
                                             }
                                         }
                                         else
@@ -139,10 +139,10 @@ namespace SolmeMex.Droid.Helpers
                     }
 
                     //UPDATE WASHINGS
-                    List<DatabaseService.CarWashHelper> lstCarWash3 = db.GetCarWashes();
+                    lstCarWash = db.GetCarWashes();
                     int jobsCount = 0;
                     ModelHelper.UserDataResponse UserData = LocalData.GetUserData();
-                    foreach (DatabaseService.CarWashHelper item in lstCarWash3.Where(x=>x.Completed == true && x.SyncedCarWashId > 0))
+                    foreach (DatabaseService.CarWashHelper item in lstCarWash.Where(x=>x.Completed == true && x.SyncedCarWashId > 0))
                     {
                         if (UserData.UserSettings.isImageRequired)
                         {
@@ -152,8 +152,8 @@ namespace SolmeMex.Droid.Helpers
                             {
                                 ModelHelper.CarWash newItem = new ModelHelper.CarWash();
                                 newItem.CarWashId = item.SyncedCarWashId;
-                                WebApiHelper.HttpClientResponse result2 = await api.Post("api/carwash", newItem, WebApiHelper.HttpMethod.Post);
-                                if (result2.isOK)
+                                WebApiHelper.HttpClientResponse result = await api.Post("api/carwash", newItem, WebApiHelper.HttpMethod.Post);
+                                if (result.isOK)
                                 {
                                     item.Synced = true;
                                     db.UpdateCarWash(item);
@@ -161,7 +161,7 @@ namespace SolmeMex.Droid.Helpers
                                 }
                                 else
                                 {
-                                    db.AddError(result2.Content);
+                                    db.AddError(result.Content);
                                 }
                             }
                             else
@@ -175,8 +175,8 @@ namespace SolmeMex.Droid.Helpers
                         {
                             ModelHelper.CarWash newItem = new ModelHelper.CarWash();
                             newItem.CarWashId = item.SyncedCarWashId;
-                            WebApiHelper.HttpClientResponse result2 = await api.Post("api/carwash", newItem, WebApiHelper.HttpMethod.Post);
-                            if (result2.isOK)
+                            WebApiHelper.HttpClientResponse result = await api.Post("api/carwash", newItem, WebApiHelper.HttpMethod.Post);
+                            if (result.isOK)
                             {
                                 item.Synced = true;
                                 db.UpdateCarWash(item);
@@ -184,7 +184,7 @@ namespace SolmeMex.Droid.Helpers
                             }
                             else
                             {
-                                db.AddError(result2.Content);
+                                db.AddError(result.Content);
                             }
                         }
                     }

@@ -41,13 +41,13 @@ namespace SolmeMex.Droid.Helpers
                 row = LayoutInflater.From(mContext).Inflate(Resource.Layout.AddAssetItem, null, false);
             }
 
-            var time = row.FindViewById(Resource.Id.tvAddassetitemDate) as TextView;
+            var time = row.FindViewById<TextView>(Resource.Id.tvAddassetitemDate);
             time.Text = mItems[position].CreatedAt.ToString("dd/MM/yyyy HH:mm");
 
-            var totalImages = row.FindViewById(Resource.Id.tvAddassetitemTotalImages) as TextView;
+            var totalImages = row.FindViewById<TextView>(Resource.Id.tvAddassetitemTotalImages);
             totalImages.Text = mItems[position].Images.Count().ToString();
 
-            var totalSignatures = row.FindViewById(Resource.Id.tvAddassetitemTotalSignature) as TextView;
+            var totalSignatures = row.FindViewById<TextView>(Resource.Id.tvAddassetitemTotalSignature);
             var signatures = 0;
             if (!string.IsNullOrEmpty(mItems[position].SignatureUser))
             {
@@ -59,11 +59,11 @@ namespace SolmeMex.Droid.Helpers
             }
             totalSignatures.Text = signatures.ToString();
 
-            var codeName = row.FindViewById(Resource.Id.tvAddassetitemCode) as TextView;
+            var codeName = row.FindViewById<TextView>(Resource.Id.tvAddassetitemCode);
             codeName.Text = mItems[position].Code.Name;
 
 
-            LocalOnclickListener customListener2 = new LocalOnclickListener
+            LocalOnclickListener listener = new LocalOnclickListener
             {
                 HandleOnClick = () =>
                 {
@@ -75,34 +75,34 @@ namespace SolmeMex.Droid.Helpers
                     var description = "Description: " + mItems[position].Code.Description;
                     var date = "Created: " + mItems[position].CreatedAt.ToString("dd/MM/yyyy HH:mm");
                     var location = UserData.Locations.Where(x => x.LocationId == mItems[position].LocationId).FirstOrDefault();
-                    var loca = "Location: " + location?.Name;
+                    var locationText = "Location: " + location?.Name;
                     var selectedCode = mItems[position].Code;
                     int zoneId = 0;
                     foreach (var zone in location?.Zones ?? new List<Zone>())
                     {
-                        var code1 = zone.Codes.Where(x => x.CodeId == selectedCode.CodeId).FirstOrDefault();
-                        if (code1 != null)
+                        var zoneCode = zone.Codes.Where(x => x.CodeId == selectedCode.CodeId).FirstOrDefault();
+                        if (zoneCode != null)
                         {
                             zoneId = zone.ZoneId;
                         }
                     }
-                    var zone1 = location?.Zones?.Where(x => x.ZoneId == zoneId).FirstOrDefault();
-                    var zoneText = "Zone: " + zone1?.Name;
+                    var stockZone = location?.Zones?.Where(x => x.ZoneId == zoneId).FirstOrDefault();
+                    var zoneText = "Zone: " + stockZone?.Name;
                     var notes = "Notes: " + mItems[position].Notes;
                     var vehicle = "Vehicle: " + mItems[position].Vehicle.Make + " " + mItems[position].Vehicle.Model;
-                    alert.SetMessage(client + "\n" + code + "\n" + description + "\n" + date + "\n" + loca + "\n" + zoneText + "\n" + notes +
+                    alert.SetMessage(client + "\n" + code + "\n" + description + "\n" + date + "\n" + locationText + "\n" + zoneText + "\n" + notes +
                         "\n" + vehicle);
 
                     alert.SetCancelable(true);
                     alert.SetPositiveButton("Close", (senderAlert, args) =>
                     {
-                        (alert.Create() as Dialog).Hide();
+                        alert.Create().Hide();
                     });
                     alert.Show();
 
                 }
             };
-            row.SetOnClickListener(customListener2);
+            row.SetOnClickListener(listener);
             return row;
         }
 
