@@ -30,7 +30,7 @@ namespace SolmeMex.Droid.Helpers
             {
             }
 
-            return position ?? null;
+            return position;
         }
     }
 }

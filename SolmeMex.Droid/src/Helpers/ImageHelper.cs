@@ -12,16 +12,13 @@ namespace SolmeMex.Droid.Helpers
     {
         public static async Task<Bitmap> DecodeSmallFile(string filename, int width, int height)
         {
-
-            Bitmap b = null;
             BitmapFactory.Options options = new BitmapFactory.Options { InJustDecodeBounds = true };
 
-            var metadata = BitmapFactory.DecodeFile(filename, options);
+            BitmapFactory.DecodeFile(filename, options);
 
             options.InSampleSize = CalculateInSampleSize(options, width, height);
             options.InJustDecodeBounds = false;
-            b = await BitmapFactory.DecodeFileAsync(filename, options);
-            Bitmap retBmp = b;
+            Bitmap retBmp = await BitmapFactory.DecodeFileAsync(filename, options);
             var matrix = new Matrix();
             var exif = new ExifInterface(filename);
             var orientation = exif.GetAttribute(ExifInterface.TagOrientation);
@@ -117,15 +114,15 @@ namespace SolmeMex.Droid.Helpers
             if (oldHeight > oldWidth)
             {
                 newHeight = height;
-                float ratio = (float)oldHeight / height;
-                newWidth = (float)oldWidth / ratio;
+                float ratio = oldHeight / height;
+                newWidth = oldWidth / ratio;
 
             }
             else
             {
                 newWidth = width;
-                float ratio = (float)oldWidth / width;
-                newHeight = (float)oldHeight / ratio;
+                float ratio = oldWidth / width;
+                newHeight = oldHeight / ratio;
             }
             Bitmap resizedImage = Bitmap.CreateScaledBitmap(originalImage, (int)newWidth, (int)newHeight, true);
             originalImage.Recycle();

@@ -51,34 +51,29 @@ namespace SolmeMex.Droid.Helpers
                         if (images.Where(x => x.Synced == false).ToList().Count() > 0)
                         {
                             List<ModelHelper.JtAsset> list = new List<ModelHelper.JtAsset>();
-                            foreach (var i in images.Where(x => x.Synced == false))
+                            foreach (var damage in images.Where(x => x.Synced == false))
                             {
-                                var imageList = JsonConvert.DeserializeObject<List<Helpers.ImageItem>>(i.Images);
+                                var imageList = JsonConvert.DeserializeObject<List<Helpers.ImageItem>>(damage.Images);
 
                                 foreach (var img in imageList)
                                 {
-                                    ImageItem up = img;
-
-
-                                    var ch = await FileUpload.UploadToBlob(img.ImageOriginal);
-
-                                    up.ImageUploaded = ch;
+                                    img.ImageUploaded = await FileUpload.UploadToBlob(img.ImageOriginal);
                                     if (!String.IsNullOrEmpty(img.ImageUploaded))
                                     {
                                         img.Uploaded = true;
                                     }
-                                    i.Images = JsonConvert.SerializeObject(imageList);
+                                    damage.Images = JsonConvert.SerializeObject(imageList);
 
-                                    db.UpdateDamage(i);
+                                    db.UpdateDamage(damage);
                                 }
 
-                                var updatedImage = db.GetDamages().Where(x => x.Id == i.Id).FirstOrDefault();
+                                var updatedImage = db.GetDamages().Where(x => x.Id == damage.Id).FirstOrDefault();
                                 var itemList = JsonConvert.DeserializeObject<List<Helpers.ImageItem>>(updatedImage.Images);
 
                                 var upload = true;
                                 ModelHelper.JobHelper jh = new ModelHelper.JobHelper()
                                 {
-                                    Id = i.JobId,
+                                    Id = damage.JobId,
                                     Images = new List<ModelHelper.JtAsset>()
                                 };
 
@@ -98,11 +93,10 @@ namespace SolmeMex.Droid.Helpers
                                 if (upload)
                                 {
                                     var res = await api.Post("api/jt/addimages", jh, WebApiHelper.HttpMethod.Post);
-                                    var x = res;
-                                    if (x.isOK)
+                                    if (res.isOK)
                                     {
-                                        i.Synced = true;
-                                        db.UpdateDamage(i);
+                                        damage.Synced = true;
+                                        db.UpdateDamage(damage);
                                     }
                                 }
                             }
@@ -120,12 +114,12 @@ namespace SolmeMex.Droid.Helpers
                         var diagramList = db.GetDiagramJobs();
                         if (diagramList.Where(x => x.Synced == false).ToList().Count() > 0)
                         {
-                            foreach (var i in diagramList.Where(x => x.Synced == false))
+                            foreach (var diagramJob in diagramList.Where(x => x.Synced == false))
                             {
                                 ModelHelper.DiagramHelper dh = new ModelHelper.DiagramHelper();
-                                dh.jobId = i.EntryId;
+                                dh.jobId = diagramJob.EntryId;
 
-                                var diagram = JsonConvert.DeserializeObject<ModelHelper.DiagramHelper>(i.Diagram);
+                                var diagram = JsonConvert.DeserializeObject<ModelHelper.DiagramHelper>(diagramJob.Diagram);
 
                                 ModelHelper.JtDiagram Diagram = diagram.Diagram;
                                 string urlMain = null;
@@ -149,17 +143,16 @@ namespace SolmeMex.Droid.Helpers
                                 {
                                     if (item.Images != null)
                                     {
-                                        var ic = item.Images.Count();
-                                        totalImages = totalImages + ic;
+                                        var imageCount = item.Images.Count();
+                                        totalImages = totalImages + imageCount;
 
-                                        if (ic > 0)
+                                        if (imageCount > 0)
                                         {
                                             foreach (var asset in item.Images)
                                             {
                                                 if (!asset.EndPoint.Contains("tortador.blob.core.windows.net"))
                                                 {
-                                                    var ix = asset.EndPoint;
-                                                    asset.EndPoint = await FileUpload.UploadToBlob(ix);
+                                                    asset.EndPoint = await FileUpload.UploadToBlob(asset.EndPoint);
                                                 }
 
                                                 if (!String.IsNullOrEmpty(asset.EndPoint))
@@ -181,20 +174,15 @@ namespace SolmeMex.Droid.Helpers
                                 {
 
                                     dh.Diagram = Diagram;
-
-
-                                    var serialize = JsonConvert.SerializeObject(dh);
-
                                     var res = await api.Post("api/jt/adddiagram", dh, WebApiHelper.HttpMethod.Post);
 
-                                    var x = res;
-                                    if (x.isOK)
+                                    if (res.isOK)
                                     {
-                                        i.Synced = true;
+                                        diagramJob.Synced = true;
                                     }
                                 }
 
-                                db.UpdateDiagramJob(i);
+                                db.UpdateDiagramJob(diagramJob);
                                 urlMain = null;
                             }
                         }
@@ -227,12 +215,12 @@ namespace SolmeMex.Droid.Helpers
             }
             catch (Exception e)
             {
-                var x = LocalData.GetUserData();
+                var userData = LocalData.GetUserData();
                 var p = new Dictionary<string, string>
                 {
-                    {"UserId",x.UserId.ToString() },
-                    {"User",x.User},
-                    {"Customer",x.Customer}
+                    {"UserId",userData.UserId.ToString() },
+                    {"User",userData.User},
+                    {"Customer",userData.Customer}
                 };
                 Crashes.TrackError(e, p);
                 return true;

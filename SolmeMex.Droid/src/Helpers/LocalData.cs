@@ -38,8 +38,7 @@ namespace SolmeMex.Droid.Helpers
         {
             var sharedPref = Application.Context.GetSharedPreferences("Variables", FileCreationMode.Private);
             var data = sharedPref.GetString("UserData", null);
-            var value = new ModelHelper.UserDataResponse();
-            value = JsonConvert.DeserializeObject< ModelHelper.UserDataResponse > (data);
+            var value = JsonConvert.DeserializeObject<ModelHelper.UserDataResponse>(data);
                 return value;
         }
 
