@@ -31,7 +31,7 @@ namespace SolmeMex.Droid.Activities
             SetContentView(Resource.Layout.activity_camera_test);
 
             var dir = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDcim);
-            string Vpathname = "";            
+            string videoName = "";            
 
 
             // find the Camera and Camcorder views
@@ -47,9 +47,7 @@ namespace SolmeMex.Droid.Activities
             var CarReg = Intent.GetStringExtra("CarReg") ?? "na"; 
             var stringList = Intent.GetStringExtra("ImgList") ?? "[]";
             var Status = Intent.GetStringExtra("State") ?? "na";
-            List<ImageItem> imageItem = new List<ImageItem>();
-
-            imageItem = JsonConvert.DeserializeObject <List<ImageItem>>(stringList);
+            List<ImageItem> imageItem = JsonConvert.DeserializeObject<List<ImageItem>>(stringList);
 
             string filePath = "";
 
@@ -88,8 +86,8 @@ namespace SolmeMex.Droid.Activities
                 videoView.StopPlayback();
 
                 
-                Vpathname = CarReg.ToUpper() + "_" + Guid.NewGuid().ToString() + ".mp4";
-                filePath = System.IO.Path.Combine(dir.AbsolutePath, Vpathname);
+                videoName = CarReg.ToUpper() + "_" + Guid.NewGuid().ToString() + ".mp4";
+                filePath = System.IO.Path.Combine(dir.AbsolutePath, videoName);
 
                 recorder = new MediaRecorder();
                 recorder.SetCamera(PhoneCamera);

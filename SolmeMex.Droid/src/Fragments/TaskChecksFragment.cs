@@ -116,7 +116,7 @@ namespace SolmeMex.Droid.Fragments
             if (Arguments != null)
             {
                 var jsondata = Arguments.GetString("Task");
-                task = (ModelHelper.Tasks)JsonConvert.DeserializeObject(jsondata, typeof(ModelHelper.Tasks));
+                task = JsonConvert.DeserializeObject<ModelHelper.Tasks>(jsondata);
 
             }
             txtTaskIdentyfier.Text = task.Identyfier;
@@ -164,7 +164,7 @@ namespace SolmeMex.Droid.Fragments
                 {
                     Orientation = CameraHelper.SurfaceOrientation.Auto,
                     UseFrontCamera = false,
-                    CompressionQuality = (int)UserData.UserSettings.CameraQuality,
+                    CompressionQuality = UserData.UserSettings.CameraQuality,
                     ShootButtonResource = Resource.Drawable.ic_fab_camera,
                     LayoutMode = CameraHelper.LayoutMode.NoBlank,
                     ReqWidth = UserData.UserSettings.CameraWidth,
@@ -290,22 +290,14 @@ namespace SolmeMex.Droid.Fragments
                         bitmap.Dispose();
                     }
 
-                    var newimageUrl = await FileUpload.UploadToBlob(file);
-                    signatureUrl = newimageUrl;
+                    signatureUrl = await FileUpload.UploadToBlob(file);
                     System.IO.File.Delete(file);
                     if (!string.IsNullOrEmpty(signatureUrl))
                     {
                         isSignature = true;
                     }
                 }
-                string mileage = TaskCheckMileage.Text;
-                decimal fuelLevel = FuelLevel;
-                string checkTime = SelectedCheck.Text;
-                bool isDamage = TaskCheckDamage.Checked;
-                string notes = TaskCheckNotes.Text;
-                List<ModelHelper.Asset> images = imagesTempList;
-                string signatureName = TaskCheckSignatureName.Text;
-                var isAdded = await SubmitCheck(mileage, fuelLevel, checkTime, isDamage, notes, images,isSignature,signatureUrl,signatureName);
+                var isAdded = await SubmitCheck(TaskCheckMileage.Text, FuelLevel, SelectedCheck.Text, TaskCheckDamage.Checked, TaskCheckNotes.Text, imagesTempList, isSignature, signatureUrl, TaskCheckSignatureName.Text);
 
                 Activity.RunOnUiThread(() => {
                     UserDialogs.Instance.HideLoading();
@@ -342,14 +334,14 @@ namespace SolmeMex.Droid.Fragments
                 });
 
                 int total = imageItem.Count();
-                int inv = 0;
+                int uploadedCount = 0;
 
                 foreach (var item in imageItem)
                 {
                     if (item.Uploaded)
                     {
                         images.Add(new Asset { EndPoint = item.ImageUploaded });
-                        if (++inv == total)
+                        if (++uploadedCount == total)
                         {
                             _dialog.Dismiss();
                         }
@@ -403,8 +395,7 @@ namespace SolmeMex.Droid.Fragments
                         string blockId = Convert.ToBase64String(Encoding.UTF8.GetBytes(index.ToString("d6")));
                         blockIds.Add(blockId);
 
-                        Task blocktask = blob.PutBlockAsync(blockId, new MemoryStream(bytes), null);
-                        await blocktask.ContinueWith((t) =>
+                        await blob.PutBlockAsync(blockId, new MemoryStream(bytes), null).ContinueWith((t) =>
                         {
                             t.GetAwaiter().GetResult();
                             bytesUploaded += bytesToRead;
@@ -412,15 +403,14 @@ namespace SolmeMex.Droid.Fragments
                             startPosition += bytesToRead;
                             index++;
 
-                            double percentComplete = (double)bytesUploaded / (double)fileSize;
-                            Activity.RunOnUiThread(() => txtProgress.Text = "Uploaded (" + inv.ToString() + " / " + total.ToString() + ") " + percentComplete.ToString("P"));
+                            double percentComplete = (double)bytesUploaded / fileSize;
+                            Activity.RunOnUiThread(() => txtProgress.Text = "Uploaded (" + uploadedCount.ToString() + " / " + total.ToString() + ") " + percentComplete.ToString("P"));
                             mre.Set();
                         });
                         mre.WaitOne();
                     } while (bytesToUpload > 0);
 
-                    Task task = blob.PutBlockListAsync(blockIds);
-                    await task.ContinueWith(t =>
+                    await blob.PutBlockListAsync(blockIds).ContinueWith(t =>
                     {
                         t.GetAwaiter().GetResult();
                     });
@@ -432,7 +422,7 @@ namespace SolmeMex.Droid.Fragments
                     item.Uploaded = true;
 
 
-                    inv++;
+                    uploadedCount++;
                     if (!string.IsNullOrEmpty(item.ImageOriginal))
                     {
                         try
@@ -446,7 +436,7 @@ namespace SolmeMex.Droid.Fragments
                         }
 
                     }
-                    if (inv == total)
+                    if (uploadedCount == total)
                     {
                        _dialog.Dismiss();
                     }
@@ -473,12 +463,10 @@ namespace SolmeMex.Droid.Fragments
                     model.Longitude = currentPos.Longitude;
                     model.Latitude = currentPos.Latitude;
                 }
-                model.Task = new Tasks();
                 model.Task = task;
                 model.Task.Movement.Checks = new List<FleetMovementCheck> { };
                 CheckTime type = CheckTime.During;
-                var checktime = checkTime;
-                switch (checktime)
+                switch (checkTime)
                 {
                     case "Before": type = CheckTime.Before;
                         break;
@@ -507,8 +495,7 @@ namespace SolmeMex.Droid.Fragments
 
 
 
-                var convertedResponse = response;
-                if (convertedResponse.isOK)
+                if (response.isOK)
                 {
                     return true;
                 }
@@ -563,7 +550,7 @@ namespace SolmeMex.Droid.Fragments
             }
             catch (Exception ex)
             {
-                ShowMessage($"Something VERY wrong happened: " + ex.Message);
+                ShowMessage("Something VERY wrong happened: " + ex.Message);
             }
         }
         private void ShowMessage(string message)

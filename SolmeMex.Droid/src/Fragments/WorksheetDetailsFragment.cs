@@ -115,7 +115,7 @@ namespace SolmeMex.Droid.Fragments
             imgBtnEditStarttime.Click += async (a, c) =>
             {
 
-                var finishDate = await UserDialogs.Instance.DatePromptAsync(new DatePromptConfig
+                var date = await UserDialogs.Instance.DatePromptAsync(new DatePromptConfig
                 {
                     Title = "Select next service date",
                     SelectedDate = DateTime.Now,
@@ -124,7 +124,7 @@ namespace SolmeMex.Droid.Fragments
 
                 });
 
-                var finTime = await UserDialogs.Instance.TimePromptAsync(new TimePromptConfig
+                var time = await UserDialogs.Instance.TimePromptAsync(new TimePromptConfig
                 {
                     Title = "Select Start time",
                     SelectedTime = LocalData.GetGMTDateTime().TimeOfDay,
@@ -133,16 +133,16 @@ namespace SolmeMex.Droid.Fragments
 
                 });
 
-                if (finTime.Value.Hours < 10)
-                    txtEditStarttime.Text = finishDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " 0" + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
+                if (time.Value.Hours < 10)
+                    txtEditStarttime.Text = date.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " 0" + time.Value.Hours.ToString() + ":" + time.Value.Minutes.ToString("00");
                 else
-                    txtEditStarttime.Text = finishDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " " + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
+                    txtEditStarttime.Text = date.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " " + time.Value.Hours.ToString() + ":" + time.Value.Minutes.ToString("00");
 
             };
             imgBtnEditFinishtime.Click += async (a, c) =>
             {
 
-                var finishDate = await UserDialogs.Instance.DatePromptAsync(new DatePromptConfig
+                var date = await UserDialogs.Instance.DatePromptAsync(new DatePromptConfig
                 {
                     Title = "Select next service date",
                     SelectedDate = DateTime.Now,
@@ -151,7 +151,7 @@ namespace SolmeMex.Droid.Fragments
 
                 });
 
-                var finTime = await UserDialogs.Instance.TimePromptAsync(new TimePromptConfig
+                var time = await UserDialogs.Instance.TimePromptAsync(new TimePromptConfig
                 {
                     Title = "Select Start time",
                     SelectedTime = LocalData.GetGMTDateTime().TimeOfDay,
@@ -160,10 +160,10 @@ namespace SolmeMex.Droid.Fragments
 
                 });
 
-                if (finTime.Value.Hours < 10)
-                    txtEditFinishtime.Text = finishDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " 0" + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
+                if (time.Value.Hours < 10)
+                    txtEditFinishtime.Text = date.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " 0" + time.Value.Hours.ToString() + ":" + time.Value.Minutes.ToString("00");
                 else
-                    txtEditFinishtime.Text = finishDate.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " " + finTime.Value.Hours.ToString() + ":" + finTime.Value.Minutes.ToString("00");
+                    txtEditFinishtime.Text = date.Value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture) + " " + time.Value.Hours.ToString() + ":" + time.Value.Minutes.ToString("00");
 
             };
             txtEditDescription.Text = txtDescription.Text;
@@ -192,12 +192,12 @@ namespace SolmeMex.Droid.Fragments
                 _bottomDialog = new BottomSheetDialog(Activity);
                 _bottomDialog.SetContentView(Resource.Layout.BottomViewWorksheetActions);
 
-                var btnConfirmCOmpleteWorksheet = _bottomDialog.FindViewById<TextView>(Resource.Id.btnConfirmComleteWorksheetBottom);
+                var btnConfirmCompleteWorksheet = _bottomDialog.FindViewById<TextView>(Resource.Id.btnConfirmComleteWorksheetBottom);
                 var btnCancelCompleteWorksheet = _bottomDialog.FindViewById<TextView>(Resource.Id.btnDeclineCompleteWorksheetBottom);
                 var btnRequestQuote = _bottomDialog.FindViewById<TextView>(Resource.Id.btnRequestQuote);
 
 
-                btnConfirmCOmpleteWorksheet.Click += async (o, r) =>
+                btnConfirmCompleteWorksheet.Click += async (o, r) =>
                 {
                     try
                     {

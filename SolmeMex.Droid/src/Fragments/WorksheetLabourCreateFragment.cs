@@ -370,7 +370,7 @@ namespace SolmeMex.Droid.Fragments
                 });
 
                 int total = imageItem.Count();
-                int inv = 0;
+                int uploadedCount = 0;
                 foreach (var item in imageItem)
                 {
                     if (item.Uploaded)
@@ -427,19 +427,18 @@ namespace SolmeMex.Droid.Fragments
                         string blockId = Convert.ToBase64String(Encoding.UTF8.GetBytes(index.ToString("d6")));
                         blockIds.Add(blockId);
 
-                        var t = blob.PutBlockAsync(blockId, new MemoryStream(blobContents), null);
-                        await t.ContinueWith(t2 =>
+                        await blob.PutBlockAsync(blockId, new MemoryStream(blobContents), null).ContinueWith(t =>
                         {
-                            t2.GetAwaiter().GetResult();
+                            t.GetAwaiter().GetResult();
                             bytesUploaded += bytesToRead;
                             bytesToUpload -= bytesToRead;
                             startPosition += bytesToRead;
                             index++;
 
-                            double percentComplete = (double)bytesUploaded / (double)fileSize;
+                            double percentComplete = (double)bytesUploaded / fileSize;
                             Activity.RunOnUiThread(() =>
                             {
-                                txtProgress.Text = "Uploaded (" + inv + " / " + total + ") " + percentComplete.ToString("P");
+                                txtProgress.Text = "Uploaded (" + uploadedCount + " / " + total + ") " + percentComplete.ToString("P");
                             });
                             mre.Set();
                         });
@@ -447,10 +446,9 @@ namespace SolmeMex.Droid.Fragments
                         mre.WaitOne();
                     } while (bytesToUpload > 0);
 
-                    var t1 = blob.PutBlockListAsync(blockIds);
-                    await t1.ContinueWith(t2 =>
+                    await blob.PutBlockListAsync(blockIds).ContinueWith(t =>
                     {
-                        t2.GetAwaiter().GetResult();
+                        t.GetAwaiter().GetResult();
                     });
 
                     images.Add(new Asset()
@@ -460,7 +458,7 @@ namespace SolmeMex.Droid.Fragments
                     item.ImageUploaded = blob.Uri.ToString();
                     item.Uploaded = true;
 
-                    inv = inv + 1;
+                    uploadedCount = uploadedCount + 1;
 
                     //Delete file form local storage
                     if (!string.IsNullOrEmpty(item.ImageOriginal))
@@ -475,7 +473,7 @@ namespace SolmeMex.Droid.Fragments
                         }
                     }
 
-                    if(inv == total)
+                    if(uploadedCount == total)
                     {
                         _dialog.Dismiss();
                     }

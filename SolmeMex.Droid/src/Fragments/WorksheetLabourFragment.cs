@@ -78,7 +78,6 @@ namespace SolmeMex.Droid.Fragments
 
         private void LoadLabour()
         {
-            list = new List<Labour>();
             list = _worksheet.Labours;
             adapter = new WorksheetLabourAdapter(Activity, list);
             lvLabourView.Adapter = adapter;

@@ -79,9 +79,9 @@ namespace SolmeMex.Droid.Activities.JobTracker
                         {                        
                             LocalData.AddData("JtPendingData", result.Content);
 
-                            ModelHelper.JtJobs jobs = GetJtJobFromId(job.Id.ToString());
+                            ModelHelper.JtJobs updatedJob = GetJtJobFromId(job.Id.ToString());
 
-                            var adapterNote = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, jobs.Notes.Select(x => x.CreatedAt.ToString("dd/MM/yyyy HH:mm") + " - " + x.Note).ToArray());
+                            var adapterNote = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, updatedJob.Notes.Select(x => x.CreatedAt.ToString("dd/MM/yyyy HH:mm") + " - " + x.Note).ToArray());
 
                             lvNotesView.Adapter = adapterNote;
 
@@ -122,9 +122,9 @@ namespace SolmeMex.Droid.Activities.JobTracker
                     {
                         LocalData.AddData("JtPendingData", result.Content);
 
-                        ModelHelper.JtJobs jobs = GetJtJobFromId(job.Id.ToString());
+                        ModelHelper.JtJobs updatedJob = GetJtJobFromId(job.Id.ToString());
 
-                        var adapterNote = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, jobs.Notes.Select(x => x.CreatedAt.ToString("dd/MM/yyyy HH:mm") + " - " + x.Note).ToArray());
+                        var adapterNote = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, updatedJob.Notes.Select(x => x.CreatedAt.ToString("dd/MM/yyyy HH:mm") + " - " + x.Note).ToArray());
 
                         lvNotesView.Adapter = adapterNote;
 

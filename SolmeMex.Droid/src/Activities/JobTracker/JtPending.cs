@@ -52,10 +52,10 @@ namespace SolmeMex.Droid.Activities.JobTracker
                 {	
                     LocalData.AddData("JtPendingData", result.Content);
 
-            	    var _data = JsonConvert.DeserializeObject<List<ModelHelper.JtJobs>>(result.Content);
-                    _data = _data.OrderByDescending(x => x.JtStatus).ThenBy(x => x.RequestedFor.Value).ToList();
+            	    var data = JsonConvert.DeserializeObject<List<ModelHelper.JtJobs>>(result.Content);
+                    data = data.OrderByDescending(x => x.JtStatus).ThenBy(x => x.RequestedFor.Value).ToList();
 
-            	    adapter = new JtPendingAdapter(this, _data);
+            	    adapter = new JtPendingAdapter(this, data);
             	    lvPendingView.Adapter = adapter;
 
                     Toast.MakeText(this, "Jobs refreshed", ToastLength.Short).Show();
@@ -69,19 +69,19 @@ namespace SolmeMex.Droid.Activities.JobTracker
                 }
             };
 
-            var _localData = LocalData.GetData("JtPendingData");
+            var localData = LocalData.GetData("JtPendingData");
 
-            if(string.IsNullOrEmpty(_localData))
+            if(string.IsNullOrEmpty(localData))
             {
                 StartActivity(typeof(JtMainMenu));
                 this.Finish();
                 return;
             }
 
-            var _newdata = JsonConvert.DeserializeObject<List<ModelHelper.JtJobs>>(_localData);
-            _newdata = _newdata.OrderByDescending(x => x.JtStatus).ThenBy(x => x.RequestedFor.Value).ToList();
+            var newData = JsonConvert.DeserializeObject<List<ModelHelper.JtJobs>>(localData);
+            newData = newData.OrderByDescending(x => x.JtStatus).ThenBy(x => x.RequestedFor.Value).ToList();
 
-        	adapter = new JtPendingAdapter(this, _newdata);
+        	adapter = new JtPendingAdapter(this, newData);
         	lvPendingView.Adapter = adapter;
         }
     }

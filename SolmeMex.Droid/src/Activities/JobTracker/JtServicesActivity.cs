@@ -23,8 +23,7 @@ namespace SolmeMex.Droid.Activities.JobTracker
             ImageButton backBtn = FindViewById<ImageButton>(Resource.Id.backButton);
             ImageButton saveBtn = FindViewById<ImageButton>(Resource.Id.saveButton);
             ListView listView = FindViewById<ListView>(Resource.Id.itemsListview);
-            string input = Intent.GetStringExtra("JobId") ?? "";
-            var job = GetJtJobFromId(input);
+            var job = GetJtJobFromId(Intent.GetStringExtra("JobId") ?? "");
 
             //Handle back button
             backBtn.Click += delegate
@@ -43,9 +42,9 @@ namespace SolmeMex.Droid.Activities.JobTracker
 
             List<ModelHelper.ServicesHelper> list = new List<ModelHelper.ServicesHelper>();
 
-            foreach (var ss in data.Services.Where(x => x.Location.Id == station.Id).ToList())
+            foreach (var service in data.Services.Where(x => x.Location.Id == station.Id).ToList())
             {
-                list.Add(new ModelHelper.ServicesHelper { Service = ss, IsSelected = false });
+                list.Add(new ModelHelper.ServicesHelper { Service = service, IsSelected = false });
             }
 
             ServicesAdapter adapter = new ServicesAdapter(this, list);
