@@ -1,4 +1,4 @@
-// Stand-in for an Android phone, part 2: the activity back stack (launch, finish, results, permissions) and the camera app.
+// Stand-in for an Android phone: the activity back stack (launch, finish, results, permissions) and the camera app.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Stand-in for an Android phone, part 1: boot (manifest, data folder), the single UI thread with its message queue and
+// Stand-in for an Android phone: boot (manifest, data folder), the single UI thread with its message queue and
 // SynchronizationContext, waiting until idle, resource names and system services.
 using System;
 using System.Collections.Generic;

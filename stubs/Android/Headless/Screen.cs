@@ -1,4 +1,4 @@
-// Stand-in for an Android phone, part 3: what is on the screen (the top activity, overlays, toasts) and a person's
+// Stand-in for an Android phone: what is on the screen (the top activity, overlays, toasts) and a person's
 // commands on it (tap, type, ime, item, check, seek, sign, answer, back), each done on the UI thread.
 using System;
 using System.Collections.Generic;
