@@ -51,19 +51,19 @@ namespace SolmeMex.Droid.Helpers
         public double lng { get; set; }
     }
 
-    public class Distance2
+    public class StepDistance
     {
         public string text { get; set; }
         public int value { get; set; }
     }
 
-    public class Duration2
+    public class StepDuration
     {
         public string text { get; set; }
         public int value { get; set; }
     }
 
-    public class EndLocation2
+    public class StepEndLocation
     {
         public double lat { get; set; }
         public double lng { get; set; }
@@ -74,7 +74,7 @@ namespace SolmeMex.Droid.Helpers
         public string points { get; set; }
     }
 
-    public class StartLocation2
+    public class StepStartLocation
     {
         public double lat { get; set; }
         public double lng { get; set; }
@@ -82,12 +82,12 @@ namespace SolmeMex.Droid.Helpers
 
     public class Step
     {
-        public Distance2 distance { get; set; }
-        public Duration2 duration { get; set; }
-        public EndLocation2 end_location { get; set; }
+        public StepDistance distance { get; set; }
+        public StepDuration duration { get; set; }
+        public StepEndLocation end_location { get; set; }
         public string html_instructions { get; set; }
         public Polyline polyline { get; set; }
-        public StartLocation2 start_location { get; set; }
+        public StepStartLocation start_location { get; set; }
         public string travel_mode { get; set; }
         public string maneuver { get; set; }
     }
